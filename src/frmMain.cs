@@ -16,11 +16,15 @@ namespace CalriRix
 		private ToolStripTextBox txtCaller;
 		private StatusStrip statusMain;
 		private ToolStripStatusLabel lblAgent;
+		public AxATOCXLib.AxATOCX ATOCX;		//电话控件
+		public AxATOCXLib.ExtInfo[] ExtInfo;	//已登录的坐席
 
 		public frmMain()
 		{
 			InitializeComponent();
 			lblAgent.Text = "坐席: " + pmAgent.uid + "  分机: " + pmAgent.seatNum;
+			ExtInfo = new AxATOCXLib.ExtInfo[] { new AxATOCXLib.ExtInfo() };
+			ExtInfo[0].uid = pmAgent.uid;
 		}
 
 		#region Windows Form Designer generated code
@@ -35,6 +39,7 @@ namespace CalriRix
 			this.txtCaller = new System.Windows.Forms.ToolStripTextBox();
 			this.statusMain = new System.Windows.Forms.StatusStrip();
 			this.lblAgent = new System.Windows.Forms.ToolStripStatusLabel();
+			this.ATOCX = new AxATOCXLib.AxATOCX();
 			this.menuMain.SuspendLayout();
 			this.toolCall.SuspendLayout();
 			this.statusMain.SuspendLayout();
@@ -65,9 +70,16 @@ namespace CalriRix
 			this.statusMain.Name = "statusMain";
 			this.lblAgent.Name = "lblAgent";
 			//
+			// ATOCX
+			//
+			this.ATOCX.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.ATOCX.Name = "ATOCX";
+			this.ATOCX.Size = new System.Drawing.Size(800, 20);
+			//
 			// frmMain
 			//
 			this.ClientSize = new System.Drawing.Size(800, 500);
+			this.Controls.Add(this.ATOCX);
 			this.Controls.Add(this.toolCall);
 			this.Controls.Add(this.menuMain);
 			this.Controls.Add(this.statusMain);
