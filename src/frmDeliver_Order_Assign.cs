@@ -597,7 +597,7 @@ namespace CalriRix
                 {"","IFPRINT","0"},
                 {"","STATUS","3"}
             };
-                DataTable my_dt1 = Functions.convert_dt_to_dt(caseset.Tables[0], pTableName_deliver, pmSys.conn_crm, addlist);
+                DataTable my_dt1 = ctsTools.Functions.convert_dt_to_dt(caseset.Tables[0], pTableName_deliver, pmSys.conn_crm, addlist);
 
                 if (my_dt1.Rows.Count > 0)
                 {

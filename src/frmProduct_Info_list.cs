@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using ctsTools;
 
-using UltraCRM_Main;
 
 
 namespace CalriRix

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ctsTools;
 using ctsTools.Controls; // TabControl
-using UltraCRM.Properties;
 using TabPage = ctsTools.Controls.TabPage;
 
 namespace CalriRix

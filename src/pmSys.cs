@@ -19,6 +19,13 @@ namespace CalriRix
 		public static frmMain mainForm;				//主窗口
 	}
 
+	//回访模块的参数,由 fun_CallBack.GetParaIni 从 crm_config 读入
+
+	public struct pmSys_callback
+	{
+		public static int nMax_cnt = 3;			//回访任务最多呼叫次数
+	}
+
 	//当前登录的坐席
 
 	public struct pmAgent
