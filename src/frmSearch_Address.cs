@@ -1,0 +1,114 @@
+using System;
+using System.Data;
+using System.Data.Odbc;
+using System.Windows.Forms;
+using ctsTools;
+
+namespace CalriRix
+{
+    /// <summary>
+    /// 查找地址: 列出该电话或邮编以前的订单和配送用过的地址, 选中后 Tag 为 "ADDRESS=...;ZIP=...",
+    /// 取消时 Tag 为 null
+    /// </summary>
+    public partial class frmSearch_Address : Form
+    {
+        private string pTel = "";
+        private string pZip = "";
+        private my_ToolStrip myToorBar = new my_ToolStrip();
+        private my_dataGrid mydg = new my_dataGrid(10);
+
+        public frmSearch_Address(string tel, string zip, string parms)
+        {
+            InitializeComponent();
+            pTel = tel;
+            pZip = zip;
+        }
+
+        private void frmSearch_Address_Load(object sender, EventArgs e)
+        {
+            this.Text = "查找地址";
+            this.Tag = null;
+            InitToolbar();
+            InitDataGridView();
+            Fill_Address(pTel, pZip);
+        }
+
+        private void InitToolbar()
+        {
+            myToorBar.fill_fld("电话", "Tel", 15, 1);
+            myToorBar.fill_fld("邮编", "Zip", 8, 1);
+            myToorBar.fill_fld("查询", "Query", CalriRix.Properties.Resources.myFindItem_Image);
+            myToorBar.fill_fld("Separator", "Separator1", 0, 3);
+            myToorBar.fill_fld("确定", "Select", CalriRix.Properties.Resources.mySelectItem_Image);
+            myToorBar.fill_fld("取消", "Cancel", CalriRix.Properties.Resources.myCancelItem_Image);
+            myToorBar.fill_toolStrip(toolStrip1);
+            myToorBar.set_item_text("Tel", pTel);
+            myToorBar.set_item_text("Zip", pZip);
+            myToorBar.btnItemClick += new btnClickEventHandler(myToorBar_btnItemClick);
+        }
+
+        private void InitDataGridView()
+        {
+            mydg.SetTable = "CRM_CASE2";
+            mydg.SetSelectStr = "SELECT ADDRESS,ZIP FROM CRM_CASE2 WHERE 1<>1";
+            mydg.SetConnStr = pmSys.conn_crm;
+            mydg.fill_fld(0, "详细地址", "ADDRESS", 60, 4);
+            mydg.fill_fld(1, "邮编", "ZIP", 10);
+            mydg.fill_header(dgvAddress);
+            mydg.CellLinkClicked += new CellLinkClickedEventHandler(mydg_CellLinkClicked);
+        }
+
+        //订单和配送记录中该电话或邮编用过的地址
+        private void Fill_Address(string strTel, string strZip)
+        {
+            string strWhere = " WHERE ((TEL=? AND TEL<>'') OR (ZIP=? AND ZIP<>'')) AND ADDRESS<>''";
+            DataTable dt = new DataTable();
+            using (OdbcConnection conn = new OdbcConnection(pmSys.conn_crm))
+            {
+                OdbcDataAdapter da = new OdbcDataAdapter("SELECT ADDRESS,ZIP FROM CRM_CASE2" + strWhere
+                    + " UNION SELECT ADDRESS,ZIP FROM CRM_PRODUCT_DELIVER" + strWhere, conn);
+                for (int i = 0; i < 2; i++)
+                {
+                    da.SelectCommand.Parameters.AddWithValue("@TEL" + i, strTel.Trim());
+                    da.SelectCommand.Parameters.AddWithValue("@ZIP" + i, strZip.Trim());
+                }
+                da.Fill(dt);
+            }
+            mydg.refresh(dt);
+        }
+
+        private void mydg_CellLinkClicked(object sender, string text, int rows, int cols)
+        {
+            Select_Row(rows);
+        }
+
+        private void myToorBar_btnItemClick(object sender, string name, string parms, int nparms)
+        {
+            if (name == "Query")
+            {
+                Fill_Address(myToorBar.get_item_text("Tel"), myToorBar.get_item_text("Zip"));
+            }
+            else if (name == "Select")
+            {
+                if (dgvAddress.CurrentCell == null)
+                    return;
+                Select_Row(dgvAddress.CurrentCell.RowIndex);
+            }
+            else if (name == "Cancel")
+            {
+                this.Tag = null;
+                this.DialogResult = DialogResult.Cancel;
+                Close();
+            }
+        }
+
+        private void Select_Row(int nRow)
+        {
+            if (nRow < 0 || nRow >= dgvAddress.RowCount)
+                return;
+            this.Tag = "ADDRESS=" + mydg.get_cell(nRow, "ADDRESS") + ";ZIP=" + mydg.get_cell(nRow, "ZIP");
+            this.DialogResult = DialogResult.OK;
+            Close();
+        }
+    }
+}
