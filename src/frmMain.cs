@@ -14,6 +14,7 @@ namespace CalriRix
 		private ToolStrip toolCall;
 		private ToolStripLabel lblCaller;
 		private ToolStripTextBox txtCaller;
+		private ToolStripButton btnCallIn;
 		private StatusStrip statusMain;
 		private ToolStripStatusLabel lblAgent;
 		public AxATOCXLib.AxATOCX ATOCX;		//电话控件
@@ -25,6 +26,35 @@ namespace CalriRix
 			lblAgent.Text = "坐席: " + pmAgent.uid + "  分机: " + pmAgent.seatNum;
 			ExtInfo = new AxATOCXLib.ExtInfo[] { new AxATOCXLib.ExtInfo() };
 			ExtInfo[0].uid = pmAgent.uid;
+			InitMenu();
+		}
+
+		//各个窗口的菜单
+		private void InitMenu()
+		{
+			add_menu(mnuStorage, "入库列表", () => new frmStorage("1"));
+			add_menu(mnuStorage, "库存列表", () => new frmStorage("2"));
+			add_menu(mnuStorage, "出库管理", () => new frmStorage("3"));
+			add_menu(mnuStorage, "退货/返厂处理", () => new frmStorage("4"));
+			add_menu(mnuStorage, "库存盘点", () => new frmStorage("5"));
+			add_menu(mnuStorage, "财务审核", () => new frmStorage("6"));
+			add_menu(mnuStorage, "订单完成列表", () => new frmStorage("7"));
+			add_menu(mnuStorage, "采购列表", () => new frmStorage("8"));
+			add_menu(mnuProduct, "产品信息", () => new frmProduct_Info("0"));
+			add_menu(mnuProduct, "产品套餐", () => new frmProduct_Info("1"));
+			add_menu(mnuProduct, "供应商", () => new frmProduct_Supply());
+			add_menu(mnuOrder, "订单审核", () => new frmDeliver_CheckOrder());
+			add_menu(mnuOrder, "订单分检", () => new frmDeliver_Order_Assign());
+			add_menu(mnuOrder, "完成订单", () => new frmFinish_order_list());
+			add_menu(mnuOrder, "EC单号", () => new frmInput_order_ec());
+			add_menu(mnuOrder, "工单分配", () => new frmCase_Auto_Assgin());
+			add_menu(mnuOrder, "回访任务", () => new frmCallBack_Task_list());
+		}
+
+		//来电: 按输入的来电号码弹出工单
+		private void btnCallIn_Click(object sender, EventArgs e)
+		{
+			new frmCase_edit_order(txtCaller.Text.Trim()).Show();
 		}
 
 		#region Windows Form Designer generated code
@@ -37,6 +67,7 @@ namespace CalriRix
 			this.toolCall = new System.Windows.Forms.ToolStrip();
 			this.lblCaller = new System.Windows.Forms.ToolStripLabel();
 			this.txtCaller = new System.Windows.Forms.ToolStripTextBox();
+			this.btnCallIn = new System.Windows.Forms.ToolStripButton();
 			this.statusMain = new System.Windows.Forms.StatusStrip();
 			this.lblAgent = new System.Windows.Forms.ToolStripStatusLabel();
 			this.ATOCX = new AxATOCXLib.AxATOCX();
@@ -58,11 +89,14 @@ namespace CalriRix
 			//
 			// toolCall
 			//
-			this.toolCall.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.lblCaller, this.txtCaller });
+			this.toolCall.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.lblCaller, this.txtCaller, this.btnCallIn });
 			this.toolCall.Name = "toolCall";
 			this.lblCaller.Text = "来电号码";
 			this.txtCaller.Name = "txtCaller";
 			this.txtCaller.Size = new System.Drawing.Size(150, 25);
+			this.btnCallIn.Name = "btnCallIn";
+			this.btnCallIn.Text = "来电";
+			this.btnCallIn.Click += new System.EventHandler(this.btnCallIn_Click);
 			//
 			// statusMain
 			//

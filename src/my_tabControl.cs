@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using ctsTools;
+using ctsTools.Common;
 
 namespace CalriRix
 {
@@ -10,9 +12,92 @@ namespace CalriRix
 		private Form myHost;
 		private ctsTools.Controls.TabControl tabBody;
 
-		public my_tabControl(Form host, ctsTools.Controls.TabControl tab) { throw new NotImplementedException(); }
-		public void AddPage(string Title, Form newForm) { throw new NotImplementedException(); }
-		public Form GetPage(string strFormName) { throw new NotImplementedException(); }
-		public void SetPageTitle(string strFormName, string strTitle) { throw new NotImplementedException(); }
+		public my_tabControl(Form host, ctsTools.Controls.TabControl tab)
+		{
+			myHost = host;
+			tabBody = tab;
+			tabBody.Style = VisualStyle.Office2003;
+			tabBody.PositionTop = true;
+			tabBody.IDE2005Style = IDE2005Style.VerticalTab;
+			tabBody.ShowArrows = false;
+			tabBody.ShowClose = false;
+			tabBody.ShowDropSelect = false;
+			tabBody.Dock = DockStyle.Fill;
+			tabBody.ControlRemoved += new ControlEventHandler(tabBody_Control_Removed);
+			tabBody.ClosePressed += new EventHandler(tabBody_ClosePressed);
+		}
+
+		//标题是关键字: 已打开同一标题的页时只选中该页
+		public void AddPage(string Title, Form newForm)
+		{
+			foreach (ctsTools.Controls.TabPage tal in tabBody.TabPages)
+			{
+				if (Title == tal.Title)
+				{
+					tabBody.SelectedTab = tal;
+					return;
+				}
+			}
+			ctsTools.Controls.TabPage newTab = new ctsTools.Controls.TabPage();
+			newTab.Title = Title;
+			newTab.Selected = true;
+			tabBody.TabPages.Add(newTab);
+			newTab.Control = newForm;
+			int nCount = tabBody.TabPages.Count;
+			tabBody.SelectedIndex = nCount - 1;
+			if (nCount > 1)
+			{
+				tabBody.ShowArrows = true;
+				tabBody.ShowClose = true;
+			}
+		}
+
+		public Form GetPage(string strFormName)
+		{
+			for (int i = 0; i < tabBody.TabPages.Count; i++)
+			{
+				if (tabBody.TabPages[i].Control.Name == strFormName)
+					return (Form)tabBody.TabPages[i].Control;
+			}
+			return null;
+		}
+
+		//只改选中的页的标题
+		public void SetPageTitle(string strFormName, string strTitle)
+		{
+			for (int i = 0; i < tabBody.TabPages.Count; i++)
+			{
+				if (tabBody.TabPages[i].Control.Name == strFormName && tabBody.TabPages[i].Selected)
+				{
+					tabBody.TabPages[i].Title = strTitle;
+					return;
+				}
+			}
+		}
+
+		//关闭按钮: 第一页不能关闭
+		private void tabBody_ClosePressed(object sender, EventArgs e)
+		{
+			ctsTools.Controls.TabPage tp = tabBody.SelectedTab;
+			if (tp != null && tabBody.SelectedIndex > 0)
+				tabBody.TabPages.Remove(tp);
+			if (tabBody.TabPages.Count == 1)
+			{
+				tabBody.ShowArrows = false;
+				tabBody.ShowClose = false;
+			}
+		}
+
+		//页中的窗口关闭: 第一页或唯一的页关闭时关闭主窗口, 否则移去该页
+		private void tabBody_Control_Removed(object sender, ControlEventArgs e)
+		{
+			if (!e.Control.Disposing) return;
+			if (tabBody.SelectedIndex == 0 || tabBody.TabPages.Count <= 1)
+			{
+				myHost.Close();
+				return;
+			}
+			tabBody_ClosePressed(sender, e);
+		}
 	}
 }
