@@ -23,7 +23,6 @@ namespace CalriRix
 		public frmMain()
 		{
 			InitializeComponent();
-			add_menu(mnuOrder, "回访任务", () => new frmCallBack_Task_list());
 			lblAgent.Text = "坐席: " + pmAgent.uid + "  分机: " + pmAgent.seatNum;
 			ExtInfo = new AxATOCXLib.ExtInfo[] { new AxATOCXLib.ExtInfo() };
 			ExtInfo[0].uid = pmAgent.uid;
