@@ -47,13 +47,11 @@ namespace CalriRix
 			return 1 << nType;
 		}
 
-		//工单类型对应的工单表: 1-普通订单 CRM_CASE2, 2-赠品订单 CRM_CASE3; 其它类型不改变表名
+		//工单类型对应的工单表和关键字: 订单(类型0,1)为 CRM_CASE2; 其它类型不改变表名
 		public static void Select_CaseTable(int nType, ref string strTableName, ref string strTableKey)
 		{
 			if (nType == 0 || nType == 1)
 				strTableName = "CRM_CASE2";
-			else if (nType == 2)
-				strTableName = "CRM_CASE3";
 			strTableKey = "CASEID";
 		}
 
@@ -67,17 +65,15 @@ namespace CalriRix
 					continue;
 				string name = des_value(dr, "FLD_VALUE");
 				int nType = ctsTools.Functions.atoi(des_value(dr, "FLD_CBO"));
-				myFld.fill_fld(des_value(dr, "FLD_NAME"), name, ctsTools.Functions.atoi(des_value(dr, "FLD_WIDTH")), nType,
-					des_value(dr, "FLD_RDONLY") != "1", false, des_value(dr, "FLD_DEF_VALUE"), des_value(dr, "FLD_FORMAT"));
 				string strList = des_value(dr, "FLD_CBO_LIST");
-				if (strList.StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
+				myFld.fill_fld(des_value(dr, "FLD_NAME"), name, ctsTools.Functions.atoi(des_value(dr, "FLD_WIDTH")), nType,
+					des_value(dr, "FLD_RDONLY") != "1", false, des_value(dr, "FLD_DEFAULT"), des_value(dr, "FLD_FORMAT"));
+				if (nType == 11 || nType == 12)		//数据字典按钮的参数
+					myFld.get_item_cbobtn(name).Tag = strList;
+				else if (strList.StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
 					myFld.set_list(name, strList, list_fields(strList), pmSys.conn_crm);
 				else if (strList != "")
 					myFld.set_list(name, strList);
-				if (nType == 11 || nType == 12)		//数据字典按钮的参数
-					myFld.get_item_cbobtn(name).Tag = des_value(dr, "FLD_RELATION");
-				if (ctsTools.Functions.atoi(des_value(dr, "FLD_LEN")) > 0)
-					myFld.set_MaxLenth(name, ctsTools.Functions.atoi(des_value(dr, "FLD_LEN")));
 				nCnt++;
 			}
 			return nCnt;
@@ -92,7 +88,7 @@ namespace CalriRix
 				if ((ctsTools.Functions.atoi(des_value(dr, "FLD_VLEVELS")) & nLevel) == 0 || (ctsTools.Functions.atoi(des_value(dr, "FLD_GROUP")) & nGroup) == 0)
 					continue;
 				string name = des_value(dr, "FLD_VALUE");
-				string strList = des_value(dr, "FLD_CBO_LIST");
+				string strList = des_value(dr, "FLD_CBO") == "1" ? des_value(dr, "FLD_CBO_LIST") : "";
 				nCols++;
 				mydg.fill_fld(nCols, des_value(dr, "FLD_NAME"), name, ctsTools.Functions.atoi(des_value(dr, "FLD_WIDTH")), strList == "" ? 0 : 1);
 				if (strList.StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
@@ -116,13 +112,15 @@ namespace CalriRix
 			return save_record(strTableName, htCase, strCaseid, true);
 		}
 
-		//按来电号码找客户: 号码在 CRM_CUSTOMER_TELNO 中关联的客户资料; 没有客户资料时给出关联记录; 找不到返回-1
+		//按来电号码找客户: 客户资料中的电话或手机, 或 CRM_CUSTOMER_TELNO 中关联的客户; 没有客户资料时给出关联记录; 找不到返回-1
 		public static int get_user_by_caller(string strCaller, ref DataSet ds)
 		{
-			DataTable dt = odbc_select("CRM_CUSTOMER_TELNO", "SELECT * FROM CRM_CUSTOMER_TELNO WHERE TEL=?", strCaller);
+			DataTable dt = odbc_select("CRM_CUSTOMER", "SELECT * FROM CRM_CUSTOMER WHERE TEL=? OR MOBILE=?", strCaller, strCaller);
+			if (dt.Rows.Count < 1)
+				dt = odbc_select("CRM_CUSTOMER_TELNO", "SELECT * FROM CRM_CUSTOMER_TELNO WHERE TEL=?", strCaller);
 			if (dt.Rows.Count < 1)
 				return -1;
-			if (get_user_by_userid(dt.Rows[0]["USERID"].ToString(), ref ds) > 0)
+			if (dt.TableName != "CRM_CUSTOMER" && get_user_by_userid(dt.Rows[0]["USERID"].ToString(), ref ds) > 0)
 				return ds.Tables[0].Rows.Count;
 			ds = new DataSet();
 			ds.Tables.Add(dt);
