@@ -164,7 +164,7 @@ namespace ctsTools
 			return write(strTable, pSet, strWhere, false);
 		}
 
-		//新增:另跳过自增字段(如 AUTOID)
+		//新增:另跳过自增字段(如 AUTOID)和空值
 		public int my_odbc_addnew(string strTable, Hashtable ht)
 		{
 			return write(strTable, ht, null, true);
@@ -273,7 +273,11 @@ namespace ctsTools
 				string[] col = (string[])cols[de.Key.ToString().ToUpperInvariant()];
 				if (col == null || names.Contains(col[0]) || (bInsert && col[1] != "")) continue;
 				object v = de.Value;
-				if (v == null || v is DBNull) v = DBNull.Value;
+				if (v == null || v is DBNull)
+				{
+					if (bInsert) continue;	//新增时空值不写,字段取其缺省值
+					v = DBNull.Value;
+				}
 				else if (v is DateTime) v = ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss");
 				else if (v is bool) v = (bool)v ? "1" : "0";
 				else if (v is IConvertible) v = Convert.ToString(v, CultureInfo.InvariantCulture);
