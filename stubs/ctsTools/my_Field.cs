@@ -69,7 +69,7 @@ namespace ctsTools
 				f.ctl = cbo;
 				if (type == 11)
 				{
-					f.btn = new Button { Text = "…" };
+					f.btn = new Button { Text = "…", Padding = new Padding(0) };
 					f.btn.Click += delegate { if (FieldLinkClicked != null) FieldLinkClicked(this, f.name, f.btn.Tag as string, 0, 11); };
 				}
 			}

@@ -124,14 +124,7 @@ namespace ctsTools
 				if (c == null) continue;
 				DataGridViewColumn gc;
 				if (c.style == 8) gc = new DataGridViewCheckBoxColumn();
-				else if (c.style == 4 || c.style == 6 || c.style == 7)
-				{
-					DataGridViewLinkColumn lc = new DataGridViewLinkColumn();
-					//图像、连接列显示标题文字
-					lc.Text = c.caption;
-					lc.UseColumnTextForLinkValue = c.style != 4;
-					gc = lc;
-				}
+				else if (c.style == 4 || c.style == 6 || c.style == 7) gc = new DataGridViewLinkColumn();
 				else gc = new DataGridViewTextBoxColumn();
 				gc.Name = c.name;
 				gc.DataPropertyName = c.name;
@@ -142,6 +135,12 @@ namespace ctsTools
 				else if (c.width < 0) gc.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 				else gc.Width = c.width * 8 + 8;
 				dgv.Columns.Add(gc);
+				//图像、连接列显示标题文字(Mono 要在列加入表格之后才能设置)
+				if (c.style == 6 || c.style == 7)
+				{
+					((DataGridViewLinkColumn)gc).Text = c.caption;
+					((DataGridViewLinkColumn)gc).UseColumnTextForLinkValue = true;
+				}
 			}
 			bind(dt);
 			bFilled = true;
