@@ -274,14 +274,16 @@ namespace ctsTools
 		{
 			ComboBox cbo = f.ctl as ComboBox;
 			if (cbo == null) return get_item_text(f.name);
-			object item = cbo.SelectedItem;
-			if (item == null && cbo.Text != "")
-			{
-				int i = cbo.FindStringExact(cbo.Text);
-				if (i >= 0) item = cbo.Items[i];
-			}
-			if (item is ListItem) return ((ListItem)item).Value;
-			return item != null ? item.ToString() : cbo.Text;
+			int i = current_index(cbo);
+			if (i < 0) return cbo.Text;
+			return cbo.Items[i] is ListItem ? ((ListItem)cbo.Items[i]).Value : cbo.Items[i].ToString();
+		}
+
+		//当前项按文字定：Mono 的下拉框改写文字后不清除原来的选择
+		private static int current_index(ComboBox cbo)
+		{
+			if (cbo.SelectedIndex >= 0 && cbo.SelectedItem.ToString() == cbo.Text) return cbo.SelectedIndex;
+			return cbo.Text == "" ? -1 : cbo.FindStringExact(cbo.Text);
 		}
 
 		public bool isExist(string name)
@@ -314,7 +316,7 @@ namespace ctsTools
 		public int get_item_cbo_index(string name)
 		{
 			ComboBox cbo = get_item_cbo(name);
-			return cbo == null ? -1 : cbo.SelectedIndex;
+			return cbo == null ? -1 : current_index(cbo);
 		}
 
 		public void set_item_text(string name, string text)

@@ -33,7 +33,7 @@ namespace ctsTools
 			ToolStripItem item;
 			if (type == 1)
 			{
-				ToolStripTextBox txt = new ToolStripTextBox();
+				ToolStripTextBox txt = new ToolStripTextBox { AutoSize = false, BorderStyle = BorderStyle.FixedSingle };
 				txt.Size = new Size(width * 7 + 8, txt.Height);
 				item = txt;
 			}

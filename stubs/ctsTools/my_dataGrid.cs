@@ -132,7 +132,11 @@ namespace ctsTools
 				gc.ReadOnly = c.style != 8;
 				gc.SortMode = DataGridViewColumnSortMode.Automatic;
 				if (c.width == 0) gc.Visible = false;
-				else if (c.width < 0) gc.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+				else if (c.width < 0)
+				{
+					gc.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+					gc.MinimumWidth = 100;
+				}
 				else gc.Width = c.width * 8 + 8;
 				dgv.Columns.Add(gc);
 				//图像、连接列显示标题文字(Mono 要在列加入表格之后才能设置)
