@@ -23,6 +23,7 @@ namespace CalriRix.Tests
 
         public void Dispose()
         {
+            Sql("DELETE FROM CRM_OP_HIST WHERE OP_PARAMS IN (SELECT CONCAT('TABLE=CRM_PRODUCT_STORAGE_ORDER;KEY=',BATCH_NUM) FROM CRM_PRODUCT_STORAGE_ORDER WHERE PRODUCT_NAME=?)", ProductName);
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_ORDER", "CRM_PRODUCT_STORAGE_INCOME", "CRM_PRODUCT_PAYMENT" })
                 Sql("DELETE FROM " + t + " WHERE PRODUCT_NAME=?", ProductName);
             Sql("DELETE FROM CRM_PRODUCT_INFO WHERE PRODUCT_ID=?", ProductId);
