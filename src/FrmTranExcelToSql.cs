@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Collections;
 using ctsTools;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace CalriRix
 {

@@ -11,6 +11,7 @@ using ctsTools.Common;
 using ctsTools.Controls;
 
 using CalriRix;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Fun_Class
 {
