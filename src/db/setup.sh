@@ -17,3 +17,5 @@ GRANT ALL ON crm.* TO 'crm'@'localhost';
 GRANT ALL ON crm.* TO 'crm'@'127.0.0.1';
 SQL
 mysql --default-character-set=utf8mb4 crm < "$here/crm.sql"
+# the printer (CUPS with the cups-pdf queue)
+bash "$here/printer.sh"
