@@ -12,7 +12,7 @@ namespace ctsTools
 {
 	public partial class Functions
 	{
-		//列表输出到Excel文件: 先选文件名, 再写标题(bTitle为true时)、列名和各行; 只输出看得见的列
+		//列表输出到Excel文件: 先选文件名, 再写标题(bTitle为true时)、列名和各行, 只输出看得见的列, 按显示的样子
 		public static void OutputDataGrid_toExcelFile(DataGridView dgv, string sheetName, string title, bool bTitle)
 		{
 			SaveFileDialog dlg = new SaveFileDialog();
@@ -43,7 +43,7 @@ namespace ctsTools
 					continue;
 				row = sheet.CreateRow(r++);
 				foreach (DataGridViewColumn col in cols)
-					row.CreateCell(row.Cells.Count).SetCellValue(Convert.ToString(dgvRow.Cells[col.Index].Value));
+					row.CreateCell(row.Cells.Count).SetCellValue(Convert.ToString(dgvRow.Cells[col.Index].FormattedValue));
 			}
 			using (FileStream fs = File.Create(dlg.FileName))
 				book.Write(fs);
