@@ -1,11 +1,11 @@
 using System;
 using System.Data;
-using System.Data.Odbc;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
 using Xunit;
+using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
@@ -27,44 +27,6 @@ namespace CalriRix.Tests
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_ORDER", "CRM_PRODUCT_STORAGE_INCOME", "CRM_PRODUCT_PAYMENT" })
                 Sql("DELETE FROM " + t + " WHERE PRODUCT_NAME=?", ProductName);
             Sql("DELETE FROM CRM_PRODUCT_INFO WHERE PRODUCT_ID=?", ProductId);
-        }
-
-        static DataTable Sql(string sql, params object[] args)
-        {
-            using (var conn = new OdbcConnection(pmSys.conn_crm))
-            using (var cmd = new OdbcCommand(sql, conn))
-            {
-                conn.Open();
-                foreach (object a in args) cmd.Parameters.AddWithValue("?", a);
-                var dt = new DataTable();
-                new OdbcDataAdapter(cmd).Fill(dt);
-                return dt;
-            }
-        }
-
-        static void Pump() { for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); } }
-
-        static void Click(Form f, string name)
-        {
-            ToolStrip(f).Items[name].PerformClick();
-            Pump();
-        }
-
-        static ToolStrip ToolStrip(Control c)
-        {
-            return c as ToolStrip ?? c.Controls.Cast<Control>().Select(ToolStrip).FirstOrDefault(t => t != null);
-        }
-
-        // Answers the next modal message box with OK.
-        static void AnswerOk()
-        {
-            var t = new Timer { Interval = 200 };
-            t.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal) { t.Stop(); f.DialogResult = DialogResult.OK; }
-            };
-            t.Start();
         }
 
         static ctsTools.Controls.TabControl Tabs(frmStorage host)
@@ -102,7 +64,7 @@ namespace CalriRix.Tests
             Pick(fld.get_item_cbo("PAYWAY"), "现结");
             Pick(fld.get_item_cbo("PURPOSE"), "工程用");
             string batch = fld.get_item_text("batch_num");
-            AnswerOk();
+            Answer(DialogResult.OK);
             Click(edit, "Save");
 
             var row = Sql("SELECT * FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM=?", batch).Rows[0];
@@ -124,7 +86,7 @@ namespace CalriRix.Tests
             Assert.Equal("现结", again.myFld.get_item_text("PAYWAY"));
             Assert.Equal("工程用", again.myFld.get_item_value("PURPOSE"));
             Assert.Equal(ProductName, again.myFld.get_item_text("PRODUCT_NAME"));
-            AnswerOk();
+            Answer(DialogResult.OK);
             Click(again, "Save");
             Assert.Equal(row.ItemArray, Sql("SELECT * FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM=?", batch).Rows[0].ItemArray);
             host.Close();

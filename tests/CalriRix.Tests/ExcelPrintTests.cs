@@ -10,6 +10,7 @@ using ctsTools;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
+using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
@@ -47,33 +48,6 @@ namespace CalriRix.Tests
             Directory.Delete(dir, true);
         }
 
-        // runs act on the next modal window that it accepts, from a timer, while the code under test waits on it
-        static void Answer(Func<Form, bool> act)
-        {
-            var t = new System.Windows.Forms.Timer { Interval = 200 };
-            t.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal && act(f)) { t.Stop(); return; }
-            };
-            t.Start();
-        }
-
-        static Control Find(Control c, Func<Control, bool> match)
-        {
-            if (match(c)) return c;
-            foreach (Control x in c.Controls) { var r = Find(x, match); if (r != null) return r; }
-            return null;
-        }
-
-        static bool Click(Form f, string button)
-        {
-            var b = (Button)Find(f, c => c is Button && c.Text.Replace("&", "") == button);
-            if (b == null) return false;
-            b.PerformClick();
-            return true;
-        }
-
         // the save dialog: types the file name and presses 保存 (Mono's file dialog says "Save")
         static void AnswerSave(string file)
         {
@@ -82,7 +56,7 @@ namespace CalriRix.Tests
                 var name = Find(f, c => c is ComboBox && c.Text.EndsWith(".xls"));
                 if (name == null) return false;
                 name.Text = file;
-                return Click(f, "Save");
+                return Press(f, "Save");
             });
         }
 
@@ -96,11 +70,6 @@ namespace CalriRix.Tests
             dept.CurrentCell = row.Cells["DEPT_NAME"];
             Application.DoEvents();
             return frm;
-        }
-
-        static ToolStripItem Button(Form frm, string name)
-        {
-            return ((ToolStrip)Find(frm, c => c is ToolStrip)).Items[name];
         }
 
         [Fact]
@@ -169,7 +138,7 @@ namespace CalriRix.Tests
                 {
                     if (!(f is frmTranExcelToSql)) return false;
                     Find(f, c => c.Name == "txtFile").Text = file;
-                    Answer(box => Click(box, "OK"));		// 数据导入完成！
+                    Answer(box => Press(box, "OK"));		// 数据导入完成！
                     ((Button)Find(f, c => c.Name == "btnNext")).PerformClick();
                     return true;
                 });
@@ -215,7 +184,7 @@ namespace CalriRix.Tests
             excel.OutputSn_toExcelFile(3, 1, 5, ref ok);
             excel.OutputDataGrid_toExcelFile(ref ok);
             Assert.True(ok);
-            Answer(box => Click(box, "OK"));		// 输出到 <file> 成功！
+            Answer(box => Press(box, "OK"));		// 输出到 <file> 成功！
             excel.Close_toExcelFile();
 
             HSSFWorkbook book;

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using CalriRix;
 using Xunit;
 
-// Windows Forms under Mono does not bear forms made on several threads at once: the tests run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace CalriRix.Tests
 {
     public class MainMenuTests
