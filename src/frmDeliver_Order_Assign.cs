@@ -108,7 +108,7 @@ namespace CalriRix
             mydg_Assign.fill_fld(i++, "会员级别", "VIPTYPE", 12, 1);
             mydg_Assign.set_cols_cbo_list("VIPTYPE", "SELECT FLD_INDEX AS VIPTYPE,FLD_VALUE  FROM CRM_DIRECT_COMMON WHERE FLD_NAME='VIPTYPE'",
                 "VIPTYPE,FLD_VALUE", pmSys.conn_crm);
-            mydg_Assign.fill_fld(i++, "联系人", "PERESON", 6);
+            mydg_Assign.fill_fld(i++, "联系人", "PERSON", 6);
             mydg_Assign.fill_fld(i++, "是否打印", "IFPRINT", 12, 1);
             mydg_Assign.set_cols_cbo_list("IFPRINT", "0-未打印,1-打印");
             mydg_Assign.fill_fld(i++, "出库流水号", "FLOW_ID", 0);

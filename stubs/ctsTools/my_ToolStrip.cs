@@ -35,6 +35,7 @@ namespace ctsTools
 			{
 				ToolStripTextBox txt = new ToolStripTextBox { AutoSize = false, BorderStyle = BorderStyle.FixedSingle };
 				txt.Size = new Size(width * 7 + 8, txt.Height);
+				txt.TextBox.MinimumSize = new Size(txt.Width, 0);		//Mono 排版时会把文本框缩成 1 点宽
 				item = txt;
 			}
 			else if (type == 4)
