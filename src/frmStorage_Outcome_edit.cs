@@ -116,7 +116,7 @@ namespace CalriRix
             // The condition 1>1 is never true, so the batch list starts empty and is filled only
             // once a product is chosen.
             myFld.set_list("BATCH_NUM", "SELECT DISTINCT BATCH_NUM FROM CRM_PRODUCT_STORAGE WHERE 1>1", "BATCH_NUM", pmSys.conn_crm);
-            myFld.set_item_relation("BATCH_NUM", "STORE_HOUSE_ID,PDATE,SERIAL_NO", "SELECT STORE_HOUSE_ID,PDATE,SERIAL_NO,PRICE_REAL AS PRICE_COST FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='[BATCH_NUM]'", pmSys.conn_crm, 0);
+            myFld.set_item_relation("BATCH_NUM", "STORE_HOUSE_ID,PDATE,SERIAL_NO,PRICE_COST", "SELECT STORE_HOUSE_ID,PDATE,SERIAL_NO,PRICE_REAL AS PRICE_COST FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='[BATCH_NUM]'", pmSys.conn_crm, 0);
 
             myFld.fill_fld("采购价格", "PRICE_COST", 20, 0, false);
             myFld.fill_fld("产品序列号", "SERIAL_NO_ALL", 20, 0);
@@ -589,10 +589,10 @@ namespace CalriRix
                 {
                     // Only the first serial's stock row is removed for a large item.
                     if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE", "SERIAL_NO='" + SqlText(strSerialNo[0]) + "'"
-                        + " AND PRODICT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID")) + "'") == 1)
+                        + " AND PRODUCT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID")) + "'") == 1)
                     {
                         my_odbc.my_odbc_delete("CRM_PRODUCT_STORAGE", "SERIAL_NO='" + SqlText(strSerialNo[0]) + "'"
-                     + " AND PRODICT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID")) + "'");
+                     + " AND PRODUCT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID")) + "'");
                     }
                     else if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE", "BATCH_NUM='" + SqlText(myFld.get_item_text("BATCH_NUM")) + "' AND (SERIAL_NO IS NULL OR LEN(SERIAL_NO)=0)") == 1)
                     {
