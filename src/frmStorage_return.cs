@@ -293,7 +293,7 @@ namespace CalriRix
             ht.Add("CLOSE_DATE", System.DateTime.Now.ToString());
             ht.Add("CLOSE_GHID", pmAgent.uid);
 
-            myOdbc.my_odbc_update(pTableName, ht, "caseid='" + SqlText(strCaseid) + "'");
+            myOdbc.my_odbc_update("CRM_CASE2", ht, "caseid='" + SqlText(strCaseid) + "'");
             ht.Clear();
             ht.Add("STATUS", stuats);
             myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "'");
@@ -378,7 +378,7 @@ namespace CalriRix
                 ht.Add("STATUS", e_Status_case.nReturn);//工单状态从结算中变成"return",增加关闭日期
                 ht.Add("CLOSE_DATE", System.DateTime.Now.ToString());
                 ht.Add("CLOSE_GHID", pmAgent.uid);
-                myOdbc.my_odbc_update(pTableName, ht, "caseid='" + SqlText(strCaseid) + "'");
+                myOdbc.my_odbc_update("CRM_CASE2", ht, "caseid='" + SqlText(strCaseid) + "'");
                 ht.Clear();
             }
             ht.Add("STATUS", stuats);

@@ -223,7 +223,7 @@ CREATE TABLE IF NOT EXISTS CRM_PRODUCT_STORAGE_INCOME_DETAIL (	-- 入库明细: 
   KEY IX_DET_BATCH (BATCH_NUM)
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE IF NOT EXISTS CRM_PRODUCT_STORAGE (	-- 库存: one row a unit (大件) or a batch (小件); no PRODICT_ID (a typo in the code)
+CREATE TABLE IF NOT EXISTS CRM_PRODUCT_STORAGE (	-- 库存: one row a unit (大件) or a batch (小件)
   FLOW_ID        VARCHAR(32)   NOT NULL,
   BATCH_NUM      VARCHAR(32)   NULL,
   SERIAL_NO      VARCHAR(100)  NULL,
@@ -257,13 +257,12 @@ CREATE TABLE IF NOT EXISTS CRM_PRODUCT_STORAGE (	-- 库存: one row a unit (大�
 ) DEFAULT CHARSET=utf8mb4;
 
 /* ---------------------------------------------------------------- stock-out / payment / delivery */
-CREATE TABLE IF NOT EXISTS CRM_PRODUCT_STORAGE_OUTCOME (	-- 出库: one row an order line; no identity column (rows are copied into PAYMENT)
+CREATE TABLE IF NOT EXISTS CRM_PRODUCT_STORAGE_OUTCOME (	-- 出库: one row an order line; no identity column (rows are copied into PAYMENT); no CONTRACT_ID (the return code adds it to a copied row)
   FLOW_ID        VARCHAR(32)   NOT NULL,
   CASEID         VARCHAR(32)   NULL,
   USERID         VARCHAR(32)   NULL,
   UNAME          VARCHAR(100)  NULL,
   SNAME          VARCHAR(100)  NULL,
-  CONTRACT_ID    VARCHAR(50)   NULL,
   PRODUCT_CLASS  INT           NULL,
   PRODUCT_NAME   VARCHAR(200)  NULL,
   PRODUCT_ID     INT           NULL,
