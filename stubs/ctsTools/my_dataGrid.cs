@@ -287,6 +287,8 @@ namespace ctsTools
 		{
 			if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
 			GridColumn c = column(dgv.Columns[e.ColumnIndex].Name);
+			//连接、图像列显示标题文字(Mono 的连接格不按 UseColumnTextForLinkValue 显示)
+			if (c != null && (c.style == 6 || c.style == 7)) { e.Value = c.caption; e.FormattingApplied = true; return; }
 			if (c == null || e.Value == null || e.Value == DBNull.Value) return;
 			if (c.list != null)
 			{
