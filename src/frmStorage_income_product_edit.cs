@@ -76,9 +76,7 @@ namespace CalriRix
             }
             
             string strBatch_num = myFld.get_item_text("BATCH_NUM").Trim();
-            // BATCH_NUM is parsed as a number, so the batch value is placed in the SQL as an
-            // integer rather than quoted text.
-            string sql = string.Format("SELECT * FROM {0} WHERE BATCH_NUM={1}",pTableName,Functions.atoi(strBatch_num));
+            string sql = string.Format("SELECT * FROM {0} WHERE BATCH_NUM='{1}'",pTableName,SqlText(strBatch_num));
 
             if (m_form != null)
             {
@@ -199,6 +197,7 @@ namespace CalriRix
                 {
                     ctsTools.Functions.MsgBox("请输入产品序列号！");
                     myFld.get_item_txt("SERIAL_NO").Focus();
+                    return;
                 }
                
                 string strProduct_ID = myFld.get_item_text("PRODUCT_ID").Trim();

@@ -219,7 +219,7 @@ namespace CalriRix
 
             //add add 040505
             mydg.fill_fld(nFld_index++, "用户名称", "UNAME", 16);
-            mydg.fill_fld(nFld_index++, "代理名称", "SUNAME", 16);
+            mydg.fill_fld(nFld_index++, "代理名称", "SNAME", 16);
 
             mydg.fill_fld(nFld_index++, "数量", "COUNTS", 10);
             mydg.fill_fld(nFld_index++, "采购金额", "MONEY", 10);
