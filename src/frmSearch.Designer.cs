@@ -32,7 +32,7 @@ namespace CalriRix
             this.gbSearch.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gbSearch.Location = new System.Drawing.Point(0, 25);
             this.gbSearch.Name = "gbSearch";
-            this.gbSearch.Size = new System.Drawing.Size(560, 255);
+            this.gbSearch.Size = new System.Drawing.Size(560, 275);
             this.gbSearch.TabIndex = 1;
             this.gbSearch.TabStop = false;
             this.gbSearch.Text = "查询条件";
@@ -41,7 +41,7 @@ namespace CalriRix
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(560, 280);
+            this.ClientSize = new System.Drawing.Size(560, 300);
             this.Controls.Add(this.gbSearch);
             this.Controls.Add(this.toolStrip1);
             this.Font = new System.Drawing.Font("宋体", 9F);

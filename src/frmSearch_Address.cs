@@ -30,20 +30,15 @@ namespace CalriRix
             this.Tag = null;
             InitToolbar();
             InitDataGridView();
-            Fill_Address(pTel, pZip);
+            Fill_Address();
         }
 
         private void InitToolbar()
         {
-            myToorBar.fill_fld("电话", "Tel", 15, 1);
-            myToorBar.fill_fld("邮编", "Zip", 8, 1);
-            myToorBar.fill_fld("查询", "Query", CalriRix.Properties.Resources.myFindItem_Image);
-            myToorBar.fill_fld("Separator", "Separator1", 0, 3);
             myToorBar.fill_fld("确定", "Select", CalriRix.Properties.Resources.mySelectItem_Image);
+            myToorBar.fill_fld("Separator", "Separator1", 0, 3);
             myToorBar.fill_fld("取消", "Cancel", CalriRix.Properties.Resources.myCancelItem_Image);
             myToorBar.fill_toolStrip(toolStrip1);
-            myToorBar.set_item_text("Tel", pTel);
-            myToorBar.set_item_text("Zip", pZip);
             myToorBar.btnItemClick += new btnClickEventHandler(myToorBar_btnItemClick);
         }
 
@@ -59,7 +54,7 @@ namespace CalriRix
         }
 
         //订单和配送记录中该电话或邮编用过的地址
-        private void Fill_Address(string strTel, string strZip)
+        private void Fill_Address()
         {
             string strWhere = " WHERE ((TEL=? AND TEL<>'') OR (ZIP=? AND ZIP<>'')) AND ADDRESS<>''";
             DataTable dt = new DataTable();
@@ -69,8 +64,8 @@ namespace CalriRix
                     + " UNION SELECT ADDRESS,ZIP FROM CRM_PRODUCT_DELIVER" + strWhere, conn);
                 for (int i = 0; i < 2; i++)
                 {
-                    da.SelectCommand.Parameters.AddWithValue("@TEL" + i, strTel.Trim());
-                    da.SelectCommand.Parameters.AddWithValue("@ZIP" + i, strZip.Trim());
+                    da.SelectCommand.Parameters.AddWithValue("@TEL" + i, pTel.Trim());
+                    da.SelectCommand.Parameters.AddWithValue("@ZIP" + i, pZip.Trim());
                 }
                 da.Fill(dt);
             }
@@ -84,11 +79,7 @@ namespace CalriRix
 
         private void myToorBar_btnItemClick(object sender, string name, string parms, int nparms)
         {
-            if (name == "Query")
-            {
-                Fill_Address(myToorBar.get_item_text("Tel"), myToorBar.get_item_text("Zip"));
-            }
-            else if (name == "Select")
+            if (name == "Select")
             {
                 if (dgvAddress.CurrentCell == null)
                     return;
