@@ -50,18 +50,11 @@ namespace CalriRix.Tests
             return f;
         }
 
-        static void Pump(int n = 20) { for (int i = 0; i < n; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); } }
+        static void Pump(int n = 20) { for (int i = 0; i < n; i += 20) Ui.Pump(); }
 
-        static void Click(Control c, string name)
-        {
-            Find<ToolStrip>(c).Items[name].PerformClick();
-            Pump();
-        }
+        static void Click(Form f, string name) { Ui.Click(f, name); }
 
-        static T Find<T>(Control c) where T : Control
-        {
-            return c as T ?? c.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(t => t != null);
-        }
+        static DataGridView Grid(Form f) { return (DataGridView)Ui.Find(f, c => c is DataGridView); }
 
         static T Member<T>(object o, string name)
         {
@@ -89,7 +82,7 @@ namespace CalriRix.Tests
         // Picks the grid row whose column holds the value and presses the toolbar button.
         static void Choose(Form dlg, string col, string value, string button)
         {
-            DataGridView dgv = Find<DataGridView>(dlg);
+            DataGridView dgv = Grid(dlg);
             DataGridViewRow row = dgv.Rows.Cast<DataGridViewRow>().First(r => r.Cells[col].Value.ToString() == value);
             dgv.CurrentCell = row.Cells[col];
             Click(dlg, button);
@@ -191,7 +184,7 @@ namespace CalriRix.Tests
             string[] seen = null;
             Answer(dlg =>
             {
-                seen = Column(Find<DataGridView>(dlg), "ADDRESS");
+                seen = Column(Grid(dlg), "ADDRESS");
                 Choose(dlg, "ADDRESS", "北京市朝阳区2号", "Select");
             });
             typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -243,7 +236,7 @@ namespace CalriRix.Tests
             {
                 var host = Open(new frmStorage("5"));
                 var list = (frmStorage_Invent_list)host.tabBody_subForm("frmStorage_Invent_list");
-                Member<ToolStrip>(list, "toolStrip1").Items.OfType<ToolStripComboBox>().First().SelectedIndex = 1;
+                ((ToolStripComboBox)Ui.Button(list, "Select_Storage_ID")).SelectedIndex = 1;
                 Click(list, "Start");
                 DoubleClick(list.mydg.myDataGridView, "BATCH_NUM", "T_H5_B1");
                 var edit = host.tabBody_subForm("frmStorage_Check_edit");
