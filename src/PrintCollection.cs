@@ -658,6 +658,8 @@ namespace CalriRix
                 float fHeight = 0.0f;
                 float _x = 0.0f;
 
+                // Mono's libgdiplus prints text in points, untouched by the page unit (1/100 inch) that lines use.
+                if (Type.GetType("Mono.Runtime") != null && !prDoc.PrintController.IsPreview) { e.Graphics.PageUnit = GraphicsUnit.Point; e.Graphics.ScaleTransform(0.72f, 0.72f); }
                 prFont = new Font("宋体", 18.0F, FontStyle.Bold);
                 x = e.MarginBounds.Left + 250;
                 // The title is placed one title-font height above the top margin, so it prints in
