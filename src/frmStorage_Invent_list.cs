@@ -19,8 +19,8 @@ namespace CalriRix
         private System.Windows.Forms.ToolStrip toolStrip1;
         private System.Windows.Forms.DataGridView dgvCust;
         /// <summary>
-        /// Starts as the template table, then points at today's report once one is generated. The
-        /// detail form opened on a link click receives this name.
+        /// Starts as the template table, then points at the report shown: today's once one is
+        /// generated, or a past one. The detail form opened on a link click receives this name.
         /// </summary>
         private String pTableName = "CRM_PRODUCT_STORAGE_REPORT";
         public ctsTools.my_dataGrid mydg = new ctsTools.my_dataGrid(20);
@@ -192,8 +192,9 @@ namespace CalriRix
                     string report_name = "CRM_PRODUCT_STORAGE_REPORT_" + nStorageId + "_" + myToorBar.get_item_text("Select_Storage_Date");
                     if (Functions.isExist_Table(report_name, pmSys.conn_crm) == true)
                     {
-                        // Loading a past report leaves pTableName unchanged. ModifyStock always
+                        // The report on screen is the one a clicked line opens. ModifyStock always
                         // targets today's table regardless of which report is on screen.
+                        this.pTableName = report_name;
                         mydg.refresh("select * from " + report_name);
                         myToorBar.set_readonly("ModifyStock", true);
                         myToorBar.set_readonly("Output", false);

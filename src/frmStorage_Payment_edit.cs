@@ -160,29 +160,34 @@ namespace CalriRix
                     int nRet = -1;
                 ctsTools.my_odbc itran = new ctsTools.my_odbc(pmSys.conn_crm);
                    
-                // Only types 0, 3 and 8 touch the stock-in table, matched by BATCH_NUM equal to
-                // the order's CASEID; the update runs only when my_odbc_find returns a positive
-                // count.
+                // Only types 0, 3 and 8 touch the stock-in table: a purchase by BATCH_NUM equal to
+                // its CASEID, a return or delivery-failure credit by the stock-in rows whose
+                // CONTRACT_ID is the order (their BATCH_NUM is new); the update runs only when
+                // my_odbc_find returns a positive count.
                 if (myFld.get_item_value("TYPE") == "0" || myFld.get_item_value("TYPE") == "3" || myFld.get_item_value("TYPE") == "8")//0-进货,3-退货
                 {
 
                         htUpdate.Add("IFPASS", "1");
+                        string strKey = myFld.get_item_value("TYPE") == "0" ? "BATCH_NUM" : "CONTRACT_ID";
                    
-                        nRet = itran.my_odbc_find("CRM_PRODUCT_STORAGE_INCOME", "BATCH_NUM='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                        nRet = itran.my_odbc_find("CRM_PRODUCT_STORAGE_INCOME", strKey + "='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                         if (nRet > 0)
                         {
-                            itran.my_odbc_update("CRM_PRODUCT_STORAGE_INCOME", htUpdate, "BATCH_NUM='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                            itran.my_odbc_update("CRM_PRODUCT_STORAGE_INCOME", htUpdate, strKey + "='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                         }
 
                 }
                 else if (myFld.get_item_value("TYPE") == "2")//2-销售
                 {
-                    // Self pickup (DELIVERTYPE 1) sets stock-out STATUS 3 by FLOW_ID = CASEID and
-                    // the case to nDistrib without looking up CRM_CASE2 first.
+                    // Self pickup (DELIVERTYPE 1) sets stock-out STATUS 3 for each listed FLOW_ID
+                    // and the case to nDistrib without looking up CRM_CASE2 first.
                     if (myFld.get_item_value("DELIVERTYPE") == "1")//1自提
                     {
                         htUpdate.Add("STATUS", "3");
-                        itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                        for (int i = 0; i < dgvList.RowCount; i++)
+                        {
+                            itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(mydg.get_cell(i, "FLOW_ID")) + "'");
+                        }
                         htUpdate.Clear();
                         htUpdate.Add("STATUS", e_Status_case.nDistrib);
                         itran.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
@@ -236,11 +241,12 @@ namespace CalriRix
                 }
                 else if (myFld.get_item_value("TYPE") == "5" || myFld.get_item_value("TYPE") == "6" || myFld.get_item_value("TYPE") == "7")//5-内部领用,6-入库返厂处理
                 {
+                    // Each unit of a stock-out is listed with its own FLOW_ID; the CASEID is only
+                    // the first unit's.
                     htUpdate.Add("STATUS", "3");
-                    nRet = itran.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "FLOW_ID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
-                    if (nRet > 0)
+                    for (int i = 0; i < dgvList.RowCount; i++)
                     {
-                        itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                        itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(mydg.get_cell(i, "FLOW_ID")) + "'");
                     }
                 }
                 else if (myFld.get_item_value("TYPE") == "4")//4-完成
