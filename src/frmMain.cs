@@ -93,8 +93,7 @@ namespace CalriRix
 			this.toolCall.Name = "toolCall";
 			this.lblCaller.Text = "来电号码";
 			this.txtCaller.Name = "txtCaller";
-			this.txtCaller.AutoSize = false;
-			this.txtCaller.Size = new System.Drawing.Size(150, 25);
+			this.txtCaller.TextBox.MinimumSize = new System.Drawing.Size(150, 0);
 			this.txtCaller.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.btnCallIn.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
 			this.btnCallIn.Name = "btnCallIn";

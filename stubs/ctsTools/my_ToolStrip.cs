@@ -33,8 +33,9 @@ namespace ctsTools
 			ToolStripItem item;
 			if (type == 1)
 			{
-				ToolStripTextBox txt = new ToolStripTextBox { AutoSize = false, BorderStyle = BorderStyle.FixedSingle };
-				txt.Size = new Size(width * 7 + 8, txt.Height);
+				//Mono 的工具栏排列不理会文本框的 Size, 只理会其中文本框的最小宽度
+				ToolStripTextBox txt = new ToolStripTextBox { BorderStyle = BorderStyle.FixedSingle };
+				txt.TextBox.MinimumSize = new Size(width * 7 + 8, 0);
 				item = txt;
 			}
 			else if (type == 4)
