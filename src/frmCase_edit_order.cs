@@ -38,6 +38,7 @@ namespace CalriRix
             string strTableKey = ctsTools.Functions.ht_Get_strValue("CASETYPE", htTask);
             pType = ctsTools.Functions.atoi(strTableKey);
             fun_CRM.Select_CaseTable(pType, ref pTableName_Case, ref strTableKey);
+            pStatus = e_Status_case.nCallBack;      //回访: 挂起时计回访次数和期限
         }
         public frmCase_edit_order(string strCaller)
         {
