@@ -202,7 +202,7 @@ namespace CalriRix
                             // is used when the field is absent.
                             n = Functions.atoi(myFld.get_item_text("STATUS"));
                         }
-                        fun_Main.tabBody_AddForm(this, "原始订单-" + strCaseid, Functions.newForm(e_DllName.TV_Shoping, "CalriRix.frmCase_edit_order", strCaseid, n, e_Status_case.nSigned));
+                        fun_Main.tabBody_AddForm(this, "原始订单-" + strCaseid, Functions.newForm(e_DllName.TV_Shoping, "CalriRix.frmCase_edit_order", strCaseid, pType, n));
                     }
                     return;
                 }
