@@ -172,10 +172,10 @@ namespace CalriRix
             DataTable dt = new DataTable();
             using (OdbcConnection conn = new OdbcConnection(pmSys.conn_crm))
             {
-                OdbcDataAdapter da = new OdbcDataAdapter(strSql, conn);
+                OdbcCommand cmd = new OdbcCommand(strSql, conn);
                 foreach (object v in values)
-                    da.SelectCommand.Parameters.AddWithValue("@p" + da.SelectCommand.Parameters.Count, v);
-                da.Fill(dt);
+                    cmd.Parameters.Add(my_odbc.my_odbc_param(v));
+                my_odbc.my_odbc_fill(cmd, dt);
             }
             return dt;
         }
@@ -186,7 +186,7 @@ namespace CalriRix
             {
                 OdbcCommand cmd = new OdbcCommand(strSql, conn);
                 foreach (object v in values)
-                    cmd.Parameters.AddWithValue("@p" + cmd.Parameters.Count, v);
+                    cmd.Parameters.Add(my_odbc.my_odbc_param(v));
                 conn.Open();
                 return cmd.ExecuteNonQuery();
             }

@@ -60,14 +60,14 @@ namespace CalriRix
             DataTable dt = new DataTable();
             using (OdbcConnection conn = new OdbcConnection(pmSys.conn_crm))
             {
-                OdbcDataAdapter da = new OdbcDataAdapter("SELECT ADDRESS,ZIP FROM CRM_CASE2" + strWhere
+                OdbcCommand cmd = new OdbcCommand("SELECT ADDRESS,ZIP FROM CRM_CASE2" + strWhere
                     + " UNION SELECT ADDRESS,ZIP FROM CRM_PRODUCT_DELIVER" + strWhere, conn);
                 for (int i = 0; i < 2; i++)
                 {
-                    da.SelectCommand.Parameters.AddWithValue("@TEL" + i, pTel.Trim());
-                    da.SelectCommand.Parameters.AddWithValue("@ZIP" + i, pZip.Trim());
+                    cmd.Parameters.Add(my_odbc.my_odbc_param(pTel.Trim()));
+                    cmd.Parameters.Add(my_odbc.my_odbc_param(pZip.Trim()));
                 }
-                da.Fill(dt);
+                my_odbc.my_odbc_fill(cmd, dt);
             }
             mydg.refresh(dt);
         }

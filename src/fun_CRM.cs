@@ -231,13 +231,11 @@ namespace CalriRix
 		internal static DataTable odbc_select(string strTableName, string strSql, params object[] values)
 		{
 			using (OdbcConnection conn = new OdbcConnection(pmSys.conn_crm))
-			using (OdbcDataAdapter da = new OdbcDataAdapter(strSql, conn))
+			using (OdbcCommand cmd = new OdbcCommand(strSql, conn))
 			{
 				foreach (object v in values)
-					da.SelectCommand.Parameters.AddWithValue("?", v);
-				DataTable dt = new DataTable(strTableName);
-				da.Fill(dt);
-				return dt;
+					cmd.Parameters.Add(ctsTools.my_odbc.my_odbc_param(v));
+				return ctsTools.my_odbc.my_odbc_fill(cmd, new DataTable(strTableName));
 			}
 		}
 
@@ -248,7 +246,7 @@ namespace CalriRix
 			using (OdbcCommand cmd = new OdbcCommand(strSql, conn))
 			{
 				foreach (object v in values)
-					cmd.Parameters.AddWithValue("?", v);
+					cmd.Parameters.Add(ctsTools.my_odbc.my_odbc_param(v));
 				conn.Open();
 				return cmd.ExecuteNonQuery();
 			}

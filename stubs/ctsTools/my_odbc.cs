@@ -7,6 +7,8 @@ using System.Collections;
 using System.Data;
 using System.Data.Odbc;
 using System.Globalization;
+using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace ctsTools
@@ -229,10 +231,8 @@ namespace ctsTools
 			{
 				using (OdbcCommand cmd = new OdbcCommand(strSql, conn))
 				{
-					foreach (object v in values) cmd.Parameters.Add(new OdbcParameter("", v));
-					DataTable dt = new DataTable();
-					using (OdbcDataAdapter da = new OdbcDataAdapter(cmd)) da.Fill(dt);
-					return dt;
+					foreach (object v in values) cmd.Parameters.Add(my_odbc_param(v));
+					return my_odbc_fill(cmd, new DataTable());
 				}
 			}
 			catch (Exception e)
@@ -251,7 +251,7 @@ namespace ctsTools
 			{
 				using (OdbcCommand cmd = new OdbcCommand(strSql, conn))
 				{
-					foreach (object v in values) cmd.Parameters.Add(new OdbcParameter("", v));
+					foreach (object v in values) cmd.Parameters.Add(my_odbc_param(v));
 					return cmd.ExecuteNonQuery();
 				}
 			}
@@ -260,6 +260,48 @@ namespace ctsTools
 				report(e, strSql);
 				return -1;
 			}
+		}
+
+		//MariaDB Connector/ODBC 3.1.15 用 libmariadb 的 utf16le 数 SQL_C_WCHAR 文字的长度,看的是每个字的低字节:
+		//低字节为 D8-DB 的字(盘 U+76D8、付 U+4ED8、进 U+8FDB 等)算作四字节的代理对,
+		//每有一个,写入的参数尾部多一个字(\0 或缓冲区后的内存),读出的值尾部少一个字.
+		//所以文字不走 UTF-16: 参数以 UTF-8 字节传(服务器仍按连接的字符集和排序规则比较),结果中的文字以字节读出按 UTF-8 解开
+		public static OdbcParameter my_odbc_param(object v)
+		{
+			return new OdbcParameter("", v is string ? Encoding.UTF8.GetBytes((string)v) : v);
+		}
+
+		//执行查询,结果加入 dt(同 OdbcDataAdapter.Fill: 重名字段加序号,行为未改动状态),返回 dt
+		public static DataTable my_odbc_fill(OdbcCommand cmd, DataTable dt)
+		{
+			if (cmd.Connection.State != ConnectionState.Open) cmd.Connection.Open();
+			using (OdbcDataReader r = cmd.ExecuteReader(CommandBehavior.SequentialAccess))
+			{
+				for (int i = 0; i < r.FieldCount; i++)
+				{
+					string name = r.GetName(i);
+					for (int n = 1; dt.Columns.Contains(name); n++) name = r.GetName(i) + n;
+					dt.Columns.Add(name, r.GetFieldType(i));
+				}
+				byte[] buf = new byte[8192];
+				while (r.Read())
+				{
+					object[] row = new object[r.FieldCount];
+					for (int i = 0; i < r.FieldCount; i++)
+					{
+						if (r.GetFieldType(i) != typeof(string) || r.IsDBNull(i))
+						{
+							row[i] = r.GetValue(i);
+							continue;
+						}
+						MemoryStream ms = new MemoryStream();
+						for (long n, off = 0; (n = r.GetBytes(i, off, buf, 0, buf.Length)) > 0; off += n) ms.Write(buf, 0, (int)n);
+						row[i] = Encoding.UTF8.GetString(ms.ToArray());
+					}
+					dt.LoadDataRow(row, true);
+				}
+			}
+			return dt;
 		}
 
 		private int write(string strTable, Hashtable ht, string strWhere, bool bInsert)

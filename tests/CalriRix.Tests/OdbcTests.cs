@@ -72,6 +72,20 @@ namespace CalriRix.Tests
         }
 
         [Fact]
+        public void TextWhoseCodesEndInD8ToDBIsWrittenReadAndFoundWhole()
+        {
+            // 盘 U+76D8, 付 U+4ED8, 进 U+8FDB: the driver counts UTF-16 text by the low byte of each code
+            Assert.Equal(1, db.my_odbc_addnew("CRM_PRODUCT_PAYMENT", new Hashtable { { "CASEID", "T_ODBC_盘" }, { "UNAME", "付款进货" } }));
+            Assert.Equal(1, db.my_odbc_update("CRM_PRODUCT_PAYMENT", new Hashtable { { "MEMO", "盘点a" } }, "CASEID='T_ODBC_盘'"));
+            Assert.Equal(1, db.my_odbc_find("CRM_PRODUCT_PAYMENT", "CASEID='t_odbc_盘' AND UNAME='付款进货' AND MEMO='盘点A'"));
+            string uname = "", memo = "";
+            db.my_odbc_result("UNAME", ref uname);
+            db.my_odbc_result("MEMO", ref memo);
+            Assert.Equal("付款进货|盘点a", uname + "|" + memo);
+            Assert.Single(Ui.Sql("SELECT * FROM CRM_PRODUCT_PAYMENT WHERE CASEID=? AND UNAME=?", "t_odbc_盘", "付款进货").Rows);
+        }
+
+        [Fact]
         public void SqlServerWritingsRunAndTheObjectReconnects()
         {
             Assert.Equal(1, db.my_odbc_find("SELECT TOP 1 * FROM CTS_OPIDK ORDER BY GHID DESC"));

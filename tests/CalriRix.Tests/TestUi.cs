@@ -20,10 +20,8 @@ namespace CalriRix.Tests
             using (var cmd = new OdbcCommand(sql, conn))
             {
                 conn.Open();
-                foreach (object a in args) cmd.Parameters.AddWithValue("?", a);
-                var dt = new DataTable();
-                new OdbcDataAdapter(cmd).Fill(dt);
-                return dt;
+                foreach (object a in args) cmd.Parameters.Add(ctsTools.my_odbc.my_odbc_param(a));
+                return ctsTools.my_odbc.my_odbc_fill(cmd, new DataTable());
             }
         }
 
