@@ -85,7 +85,8 @@ namespace CalriRix.Tests
             });
         }
 
-        static string Value(string sql, params object[] args) { return Sql(sql, args).Rows[0][0].ToString(); }
+        // the first column of the rows, joined by commas
+        static string Col(string sql) { return string.Join(",", Sql(sql).Rows.Cast<DataRow>().Select(r => r[0])); }
         static DataGridView Grid(Control f, string name) { return (DataGridView)Find(f, c => c.Name == name); }
         static string[] Ids(DataGridView g) { return g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["CASEID"].Value.ToString()).Where(s => s.StartsWith("T13")).ToArray(); }
         static void Select(DataGridView g, string col, string value) { g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells[col].Value.ToString() == value).Cells[col]; Pump(); }
@@ -178,7 +179,7 @@ namespace CalriRix.Tests
                 Field(edit, "联系电话").Text = "";
                 Reply("电话号码不能为空！", DialogResult.OK);
                 Click(edit, "Save");
-                Assert.Equal("01062345678", Value("SELECT TEL FROM CRM_CASE2 WHERE CASEID='T13_R1'"));
+                Assert.Equal("01062345678", Col("SELECT TEL FROM CRM_CASE2 WHERE CASEID='T13_R1'"));
                 Field(edit, "联系电话").Text = "13912345670";
                 Field(edit, "订单名称").Text = "电饭煲订单(改)";
                 Click(edit, "Save");
@@ -223,11 +224,9 @@ namespace CalriRix.Tests
             using (var host = OpenReview())
             {
                 Click(Review(host, "T13_R1"), "Past");
-                Assert.Equal("11", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R1'"));
-                Assert.Equal("2", Value("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_R1' AND STATUS=1"));
-                var pay = Sql("SELECT FLOW_ID,PRICE_TOTAL FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T13_R1' AND TYPE=2 ORDER BY FLOW_ID");
-                Assert.Equal(new[] { "T13_R1_1", "T13_R1_2" }, pay.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
-                Assert.Equal(300m, pay.Rows[1][1]);
+                Assert.Equal("11", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R1'"));
+                Assert.Equal("2", Col("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_R1' AND STATUS=1"));
+                Assert.Equal("199.00,300.00", Col("SELECT PRICE_TOTAL FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T13_R1' AND TYPE=2 ORDER BY FLOW_ID"));
                 Assert.Null(Tab(host, "订单-T13_R1"));
                 Assert.DoesNotContain("T13_R1", Ids(List(host)));
             }
@@ -244,7 +243,7 @@ namespace CalriRix.Tests
                 var original = Tab(host, "原始订单-T13_R4");
                 Assert.IsType<frmCase_edit_order>(original);
                 Assert.Equal("T13_R4", Field(original, "订单编号").Text);		// the form of an order type, in view mode
-                Assert.Equal("10", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R4'"));
+                Assert.Equal("10", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R4'"));
             }
         }
 
@@ -260,7 +259,7 @@ namespace CalriRix.Tests
                 Assert.Equal(21, row[0]);
                 Assert.Equal(1, row[1]);
                 Assert.Equal(row[2], row[3]);
-                Assert.Equal("0", Value("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T13_R2'"));
+                Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T13_R2'"));
                 Assert.Null(Tab(host, "订单-T13_R2"));
             }
         }
@@ -272,21 +271,21 @@ namespace CalriRix.Tests
             {
                 Reply("挂起吗", DialogResult.Cancel);
                 Click(Review(host, "T13_R2"), "Hold");
-                Assert.Equal("0", Value("SELECT CALLB_CNT FROM CRM_CASE2 WHERE CASEID='T13_R2'"));
+                Assert.Equal("0", Col("SELECT CALLB_CNT FROM CRM_CASE2 WHERE CASEID='T13_R2'"));
                 Assert.Null(Tab(host, "订单-T13_R2"));		// closed all the same
 
                 Sql("UPDATE CRM_CASE2 SET CALLB_CNT=3 WHERE CASEID='T13_R2'");
                 Reply("回访次数超过设定值，自动进入‘未成单’状态", DialogResult.OK);
                 Reply("挂起吗", DialogResult.OK);
                 Click(Review(host, "T13_R2"), "Hold");
-                Assert.Equal("20", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R2'"));
+                Assert.Equal("20", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R2'"));
 
                 Sql("UPDATE CRM_CASE2 SET STATUS=21,CALLB_CNT=1,FIRST_DATE=? WHERE CASEID='T13_R2'", DateTime.Now.AddDays(-6).ToString());
                 Click(Tab(host, "订单审核"), "Query_all");
                 Reply("回访超过设定期限，自动进入‘未成单’状态", DialogResult.OK);
                 Reply("挂起吗", DialogResult.OK);
                 Click(Review(host, "T13_R2"), "Hold");
-                Assert.Equal("20", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R2'"));
+                Assert.Equal("20", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R2'"));
                 Assert.Equal(5, said.Count);
             }
         }
@@ -299,12 +298,12 @@ namespace CalriRix.Tests
                 var edit = Review(host, "T13_R3");
                 Reply("确认要放弃该订单吗？", DialogResult.Cancel);
                 Click(edit, "Cancel");
-                Assert.Equal("10", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R3'"));
+                Assert.Equal("10", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R3'"));
                 Assert.NotNull(Tab(host, "订单-T13_R3"));
                 Reply("确认要放弃该订单吗？", DialogResult.OK);
                 Click(edit, "Cancel");
-                Assert.Equal("20", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R3'"));
-                Assert.Equal("0", Value("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_R3'"));
+                Assert.Equal("20", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_R3'"));
+                Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_R3'"));
                 Assert.Null(Tab(host, "订单-T13_R3"));
             }
         }
@@ -425,7 +424,7 @@ namespace CalriRix.Tests
                 Select(Grid(frm, "dgUnAssign"), "CASEID", "T13_A1");
                 Click(frm, "Assign");
                 Assert.Equal(new object[] { 15, "T13" }, Sql("SELECT STATUS,GHID_SEND FROM CRM_CASE2 WHERE CASEID='T13_A1'").Rows[0].ItemArray);
-                Assert.Equal("2", Value("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_A1' AND STATUS=3 AND GHID_SEND='T13'"));
+                Assert.Equal("2", Col("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_A1' AND STATUS=3 AND GHID_SEND='T13'"));
                 var deliver = Sql("SELECT PRODUCT_NAME,PERSON,TEL,ADDRESS,GHID_DELIVER,IFPRINT,STATUS FROM CRM_PRODUCT_DELIVER WHERE CASEID='T13_A1' AND GHID_SEND='T13' ORDER BY FLOW_ID");
                 Assert.Equal(new object[] { "豆浆机", "张三收", "01062345678", "北京市海淀区中关村大街1号", pmAgent.uid, 0, 3 }, deliver.Rows[1].ItemArray);
                 var assigned = Grid(frm, "dgAssign");
@@ -436,7 +435,7 @@ namespace CalriRix.Tests
                 Select(Grid(frm, "dgUnAssign"), "CASEID", "T13_A3");		// no items: back to review
                 Reply("注意：订单<T13_A3>没有产品出库清单，需要重新审核吗？", DialogResult.OK);
                 Click(frm, "Assign");
-                Assert.Equal("21", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_A3'"));
+                Assert.Equal("21", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_A3'"));
             }
         }
 
@@ -451,12 +450,12 @@ namespace CalriRix.Tests
                 Reply("T13_A3", DialogResult.Cancel);
                 Click(frm, "Assign_All");
                 Assert.Equal(new[] { "T13_A3" }, Ids(Grid(frm, "dgUnAssign")));
-                Assert.Equal("3", Value("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER WHERE CASEID LIKE 'T13_A%' AND STATUS=3"));
+                Assert.Equal("3", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER WHERE CASEID LIKE 'T13_A%' AND STATUS=3"));
                 Reply("是否将分拣给<十三快递>订单全部取消？", DialogResult.OK);
                 Click(frm, "Remove_All_Assign");
                 Assert.Equal(0, Grid(frm, "dgAssign").RowCount);
-                Assert.Equal("0", Value("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER WHERE CASEID LIKE 'T13_A%'"));
-                Assert.Equal("2", Value("SELECT COUNT(*) FROM CRM_CASE2 WHERE CASEID IN ('T13_A1','T13_A2') AND STATUS=12 AND GHID_SEND=''"));
+                Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER WHERE CASEID LIKE 'T13_A%'"));
+                Assert.Equal("2", Col("SELECT COUNT(*) FROM CRM_CASE2 WHERE CASEID IN ('T13_A1','T13_A2') AND STATUS=12 AND GHID_SEND=''"));
 
                 Grid(frm, "dgD_Dept").CurrentCell = null;
                 Reply("请从右列表中选择配送部门", DialogResult.OK);
@@ -479,9 +478,9 @@ namespace CalriRix.Tests
                 Assert.Equal(1, Grid(frm, "dgAssign").RowCount);
                 Reply("是否要取消已分拣的订单？", DialogResult.OK);
                 Click(frm, "Remove_Assign");
-                Assert.Equal(new object[] { 12, "" }, Sql("SELECT STATUS,GHID_SEND FROM CRM_CASE2 WHERE CASEID='T13_A2'").Rows[0].ItemArray);
-                Assert.Equal(new object[] { 2, "" }, Sql("SELECT STATUS,GHID_SEND FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_A2'").Rows[0].ItemArray);
-                Assert.Equal("0", Value("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER WHERE CASEID='T13_A2'"));
+                Assert.Equal("12", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_A2' AND GHID_SEND=''"));
+                Assert.Equal("2", Col("SELECT STATUS FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_A2' AND GHID_SEND=''"));
+                Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER WHERE CASEID='T13_A2'"));
                 Assert.Contains("T13_A2", Ids(Grid(frm, "dgUnAssign")));
             }
         }
@@ -523,15 +522,14 @@ namespace CalriRix.Tests
                 Assert.Empty(Ids(Grid(frm, "dgvCase")));
                 Assert.Empty(Ids(Grid(frm, "dgvReturnEc")));
             }
-            var cases = Sql("SELECT CASEID,STATUS,EC_NUM FROM CRM_CASE2 WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID").Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray));
-            Assert.Equal(new[] { "T13_E1,18,EC0001", "T13_E2,29,EC0002", "T13_E3,30,EC0003" }, cases);
-            Func<string, string> items = table => string.Join(",", Sql("SELECT STATUS FROM " + table + " WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID").Rows.Cast<DataRow>().Select(r => r[0]));
-            Assert.Equal("7,5,8", items("CRM_PRODUCT_STORAGE_OUTCOME"));
-            Assert.Equal("7,5,8", items("CRM_PRODUCT_DELIVER"));
-            Assert.Equal("4,3,8", string.Join(",", Sql("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID").Rows.Cast<DataRow>().Select(r => r[0])));
-            Assert.Equal("2,3", string.Join(",", Sql("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID LIKE 'T13_E%' ORDER BY CONTRACT_ID").Rows.Cast<DataRow>().Select(r => r[0])));
-            Assert.Equal("380.00,200.00", string.Join(",", Sql("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID LIKE 'T13%' ORDER BY USERID").Rows.Cast<DataRow>().Select(r => r[0])));
-            Assert.Equal("1,1,1,2", string.Join(",", Sql("SELECT STATUS FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' ORDER BY CASEID").Rows.Cast<DataRow>().Select(r => r[0])));
+            Assert.Equal("18,29,30", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID"));
+            Assert.Equal("EC0001,EC0002,EC0003", Col("SELECT EC_NUM FROM CRM_CASE2 WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID"));
+            Assert.Equal("7,5,8", Col("SELECT STATUS FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID"));
+            Assert.Equal("7,5,8", Col("SELECT STATUS FROM CRM_PRODUCT_DELIVER WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID"));
+            Assert.Equal("4,3,8", Col("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID"));
+            Assert.Equal("2,3", Col("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID LIKE 'T13_E%' ORDER BY CONTRACT_ID"));
+            Assert.Equal("380.00,200.00", Col("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID LIKE 'T13%' ORDER BY USERID"));
+            Assert.Equal("1,1,1,2", Col("SELECT STATUS FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' ORDER BY CASEID"));
         }
 
         [Fact]
@@ -540,8 +538,8 @@ namespace CalriRix.Tests
             Sql("UPDATE CRM_CASE2 SET STATUS=18 WHERE CASEID='T13_E1'");		// the first row listed
             using (var frm = OpenEc())
                 Click(frm, "Update_ec");
-            Assert.Equal("16", Value("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_E2'"));
-            Assert.Equal("0", Value("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' AND STATUS<>0"));
+            Assert.Equal("16", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_E2'"));
+            Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' AND STATUS<>0"));
         }
 
         [Fact]
@@ -561,7 +559,7 @@ namespace CalriRix.Tests
                 Click(frm, "Refresh_Success");
                 Reply("确实要删除所有记录吗？", DialogResult.OK);
                 Click(frm, "Delete_All");
-                Assert.Equal("0", Value("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%'"));
+                Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%'"));
                 Assert.Equal(3, said.Count);
             }
         }
@@ -581,7 +579,7 @@ namespace CalriRix.Tests
                 Click(frm, "Input_ec");
                 Assert.Single(said);
                 Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is frmTranExcelToSql);
-                Assert.Equal("4", Value("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%'"));
+                Assert.Equal("4", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%'"));
             }
         }
     }
