@@ -421,7 +421,7 @@ namespace CalriRix
         {
             string sTemp_Id = "";
 
-            int ii, jj;
+            int ii;
 
             Hashtable ht_group = new Hashtable();
             string[] sGoodIDList;
@@ -432,51 +432,11 @@ namespace CalriRix
             {
 
                 ht_group = new Hashtable();
-                // Each cart entry is stored as "id-name-count", so it normally splits into three
-                // parts, not five. Entries with fewer than five parts end the whole save at this
-                // point, before any detail row is written and before the stale-detail DELETE below
-                // runs.
+                // Each cart entry is "id-name-count"; the name may hold '-' itself, so the id is
+                // the first part, the count the last and the name everything between.
                 sWorkList = lstCart.Items[ii].ToString().Split('-');
-                sGoodIDList = new string[5];
-                if (sWorkList.Length < 5) return;
-
-                // When there are more than five parts, they are rebuilt from the end. Slots 4, 3
-                // and 2 take the last three parts. Every part after the first goes into slot 1,
-                // which is prepended with '-' each time. The first part goes into slot 0. Example:
-                // "7-A-B-C-D-2" gives slot 0 "7", slot 1 "A-B-C", slot 2 "D" and slot 3 "2".
-                if (sWorkList.Length > 5) //有些品牌多余一个“-”
-                {
-                    jj = 1;
-                    for (int kk = sWorkList.Length - 1; kk >= 0; kk--)
-                    {
-                        if (5 - jj > 1)
-                        {
-                            sGoodIDList[5 - jj] = sWorkList[kk];
-                            jj = jj + 1;
-                        }
-                        else if (5 - jj == 1 && kk >= 1)
-                        {
-                            if (sGoodIDList[1] == null)
-                            {
-                                sGoodIDList[1] = sWorkList[kk];
-                            }
-                            else
-                            {
-                                sGoodIDList[1] = sWorkList[kk] + "-" + sGoodIDList[1];
-                            }
-                        }
-                        else if (kk == 0)//句子的最前面
-                        {
-                            sGoodIDList[0] = sWorkList[0];
-                        }
-                    }
-                }
-                else if (sWorkList.Length == 5)
-                {
-                    // With exactly five parts, slot 0 is read as the product id, slot 1 as the
-                    // name and slot 2 as the count.
-                    sGoodIDList = sWorkList;
-                }
+                if (sWorkList.Length < 3) return;
+                sGoodIDList = new string[] { sWorkList[0], string.Join("-", sWorkList, 1, sWorkList.Length - 2), sWorkList[sWorkList.Length - 1] };
 
                 //检验套餐中的产品是否真的存在
                 myDb = new my_odbc(pmSys.conn_crm);

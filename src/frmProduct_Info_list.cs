@@ -185,7 +185,7 @@ namespace CalriRix
 					{"产品全称","PRODUCT_NAME","varchar"},
 					{"产品简称","PRODUCT_SNAME","varchar"},
 					{"拼音助记码","PYM","varchar"},
-					{"供应商","PROVIDER","varchar"},
+					{"供应商","PROVIDER_ID","varchar"},
 					{"产品级别","LEVELS","int"},
 					{"保质期","VALIDITY_DAYS","int"}
 				};

@@ -73,7 +73,6 @@ CREATE TABLE IF NOT EXISTS CRM_PRODUCT_INFO (		-- no identity column: the row is
   PRODUCT_SNAME  VARCHAR(100)  NULL,
   PYM            VARCHAR(50)   NULL,
   PROVIDER_ID    VARCHAR(20)   NULL,
-  PROVIDER       VARCHAR(100)  NULL,			-- search column only
   PRODUCT_CLASS  INT           NULL,
   PRICE          DECIMAL(18,2) NULL,
   PRICE_MEM      DECIMAL(18,2) NULL,
