@@ -17,5 +17,7 @@ GRANT ALL ON crm.* TO 'crm'@'localhost';
 GRANT ALL ON crm.* TO 'crm'@'127.0.0.1';
 SQL
 mysql --default-character-set=utf8mb4 crm < "$here/crm.sql"
+# Mono's file dialogs fall back to ~/Desktop when the folder they last used is gone
+mkdir -p "$HOME/Desktop"
 # the printer (CUPS with the cups-pdf queue)
 bash "$here/printer.sh"
