@@ -2,10 +2,8 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
-using ctsTools;
 using NPOI.HSSF.UserModel;
 using Xunit;
 using static CalriRix.Tests.Ui;
@@ -24,7 +22,7 @@ namespace CalriRix.Tests
         {
             Program.LoadSettings();
             Dispose();
-            house = Convert.ToInt32(Sql("SELECT MAX(FLD_INDEX)+1 FROM CRM_DIRECT_COMMON WHERE FLD_NAME='STORE_HOUSE'").Rows[0][0]);
+            house = Convert.ToInt32(Scalar("SELECT MAX(FLD_INDEX)+1 FROM CRM_DIRECT_COMMON WHERE FLD_NAME='STORE_HOUSE'"));
             Sql("INSERT INTO CRM_DIRECT_COMMON (FLD_NAME,FLD_INDEX,FLD_VALUE) VALUES ('STORE_HOUSE',?,?)", house, House);
             Sql("INSERT INTO CRM_PRODUCT_INFO (PRODUCT_ID,PRODUCT_CODE,PRODUCT_NAME,PRODUCT_CLASS) VALUES (91201,'T12-01','T12产品甲',1),(91202,'T12-02','T12产品乙',2)");
             // Stock-take: yesterday's report counted 10 of batch T12B1; since then 4 of T12B2 came in and 3 of T12B1 went out.
@@ -73,17 +71,9 @@ namespace CalriRix.Tests
         static string Said(Action act)
         {
             string text = null;
-            Answer(f => { text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); f.DialogResult = DialogResult.OK; return true; });
+            Answer(f => { text = BoxText(f); f.DialogResult = DialogResult.OK; return true; });
             act();
             return text;
-        }
-
-        static ComboBox Combo(Form f, string name) { return ((ToolStripComboBox)Button(f, name)).ComboBox; }
-
-        static void Link(DataGridView dg, string col, int row)
-        {
-            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dg, new object[] { new DataGridViewCellEventArgs(dg.Columns[col].Index, row) });
-            Pump();
         }
 
         /* ---------------------------------------------------------------- stock-take */
@@ -93,9 +83,7 @@ namespace CalriRix.Tests
             host.Show();
             Pump();
             var list = (frmStorage_Invent_list)host.tabBody_subForm("frmStorage_Invent_list");
-            var cbo = Combo(list, "Select_Storage_ID");
-            cbo.SelectedIndex = cbo.FindStringExact(House);
-            Pump();
+            Pick(Combo(list, "Select_Storage_ID"), House);
             return list;
         }
 
@@ -120,13 +108,7 @@ namespace CalriRix.Tests
             Assert.Equal(1, Sql("SELECT * FROM CRM_PRODUCT_STORAGE_RLIST WHERE REPORT_NAME=?", "CRM_PRODUCT_STORAGE_REPORT_" + house + "_" + today).Rows.Count);
 
             string file = Path.Combine(Path.GetTempPath(), "t12_report.xls");
-            Answer(f =>
-            {
-                var name = Find(f, c => c is ComboBox && c.Text.EndsWith(".xls"));
-                if (name == null) return false;
-                name.Text = file;
-                return Press(f, "Save");
-            });
+            AnswerSave(file);
             Click(list, "Output");
             HSSFWorkbook book;
             using (var fs = File.OpenRead(file)) book = new HSSFWorkbook(fs);
@@ -153,7 +135,7 @@ namespace CalriRix.Tests
             Assert.True(Button(list, "Output").Enabled);
             Link(list.mydg.myDataGridView, "PRODUCT_NAME", 0);
             var line = host.tabBody_subForm("frmStorage_Check_edit");
-            var fld = (my_Field)typeof(frmStorage_Check_edit).GetField("myFld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(line);
+            var fld = Fld(line);
             Assert.Equal("T12B1", fld.get_item_text("BATCH_NUM"));
 
             Combo(list, "Select_Storage_ID").SelectedIndex = -1;
@@ -168,13 +150,13 @@ namespace CalriRix.Tests
             Click(list, "Start");
             Link(list.mydg.myDataGridView, "BATCH_NUM", Enumerable.Range(0, 2).Single(i => list.mydg.get_cell(i, "BATCH_NUM") == "T12B1"));
             var line = host.tabBody_subForm("frmStorage_Check_edit");
-            var fld = (my_Field)typeof(frmStorage_Check_edit).GetField("myFld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(line);
+            var fld = Fld(line);
             Assert.Equal("7", fld.get_item_text("STOCKNUM"));
             string report = "CRM_PRODUCT_STORAGE_REPORT_" + house + "_" + today;
 
             fld.get_item("REALSTOCKNUM").Text = "6件";
             Assert.Equal("实际库存量请输入数字！", Said(() => Click(line, "Save")));
-            Assert.Equal(DBNull.Value, Sql("SELECT REALSTOCKNUM FROM " + report + " WHERE BATCH_NUM='T12B1'").Rows[0][0]);
+            Assert.Equal(DBNull.Value, Scalar("SELECT REALSTOCKNUM FROM " + report + " WHERE BATCH_NUM='T12B1'"));
 
             fld.get_item("REALSTOCKNUM").Text = "6";
             fld.get_item("REALSTOCKMONEY").Text = "60";
@@ -185,7 +167,7 @@ namespace CalriRix.Tests
             Click(list, "ModifyStock");
             Assert.Equal("6", Line(list, "T12B1", "STOCKNUM"));
             Assert.Equal("4", Line(list, "T12B2", "STOCKNUM"));
-            Assert.Equal(7, Sql("SELECT COUNTS FROM CRM_PRODUCT_STORAGE WHERE FLOW_ID='T12S1'").Rows[0][0]);
+            Assert.Equal(7, Scalar("SELECT COUNTS FROM CRM_PRODUCT_STORAGE WHERE FLOW_ID='T12S1'"));
         }
 
         /* ---------------------------------------------------------------- finance confirmation */
@@ -219,10 +201,10 @@ namespace CalriRix.Tests
 
         static object[] Status(string table, params string[] flows)
         {
-            return flows.Select(f => Sql("SELECT STATUS FROM " + table + " WHERE FLOW_ID=?", f).Rows[0][0]).ToArray();
+            return flows.Select(f => Scalar("SELECT STATUS FROM " + table + " WHERE FLOW_ID=?", f)).ToArray();
         }
 
-        static object CaseStatus(string caseid) { return Sql("SELECT STATUS FROM CRM_CASE2 WHERE CASEID=?", caseid).Rows[0][0]; }
+        static object CaseStatus(string caseid) { return Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID=?", caseid); }
 
         [Fact]
         public void FinanceListMergesOrderLinesFiltersSearchesAndExports()
@@ -243,7 +225,7 @@ namespace CalriRix.Tests
 
             Answer(f =>
             {
-                var fld = (my_Field)typeof(frmSearch).GetField("myFld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                var fld = Fld(f);
                 fld.get_item("CASEID").Text = "T12";
                 fld.get_item_cbo("TYPE").SelectedIndex = 2;
                 Click(f, "Query");
@@ -261,7 +243,7 @@ namespace CalriRix.Tests
             Assert.Equal("财务确认列表.xls", asked);
             Answer(f => { Click(f, "Cancel"); return true; });
             Click(list, "Query");
-            Answer(f => { ((my_Field)typeof(frmSearch).GetField("myFld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).get_item("CASEID").Text = "T12无"; Click(f, "Query"); return true; });
+            Answer(f => { Fld(f).get_item("CASEID").Text = "T12无"; Click(f, "Query"); return true; });
             Click(list, "Query");
             Assert.Equal(0, dg.RowCount);
             Assert.Equal("请先生成输出内容！", Said(() => Click(list, "Output")));
@@ -271,7 +253,7 @@ namespace CalriRix.Tests
         public void ConfirmingAPurchaseApprovesItsBatchAndLocksTheRecord()
         {
             var list = Confirm("T12P");
-            Assert.Equal(1, Sql("SELECT IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T12P'").Rows[0][0]);
+            Assert.Equal(1, Scalar("SELECT IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T12P'"));
             Assert.Empty(Rows(list, "T12P"));
             Assert.NotEmpty(Rows(list, "T12A"));
 
@@ -312,7 +294,7 @@ namespace CalriRix.Tests
         public void ConfirmingAReturnCreditApprovesItsReturnStockIn()
         {
             Confirm("T12R");
-            Assert.Equal(1, Sql("SELECT IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T12X'").Rows[0][0]);
+            Assert.Equal(1, Scalar("SELECT IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T12X'"));
         }
 
         [Fact]

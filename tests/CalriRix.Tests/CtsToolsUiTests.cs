@@ -31,13 +31,7 @@ namespace CalriRix.Tests
 
         static ctsTools.Controls.TabControl Tabs(frmStorage host)
         {
-            return (ctsTools.Controls.TabControl)typeof(frmStorage).GetField("tabBody", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host);
-        }
-
-        static void Pick(ComboBox cbo, string text)
-        {
-            cbo.SelectedIndex = cbo.FindStringExact(text);
-            Pump();
+            return Member<ctsTools.Controls.TabControl>(host, "tabBody");
         }
 
         [Fact]
@@ -72,15 +66,13 @@ namespace CalriRix.Tests
                 new[] { "PAYWAY", "PURPOSE", "PRODUCT_ID", "PROVIDER_ID", "MONEY", "PROPERTY", "IFPASS", "ISPAY", "PRODUCT_CLASS" }.Select(c => row[c]).ToArray());
 
             // The list was refreshed by the save: the grid shows the text, get_cell the code.
-            var dg = (DataGridView)list.Controls.Find("dgOrder", true)[0];
+            var dg = Grid(list, "dgOrder");
             int r = Enumerable.Range(0, dg.RowCount).Single(i => list.mydg.get_cell(i, "Batch_Num") == batch);
             Assert.Equal("1", list.mydg.get_cell(r, "payway"));
             Assert.Equal("现结", dg.Rows[r].Cells["PAYWAY"].FormattedValue);
 
             // The batch link opens the saved order; saving it unchanged leaves the row as it was.
-            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dg, new object[] { new DataGridViewCellEventArgs(dg.Columns["BATCH_NUM"].Index, r) });
-            Pump();
+            Link(dg, "BATCH_NUM", r);
             Assert.Equal("采购记录明细" + batch, Tabs(host).SelectedTab.Title);
             var again = (frmStorage_order_edit)Tabs(host).SelectedTab.Control;
             Assert.Equal("现结", again.myFld.get_item_text("PAYWAY"));
@@ -100,14 +92,12 @@ namespace CalriRix.Tests
             host.Show();
             Pump();
             var list = (frmStorage_Payment_list)host.tabBody_subForm("frmStorage_Payment_list");
-            var dg = (DataGridView)list.Controls.Find("dgvStorage", true)[0];
+            var dg = Grid(list, "dgvStorage");
             int r = Enumerable.Range(0, dg.RowCount).Single(i => list.mydgStorage.get_cell(i, "CASEID") == "H2PAY1");
             Assert.Equal(System.Drawing.Color.Yellow, dg.Rows[r].DefaultCellStyle.BackColor);
             Assert.Equal("销售", dg.Rows[r].Cells["TYPE"].FormattedValue);
 
-            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dg, new object[] { new DataGridViewCellEventArgs(dg.Columns["CONTRACT_ID"].Index, r) });
-            Pump();
+            DoubleClick(dg, dg.Columns["CONTRACT_ID"].Index, r);
             var edit = (frmStorage_Payment_edit)Tabs(host).SelectedTab.Control;
             Assert.Equal("自提", edit.myFld.get_item_text("DELIVERTYPE"));
             Assert.Equal("1", edit.myFld.get_item_value("DELIVERTYPE"));

@@ -48,26 +48,13 @@ namespace CalriRix.Tests
             Directory.Delete(dir, true);
         }
 
-        // the save dialog: types the file name and presses 保存 (Mono's file dialog says "Save")
-        static void AnswerSave(string file)
-        {
-            Answer(f =>
-            {
-                var name = Find(f, c => c is ComboBox && c.Text.EndsWith(".xls"));
-                if (name == null) return false;
-                name.Text = file;
-                return Press(f, "Save");
-            });
-        }
-
         frmDeliver_Order_Assign OpenAssignWithTheCarrier()
         {
             var frm = new frmDeliver_Order_Assign();
             frm.Show();
             Application.DoEvents();
-            var dept = (DataGridView)Find(frm, c => c.Name == "dgD_Dept");
-            var row = dept.Rows.Cast<DataGridViewRow>().First(r => r.Cells["DEPT_ID"].Value.ToString() == "T_H4");
-            dept.CurrentCell = row.Cells["DEPT_NAME"];
+            var dept = Grid(frm, "dgD_Dept");
+            dept.CurrentCell = Row(dept, "DEPT_ID", "T_H4").Cells["DEPT_NAME"];
             Application.DoEvents();
             return frm;
         }
@@ -137,9 +124,9 @@ namespace CalriRix.Tests
                 Answer(f =>
                 {
                     if (!(f is frmTranExcelToSql)) return false;
-                    Find(f, c => c.Name == "txtFile").Text = file;
+                    Ctl(f, "txtFile").Text = file;
                     Answer(box => Press(box, "OK"));		// 数据导入完成！
-                    ((Button)Find(f, c => c.Name == "btnNext")).PerformClick();
+                    Ctl<Button>(f, "btnNext").PerformClick();
                     return true;
                 });
                 Button(frm, "Input_ec").PerformClick();

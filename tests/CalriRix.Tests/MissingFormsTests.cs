@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
 using ctsTools;
 using Xunit;
+using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
@@ -46,19 +46,8 @@ namespace CalriRix.Tests
         {
             forms.Add(f);
             f.Show();
-            Pump(40);
+            Pump(); Pump();
             return f;
-        }
-
-        static void Pump(int n = 20) { for (int i = 0; i < n; i += 20) Ui.Pump(); }
-
-        static void Click(Form f, string name) { Ui.Click(f, name); }
-
-        static DataGridView Grid(Form f) { return (DataGridView)Ui.Find(f, c => c is DataGridView); }
-
-        static T Member<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
         }
 
         // Answers the modal windows as they come up, one step each (a message box step: null, answered OK).
@@ -83,22 +72,13 @@ namespace CalriRix.Tests
         static void Choose(Form dlg, string col, string value, string button)
         {
             DataGridView dgv = Grid(dlg);
-            DataGridViewRow row = dgv.Rows.Cast<DataGridViewRow>().First(r => r.Cells[col].Value.ToString() == value);
-            dgv.CurrentCell = row.Cells[col];
+            dgv.CurrentCell = Row(dgv, col, value).Cells[col];
             Click(dlg, button);
         }
 
         static void DoubleClick(DataGridView dgv, string col, string value)
         {
-            DataGridViewRow row = dgv.Rows.Cast<DataGridViewRow>().First(r => r.Cells[col].Value.ToString() == value);
-            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns.Cast<DataGridViewColumn>().First(c => !(c is DataGridViewLinkColumn)).Index, row.Index) });
-            Pump();
-        }
-
-        static string[] Column(DataGridView dgv, string col)
-        {
-            return dgv.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[col].Value.ToString()).ToArray();
+            Ui.DoubleClick(dgv, dgv.Columns.Cast<DataGridViewColumn>().First(c => !(c is DataGridViewLinkColumn)).Index, Row(dgv, col, value).Index);
         }
 
         [Fact]
@@ -109,7 +89,7 @@ namespace CalriRix.Tests
             var list = (frmStorage_order_list)host.tabBody_subForm("frmStorage_order_list");
             Answer(dlg =>
             {
-                var fld = Member<my_Field>(dlg, "myFld");
+                var fld = Fld(dlg);
                 fld.get_item("CONTRACT_ID").Text = "O'B";
                 fld.get_item_cbo("PRODUCT_CLASS").SelectedIndex = fld.get_item_cbo("PRODUCT_CLASS").FindStringExact("数码产品");
                 Click(dlg, "Query");
@@ -131,14 +111,14 @@ namespace CalriRix.Tests
             Form list = host.tabBody_subForm("frmStorage_Outcome_list");
             Answer(dlg =>
             {
-                var fld = Member<my_Field>(dlg, "myFld");
+                var fld = Fld(dlg);
                 fld.set_item_text("SDATE", "2024-03-01");
                 fld.set_item_text("SDATE_END", "2024-03-05");
                 fld.get_item("PRODUCT_ID").Text = "1' OR '1'='1";
                 Click(dlg, "Query");
             }, null, dlg =>
             {
-                Member<my_Field>(dlg, "myFld").get_item("PRODUCT_ID").Text = "";
+                Fld(dlg).get_item("PRODUCT_ID").Text = "";
                 Click(dlg, "Query");
             });
             Click(list, "Query");
@@ -152,7 +132,7 @@ namespace CalriRix.Tests
             db.my_odbc_do("INSERT INTO CRM_PRODUCT_INFO (PRODUCT_ID,PRODUCT_CODE,PRODUCT_NAME,PRODUCT_CLASS) VALUES (990501,'T990501','测试产品甲',1)");
             var products = Open(new frmProduct_Info("0"));
             Click(products.tabBody_subForm("frmProduct_Info_list"), "AddNew");
-            var fld = Member<my_Field>(products.tabBody_subForm("frmProduct_Info_edit"), "myFld");
+            var fld = Fld(products.tabBody_subForm("frmProduct_Info_edit"));
             Answer(dlg => Choose(dlg, "PROVIDER_ID", "T_H5_P1", "Select"));
             fld.get_item_cbobtn("PROVIDER_ID").PerformClick();
             Pump();
@@ -161,7 +141,7 @@ namespace CalriRix.Tests
             // the stock-in product button carries only the caption 产品全称; cancel leaves the field
             var storage = Open(new frmStorage("1"));
             Click(storage.tabBody_subForm("frmStorage_income_list"), "AddNew");
-            fld = Member<my_Field>(storage.tabBody_subForm("frmStorage_income_edit"), "myFld");
+            fld = Fld(storage.tabBody_subForm("frmStorage_income_edit"));
             Answer(dlg => Click(dlg, "Cancel"));
             fld.get_item_cbobtn("PRODUCT_NAME").PerformClick();
             Pump();
@@ -179,7 +159,7 @@ namespace CalriRix.Tests
             db.my_odbc_do("INSERT INTO CRM_CASE2 (CASEID,TEL,ADDRESS,ZIP) VALUES ('T_H5_C1','" + Tel + "','北京市海淀区1号','100080')");
             db.my_odbc_do("INSERT INTO CRM_PRODUCT_DELIVER (FLOW_ID,TEL,ADDRESS,ZIP) VALUES ('T_H5_F1','" + Tel + "','北京市朝阳区2号','100020')");
             var order = Open(new frmCase_edit_order(Tel));
-            var fld = Member<my_Field>(order, "myFld");
+            var fld = Fld(order);
             fld.set_item_text("TEL", Tel);
             string[] seen = null;
             Answer(dlg =>
@@ -187,8 +167,7 @@ namespace CalriRix.Tests
                 seen = Column(Grid(dlg), "ADDRESS");
                 Choose(dlg, "ADDRESS", "北京市朝阳区2号", "Select");
             });
-            typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(fld.get_item("ADDRESS"), new object[] { new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0) });
+            Ui.DoubleClick(fld.get_item("ADDRESS"));
             Pump();
             Assert.Equal(new[] { "北京市朝阳区2号", "北京市海淀区1号" }, seen.OrderBy(s => s).ToArray());
             Assert.Equal("北京市朝阳区2号", fld.get_item_text("ADDRESS"));
@@ -201,14 +180,14 @@ namespace CalriRix.Tests
             db.my_odbc_do("INSERT INTO CRM_CUSTOMER (USERID,UNAME,ADDRESS) VALUES ('T_H5_U1','客户甲','甲地址'),('T_H5_U2','客户乙','乙地址')");
             db.my_odbc_do("INSERT INTO CRM_CUSTOMER_TELNO (TEL,USERID,UNAME,UTYPE) VALUES ('" + Tel + "','T_H5_U1','客户甲',1)");
             var order = Open(new frmCase_edit_order(Tel));
-            var fld = Member<my_Field>(order, "myFld");
+            var fld = Fld(order);
             fld.set_item_text("TEL", Tel);
             string shown = null;
             Answer(dlg => Choose(dlg, "USERID", "T_H5_U2", "Select"),
                 null,
                 dlg =>
                 {
-                    var telno = Member<my_Field>(dlg, "myFld");
+                    var telno = Fld(dlg);
                     shown = telno.get_item_text("USERID");
                     telno.get_item("USERID").Text = "T_H5_U2";
                     telno.get_item("UNAME").Text = "客户乙";
@@ -236,11 +215,11 @@ namespace CalriRix.Tests
             {
                 var host = Open(new frmStorage("5"));
                 var list = (frmStorage_Invent_list)host.tabBody_subForm("frmStorage_Invent_list");
-                ((ToolStripComboBox)Ui.Button(list, "Select_Storage_ID")).SelectedIndex = 1;
+                Combo(list, "Select_Storage_ID").SelectedIndex = 1;
                 Click(list, "Start");
                 DoubleClick(list.mydg.myDataGridView, "BATCH_NUM", "T_H5_B1");
                 var edit = host.tabBody_subForm("frmStorage_Check_edit");
-                var fld = Member<my_Field>(edit, "myFld");
+                var fld = Fld(edit);
                 Assert.Equal("5", fld.get_item_text("STOCKNUM"));
                 fld.get_item("REALSTOCKNUM").Text = "3";
                 fld.get_item("REALSTOCKMONEY").Text = "30";
@@ -251,8 +230,7 @@ namespace CalriRix.Tests
                 decimal money = 0;
                 db.my_odbc_result("WAXMONEY", ref money);
                 Assert.Equal(-20m, money);
-                DataGridViewRow row = list.mydg.myDataGridView.Rows.Cast<DataGridViewRow>().First(r => r.Cells["BATCH_NUM"].Value.ToString() == "T_H5_B1");
-                Assert.Equal("3", row.Cells["REALSTOCKNUM"].Value.ToString());
+                Assert.Equal("3", Row(list.mydg.myDataGridView, "BATCH_NUM", "T_H5_B1").Cells["REALSTOCKNUM"].Value.ToString());
             }
             finally
             {
@@ -268,7 +246,7 @@ namespace CalriRix.Tests
             var list = host.tabBody_subForm("frmProduct_Supply_list");
             Click(list, "AddNew");
             var edit = host.tabBody_subForm("frmProduct_Supply_edit");
-            var fld = Member<my_Field>(edit, "myFld");
+            var fld = Fld(edit);
             fld.get_item("PROVIDER_ID").Text = "T_H5_P2";
             fld.get_item("PROVIDER_NAME").Text = "新供应商";
             Answer((Action<Form>)null);
@@ -278,7 +256,7 @@ namespace CalriRix.Tests
 
             Click(list, "Refresh");
             DoubleClick(Member<DataGridView>(list, "dgvProvider"), "PROVIDER_ID", "T_H5_P2");
-            Assert.Equal("新供应商", Member<my_Field>(host.tabBody_subForm("frmProduct_Supply_edit"), "myFld").get_item_text("PROVIDER_NAME"));
+            Assert.Equal("新供应商", Fld(host.tabBody_subForm("frmProduct_Supply_edit")).get_item_text("PROVIDER_NAME"));
         }
 
         [Fact]
@@ -288,7 +266,7 @@ namespace CalriRix.Tests
             db.my_odbc_do("INSERT INTO CRM_CALLBACK_TASK (FROM_TYPE,CASETYPE,TABLE_NAME,TABLE_KEY,CASEID,TEL,STATUS) VALUES "
                 + "(3,1,'CRM_CASE2','CASEID','T_H5_C3','" + Tel + "',0),(3,1,'CRM_CASE2','CASEID','T_H5_C4','" + Tel + "'," + e_Status_task.nSucces + ")");
             var main = Open(new frmMain());
-            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).First(m => m.Text == "回访任务").PerformClick();
+            MenuItem(main, "回访任务").PerformClick();
             var list = Open(Application.OpenForms["frmCallBack_Task_list"]);
             DataGridView dgv = Member<DataGridView>(list, "dgvTask");
             Assert.Contains("T_H5_C3", Column(dgv, "CASEID"));
@@ -296,7 +274,7 @@ namespace CalriRix.Tests
 
             DoubleClick(dgv, "CASEID", "T_H5_C3");
             var order = Open(Application.OpenForms.OfType<frmCase_edit_order>().Last());
-            Assert.Equal("T_H5_C3", Member<my_Field>(order, "myFld").get_item_text("CASEID"));
+            Assert.Equal("T_H5_C3", Fld(order).get_item_text("CASEID"));
             Answer(null, null);
             Click(order, "Cancel");
             Assert.DoesNotContain("T_H5_C3", Column(dgv, "CASEID"));

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
-using ctsTools;
 using Xunit;
 using static CalriRix.Tests.Ui;
 
@@ -64,7 +62,7 @@ namespace CalriRix.Tests
                 Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !seen.Contains(x));
                 if (f == null) return;
                 seen.Add(f);
-                msgs.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) ?? f.Text);
+                msgs.Add(BoxText(f) ?? f.Text);
                 object step = steps[i++];
                 if (i == steps.Length) t.Stop();
                 if (step is DialogResult) f.DialogResult = (DialogResult)step; else ((Action<Form>)step)(f);
@@ -74,36 +72,26 @@ namespace CalriRix.Tests
 
         static Action<Form> Choose(string value) => dlg =>
         {
-            var g = (DataGridView)Find(dlg, c => c is DataGridView);
+            var g = Grid(dlg);
             g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == value).Cells[0];
             dlg.BeginInvoke((Action)(() => Click(dlg, "Select")));
         };
 
-        static T Member<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        static my_Field Fld(Form f) => Member<my_Field>(f, "myFld");
-        static Control Ctl(Form f, string name) => Find(f, c => c.Name == name);
         static void Push(Form f, string name) { ((Button)Ctl(f, name)).PerformClick(); Pump(); }
         static string[] Cart(Form f) => ((ListBox)Ctl(f, "lstCart")).Items.Cast<object>().Select(o => o.ToString()).ToArray();
-        static object One(string sql, params object[] args) => Sql(sql, args).Rows[0][0];
         static string[] Rows(string sql) => Sql(sql).Rows.Cast<System.Data.DataRow>().Select(r => string.Join(":", r.ItemArray)).ToArray();
 
         static void Pick(Form f, int id, string count = "1")
         {
-            var g = (DataGridView)Ctl(f, "dgvProduct");
-            g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells["PRODUCT_ID"].Value.ToString() == id.ToString()).Cells["PRODUCT_NAME"];
+            var g = Grid(f, "dgvProduct");
+            g.CurrentCell = Row(g, "PRODUCT_ID", id.ToString()).Cells["PRODUCT_NAME"];
             Pump();
             Ctl(f, "txtProduct_cnt").Text = count;
         }
 
-        static void Enter(Control c)
-        {
-            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyPressEventArgs('\r') });
-            Pump();
-        }
-
         void Menu(string text)
         {
-            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).First(i => i.Text == text).PerformClick();
+            MenuItem(main, text).PerformClick();
             Pump();
         }
 
@@ -127,8 +115,8 @@ namespace CalriRix.Tests
             Sql("INSERT INTO CRM_CALLBACK_TASK (FROM_TYPE,CASETYPE,TABLE_NAME,TABLE_KEY,CASEID,TEL,STATUS) VALUES (3,?,'CRM_CASE2','CASEID',?,'01099140001',0)", casetype, caseid);
             Menu("回访任务");
             var list = Application.OpenForms.OfType<frmCallBack_Task_list>().Last();
-            var g = (DataGridView)Find(list, c => c is DataGridView);
-            g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells["CASEID"].Value.ToString() == caseid).Cells["TEL"];
+            var g = Grid(list);
+            g.CurrentCell = Row(g, "CASEID", caseid).Cells["TEL"];
             Click(list, "CallBack");
             Pump();
             return Application.OpenForms.OfType<frmCase_edit_order>().Last();
@@ -136,7 +124,7 @@ namespace CalriRix.Tests
 
         object[] Task(string caseid) => Sql("SELECT STATUS,SOLUTION FROM CRM_CALLBACK_TASK WHERE CASEID=?", caseid).Rows[0].ItemArray;
         object[] Case(string caseid) => Sql("SELECT STATUS,CALLB_CNT FROM CRM_CASE2 WHERE CASEID=?", caseid).Rows[0].ItemArray;
-        static long Count(string table, string caseid) => Convert.ToInt64(One("SELECT COUNT(*) FROM " + table + " WHERE CASEID=?", caseid));
+        static long Count(string table, string caseid) => Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + table + " WHERE CASEID=?", caseid));
 
         // J92 (call-in) and J97: the caller's customer and member price; a wrong postcode stops the submit; the order's rows
         [Fact]
@@ -167,7 +155,7 @@ namespace CalriRix.Tests
             Assert.Equal(new[] { "91400:1", "91400:1", "91401:2" }, Rows("SELECT PRODUCT_ID,COUNTS FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='" + caseid + "' ORDER BY PRODUCT_ID"));
             Assert.Equal(2L, Count("CRM_CASE_ORDER_DETAIL", caseid));
             Assert.Equal(0L, Count("CRM_PRODUCT_DELIVER", caseid));
-            Assert.Equal(489m, One("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T14U01'"));
+            Assert.Equal(489m, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T14U01'"));
             Assert.False(Button(f, "Hold").Available);
         }
 
@@ -185,7 +173,7 @@ namespace CalriRix.Tests
             Assert.Equal("请从右侧已购产品清单中，选择要删除的产品信息！", msgs.Last());
             Ctl(f, "txtProduct_name").Text = "T14锅";
             Enter(Ctl(f, "txtProduct_name"));
-            Assert.Equal(new[] { "T14锅铲" }, ((DataGridView)Ctl(f, "dgvProduct")).Rows.Cast<DataGridViewRow>().Select(r => r.Cells["PRODUCT_NAME"].Value.ToString()));
+            Assert.Equal(new[] { "T14锅铲" }, Column(Grid(f, "dgvProduct"), "PRODUCT_NAME"));
             Pick(f, 91402, "3");
             Enter(Ctl(f, "txtProduct_cnt"));
             Ctl(f, "txtProduct_name").Text = "";
@@ -249,7 +237,7 @@ namespace CalriRix.Tests
             Assert.Equal(new object[] { 10, 2 }, Case("T14C01"));
             Assert.Equal(new object[] { 2, "回访完成" }, Task("T14C01"));
             var list = Application.OpenForms.OfType<frmCallBack_Task_list>().Last();
-            Assert.DoesNotContain("T14C01", ((DataGridView)Find(list, c => c is DataGridView)).Rows.Cast<DataGridViewRow>().Select(r => r.Cells["CASEID"].Value.ToString()));
+            Assert.DoesNotContain("T14C01", Column(Grid(list), "CASEID"));
         }
 
         // J98: No keeps all; Yes holds (回访, one callback more, the sale's payment undone); the fourth hold makes the case 未成单
@@ -313,7 +301,7 @@ namespace CalriRix.Tests
             Click(f, "Submit");
             Assert.Equal(new[] { "91400:2:0", "91401:2:1", "91402:1:2" }, Rows("SELECT PRODUCT_ID,COUNTS,CTYPE FROM CRM_CASE_ORDER_DETAIL WHERE CASEID='T14C01' ORDER BY PRODUCT_ID"));
             Assert.Equal(new[] { "91400:01", "91400:01", "91401:01" }, Rows("SELECT PRODUCT_ID,GHID_SEND FROM CRM_PRODUCT_DELIVER WHERE CASEID='T14C01' ORDER BY PRODUCT_ID"));
-            Assert.Equal(100m - 15 + 445, One("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T14U01'"));
+            Assert.Equal(100m - 15 + 445, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T14U01'"));
         }
 
         // a gift (case type 2) submitted with an empty cart becomes 未成单 and an order (type 1)
@@ -335,10 +323,8 @@ namespace CalriRix.Tests
             Sql("INSERT INTO CRM_CASE2 (CASEID,CASETYPE,STATUS,USERID,UNAME,TEL,ADDRESS,ZIP,COUNTS) VALUES ('T14C02',1,10,'T14U01','T14张三','01099140001','北京一路1号','100080',2)");
             Menu("订单审核");
             var host = Application.OpenForms.OfType<frmDeliver_CheckOrder>().Last();
-            var g = (DataGridView)Find(host.tabBody_subForm("frmDeliver_CheckOrder_list"), c => c is DataGridView);
-            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(g, new object[] { new DataGridViewCellEventArgs(0, g.Rows.Cast<DataGridViewRow>().First(r => r.Cells["CASEID"].Value.ToString() == "T14C02").Index) });
-            Pump();
+            var g = Grid(host.tabBody_subForm("frmDeliver_CheckOrder_list"));
+            DoubleClick(g, 0, Row(g, "CASEID", "T14C02").Index);
             Replies(DialogResult.OK);
             Click(host.tabBody_subForm("frmDeliver_CheckOrder_edit"), "Past");
             Pump();
@@ -372,14 +358,14 @@ namespace CalriRix.Tests
             fld.get_item_cbobtn("UNAME").PerformClick();
             Pump();
             Assert.Equal(new[] { "T14张三", "北京市海淀区一路1号" }, new[] { "UNAME", "ADDRESS" }.Select(fld.get_item_text));
-            Assert.Equal("T14U01", One("SELECT USERID FROM CRM_CUSTOMER_TELNO WHERE TEL='01099140009'"));
+            Assert.Equal("T14U01", Scalar("SELECT USERID FROM CRM_CUSTOMER_TELNO WHERE TEL='01099140009'"));
             int rows = 0;
-            Replies(Choose("T14U02"), DialogResult.OK, (Action<Form>)(dlg => { rows = ((DataGridView)Find(dlg, c => c is DataGridView)).RowCount; dlg.Close(); }));
+            Replies(Choose("T14U02"), DialogResult.OK, (Action<Form>)(dlg => { rows = Grid(dlg).RowCount; dlg.Close(); }));
             fld.get_item_cbobtn("UNAME").PerformClick();
             Pump(); Pump();
             Assert.Equal("该关联电话已经存在， 查看相关信息！", msgs[2]);
             Assert.Equal(1, rows);
-            Assert.Equal(1L, One("SELECT COUNT(*) FROM CRM_CUSTOMER_TELNO WHERE TEL='01099140009'"));
+            Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM CRM_CUSTOMER_TELNO WHERE TEL='01099140009'"));
         }
 
         // J102: the address link offers the addresses used with this phone and fills ADDRESS and ZIP
@@ -389,7 +375,7 @@ namespace CalriRix.Tests
             Sql("INSERT INTO CRM_CASE2 (CASEID,STATUS,TEL,ADDRESS,ZIP) VALUES ('T14C03',10,'01099140009','广州三路3号','510620')");
             var f = CallIn("01099140009");
             Replies(Choose("广州三路3号"));
-            typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Fld(f).get_item("ADDRESS"), new object[] { new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0) });
+            DoubleClick(Fld(f).get_item("ADDRESS"));
             Pump();
             Assert.Equal(new[] { "广州三路3号", "510620" }, new[] { "ADDRESS", "ZIP" }.Select(Fld(f).get_item_text));
         }
@@ -402,23 +388,23 @@ namespace CalriRix.Tests
         }
 
         static void Tick(Form f, string grid, string col, string value) =>
-            ((DataGridView)Ctl(f, grid)).Rows.Cast<DataGridViewRow>().First(r => r.Cells[col].Value.ToString() == value).Cells["SELECT"].Value = true;
+            Row(Grid(f, grid), col, value).Cells["SELECT"].Value = true;
 
         // J108: agents with their group, the signed-in one coloured; or the groups
         [Fact]
         public void AutoAssignListsAgentsOrGroups()
         {
             var f = Assign();
-            var rows = ((DataGridView)Ctl(f, "dgvUid")).Rows.Cast<DataGridViewRow>().ToList();
-            var agent = rows.First(r => r.Cells["GHID"].Value.ToString() == "8001");
+            var uid = Grid(f, "dgvUid");
+            var agent = Row(uid, "GHID", "8001");
             Assert.Equal("库房组", agent.Cells["MEMO"].FormattedValue);
             Assert.Equal(System.Drawing.Color.CadetBlue, agent.DefaultCellStyle.BackColor);
-            Assert.NotEqual(System.Drawing.Color.CadetBlue, rows.First(r => r.Cells["GHID"].Value.ToString() == "8002").DefaultCellStyle.BackColor);
+            Assert.NotEqual(System.Drawing.Color.CadetBlue, Row(uid, "GHID", "8002").DefaultCellStyle.BackColor);
             var rdo = (RadioButton)Ctl(f, "rdoGroup");
             rdo.Checked = true;
             rdo.PerformClick();
             Pump();
-            Assert.Contains("库房组", ((DataGridView)Ctl(f, "dgvUid")).Rows.Cast<DataGridViewRow>().Select(r => r.Cells["GNAME"].Value.ToString()));
+            Assert.Contains("库房组", Column(Grid(f, "dgvUid"), "GNAME"));
         }
 
         // J109: without agents or cases it asks for them; the ticked cases go round the ticked agents, and leave the list
@@ -441,7 +427,7 @@ namespace CalriRix.Tests
             Assert.Equal(new[] { "请选择分配的坐席人员！", "确实要将这些工单资料平均分配给,8001,8002吗？" }, msgs);
             Assert.Equal(new[] { "T14A1:0:1:8001:8001", "T14A2:0:4:8002:8002", "T14A3:0:1:8001:8001" },
                 Rows("SELECT CASEID,SHOW_FLAG,CALLIN_CNT,GHID,CURRENTGHID FROM CRM_CASE2 WHERE CASEID LIKE 'T14A%' ORDER BY CASEID"));
-            Assert.DoesNotContain("T14A1", ((DataGridView)Ctl(f, "dgvAll")).Rows.Cast<DataGridViewRow>().Select(r => r.Cells["CASEID"].Value.ToString()));
+            Assert.DoesNotContain("T14A1", Column(Grid(f, "dgvAll"), "CASEID"));
         }
     }
 }

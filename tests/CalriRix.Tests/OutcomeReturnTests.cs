@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
 using ctsTools;
@@ -49,9 +48,7 @@ namespace CalriRix.Tests
             Sql("DELETE FROM CRM_CUSTOMER WHERE USERID='T11U'");
         }
 
-        static object V(string sql, params object[] args) { return Sql(sql, args).Rows[0][0]; }
-        static string Status(string table, string flow) { return V("SELECT STATUS FROM " + table + " WHERE FLOW_ID=?", flow).ToString(); }
-        static DataGridView Grid(Form f) { return (DataGridView)Find(f, c => c is DataGridView); }
+        static string Status(string table, string flow) { return Scalar("SELECT STATUS FROM " + table + " WHERE FLOW_ID=?", flow).ToString(); }
 
         // the T11 values of a column in the grid, top to bottom
         static string[] Col(my_dataGrid g, DataGridView dgv, string col)
@@ -61,10 +58,7 @@ namespace CalriRix.Tests
 
         static void Link(DataGridView dgv, my_dataGrid g, string key, string value, string col)
         {
-            int r = Enumerable.Range(0, dgv.RowCount).First(i => g.get_cell(i, key) == value);
-            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns[col].Index, r) });
-            Pump();
+            Ui.Link(dgv, col, Enumerable.Range(0, dgv.RowCount).First(i => g.get_cell(i, key) == value));
         }
 
         // answers the next message box with r and keeps its text
@@ -72,7 +66,7 @@ namespace CalriRix.Tests
         {
             Answer(f =>
             {
-                said.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                said.Add(BoxText(f));
                 f.DialogResult = r;
                 return true;
             });
@@ -83,26 +77,16 @@ namespace CalriRix.Tests
         {
             Answer(f =>
             {
-                if (fill != null) fill((my_Field)typeof(frmSearch).GetField("myFld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                if (fill != null) fill(Fld(f));
                 Click(f, fill == null ? "Cancel" : "Query");
                 return true;
             });
         }
 
-        static void Pick(ComboBox cbo, string text)
-        {
-            cbo.SelectedIndex = cbo.FindStringExact(text);
-            Pump();
-        }
-
         static HSSFWorkbook Export(Form f, string file)
         {
             File.Delete(file);
-            Answer(d =>
-            {
-                Find(d, c => c is ComboBox && c.Text.EndsWith(".xls")).Text = file;
-                return Press(d, "Save");
-            });
+            AnswerSave(file);
             Click(f, "Output_Excel");
             using (var fs = File.OpenRead(file)) return new HSSFWorkbook(fs);
         }
@@ -250,11 +234,11 @@ namespace CalriRix.Tests
             Say();
             Click(edit, "Outcome");
             Assert.Equal(new[] { "序列号不能为空，请检查！", "出库操作完成！" }, said);
-            Assert.Equal(0, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE SERIAL_NO='T11S3'")));
-            Assert.Equal(2, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B2'")));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE SERIAL_NO='T11S3'")));
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B2'")));
             Assert.Equal("4", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O4"));
             Assert.Equal("4", Status("CRM_PRODUCT_DELIVER", "T11O4"));
-            Assert.Equal(16, V("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C3'"));
+            Assert.Equal(16, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C3'"));
             Assert.False(Button(edit, "Outcome").Enabled);
         }
 
@@ -299,13 +283,13 @@ namespace CalriRix.Tests
                 Click(ret, "Return");
                 Assert.Equal("5", Status("CRM_PRODUCT_STORAGE_OUTCOME", flow));
                 Assert.Equal("5", Status("CRM_PRODUCT_DELIVER", flow));
-                Assert.Equal(flow == "T11O2" ? 16 : 29, V("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
+                Assert.Equal(flow == "T11O2" ? 16 : 29, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
             }
             Assert.Equal("该产品确定要退货吗？", said[0]);
-            Assert.Equal("8001", V("SELECT CLOSE_GHID FROM CRM_CASE2 WHERE CASEID='T11C1'"));
-            Assert.Equal(500 - 220 * pmSys_tvs.nPoint_rate, V("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
-            Assert.Equal(2, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C1' AND TYPE=3")));
-            Assert.Equal(2, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C1' AND PTYPE=2")));
+            Assert.Equal("8001", Scalar("SELECT CLOSE_GHID FROM CRM_CASE2 WHERE CASEID='T11C1'"));
+            Assert.Equal(500 - 220 * pmSys_tvs.nPoint_rate, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C1' AND TYPE=3")));
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C1' AND PTYPE=2")));
         }
 
         [Fact]
@@ -318,9 +302,9 @@ namespace CalriRix.Tests
             Assert.Equal("8", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O3"));
             Assert.Equal("8", Status("CRM_PRODUCT_DELIVER", "T11O3"));
             Assert.Equal(new object[] { 30, "8001" }, Sql("SELECT STATUS,CLOSE_GHID FROM CRM_CASE2 WHERE CASEID='T11C2'").Rows[0].ItemArray);
-            Assert.Equal(8, V("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C2'"));
-            Assert.Equal(3, V("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C2'"));
-            Assert.Equal(470m, V("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
+            Assert.Equal(8, Scalar("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C2'"));
+            Assert.Equal(3, Scalar("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C2'"));
+            Assert.Equal(470m, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
         }
 
         [Fact]
@@ -345,9 +329,9 @@ namespace CalriRix.Tests
             {
                 Assert.Equal("7", Status("CRM_PRODUCT_STORAGE_OUTCOME", flow));
                 Assert.Equal("7", Status("CRM_PRODUCT_DELIVER", flow));
-                Assert.Equal(4, V("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID=?", flow));
+                Assert.Equal(4, Scalar("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID=?", flow));
             }
-            Assert.Equal(18, V("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
+            Assert.Equal(18, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
             Assert.Empty(Col(ret.mydg, Grid(ret), "CASEID").Where(c => c == "T11C1"));
         }
 
@@ -388,7 +372,7 @@ namespace CalriRix.Tests
             var fin = OpenFinish();
             Say(DialogResult.Cancel);
             Link(Grid(fin), fin.mydg, "CASEID", "T11C1", "CHECK");
-            Assert.Equal(16, V("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
+            Assert.Equal(16, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
             Say();
             Link(Grid(fin), fin.mydg, "CASEID", "T11C1", "CHECK");
             Assert.Equal(new[] { "确定把订单<T11C1>转为完成状态！", "确定把订单<T11C1>转为完成状态！" }, said);
@@ -405,11 +389,11 @@ namespace CalriRix.Tests
             Say();
             Link(Grid(fin), fin.mydg, "CASEID", "T11C2", "REJECT");
             Assert.Equal(new[] { "确定把订单<T11C2>转为退货状态！" }, said);
-            Assert.Equal(29, V("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C2'"));
+            Assert.Equal(29, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C2'"));
             Assert.Equal("5", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O3"));
             Assert.Equal("5", Status("CRM_PRODUCT_DELIVER", "T11O3"));
             Assert.Equal(new object[] { 3, 5 }, Sql("SELECT TYPE,STATUS FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C2'").Rows[0].ItemArray);
-            Assert.Equal(470m, V("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
+            Assert.Equal(470m, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
         }
 
         [Fact]
@@ -431,7 +415,7 @@ namespace CalriRix.Tests
             Say();
             Click(edit, "Save");
             Assert.Equal(new[] { "该批次的产品库存量不足以满足本次出库，请检查！", "该批次的产品库存不足，请检查！", "序列号的数目小于出库产品的数量，请检查！", "序列号重复，请检查！" }, said);
-            Assert.Equal(0, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE PRODUCT_ID=91102 AND STATUS=1")));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE PRODUCT_ID=91102 AND STATUS=1")));
         }
 
         [Fact]
@@ -445,9 +429,9 @@ namespace CalriRix.Tests
                 Say();
                 Click(OpenOutcome(flow), "Outcome");
                 Assert.Equal("7", Status("CRM_PRODUCT_STORAGE_OUTCOME", flow));
-                Assert.Equal(flow == "T11O5" ? 1 : 0, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B1' AND COUNTS=3")));
+                Assert.Equal(flow == "T11O5" ? 1 : 0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B1' AND COUNTS=3")));
             }
-            Assert.Equal(0, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B1'")));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B1'")));
         }
 
         [Fact]
@@ -465,7 +449,7 @@ namespace CalriRix.Tests
             Click(ret, "CHECK");
             Assert.Equal(new[] { "确定把该出库记录转为完成状态吗？" }, said);
             Assert.Equal("7", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O7"));
-            Assert.Equal(0, Convert.ToInt32(V("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID='T11O7'")));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID='T11O7'")));
             // T11O4 awaits dispatch (3): no button asks anything or changes it
             Search(f => f.set_item_text("CASEID", "T11C3"));
             Click(ret, "Query_order");

@@ -1,10 +1,8 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
-using ctsTools;
 using Xunit;
 using static CalriRix.Tests.Ui;
 
@@ -34,21 +32,6 @@ namespace CalriRix.Tests
             Sql("INSERT INTO CRM_PRODUCT_INFO (PRODUCT_ID,PRODUCT_CODE,PRODUCT_NAME,PROVIDER_ID,PRICE,PRODUCT_TYPE) VALUES (?,?,?,?,?,?)", id, code, name, provider, price, type);
         }
 
-        static my_Field Fld(Form f)
-        {
-            return (my_Field)f.GetType().GetField("myFld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-        }
-
-        static T Ctl<T>(Form f, string name) where T : Control
-        {
-            return (T)Find(f, c => c.Name == name);
-        }
-
-        static DataGridView Grid(Form f)
-        {
-            return (DataGridView)Find(f, c => c is DataGridView);
-        }
-
         static string[] Ids(Form list, string col)
         {
             return Grid(list).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[col].Value + "").ToArray();
@@ -67,7 +50,7 @@ namespace CalriRix.Tests
             said = "";
             Answer(f =>
             {
-                said = string.Join("|", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Select(x => x.GetValue(f) as string).Where(x => !string.IsNullOrEmpty(x)));
+                said = BoxText(f);
                 f.DialogResult = r;
                 return true;
             });
@@ -84,8 +67,7 @@ namespace CalriRix.Tests
         {
             var name = Ctl<TextBox>(edit, "txtProduct_name");
             name.Text = "T9";
-            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { new KeyPressEventArgs('\r') });
-            Pump();
+            Enter(name);
         }
 
         static frmProduct_Info Open(string type)
@@ -172,9 +154,7 @@ namespace CalriRix.Tests
                 var list = host.tabBody_subForm("frmProduct_Info_list");
                 var g = Grid(list);
                 Select(g, "PRODUCT_ID", "9901");
-                typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(g, new object[] { new DataGridViewCellEventArgs(g.Columns["PRODUCT_NAME"].Index, g.CurrentCell.RowIndex) });
-                Pump();
+                Link(g, "PRODUCT_NAME", g.CurrentCell.RowIndex);
                 var edit = host.tabBody_subForm("frmProduct_Info_edit");
                 var fld = Fld(edit);
                 Assert.Equal("T9甲", fld.get_item_text("PRODUCT_NAME"));

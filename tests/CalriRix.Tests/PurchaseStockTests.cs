@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
 using Xunit;
@@ -23,11 +22,10 @@ namespace CalriRix.Tests
             Clean();
             Sql("INSERT INTO CRM_PRODUCT_INFO (PRODUCT_ID,PRODUCT_CODE,PRODUCT_NAME,PRODUCT_SNAME,PROVIDER_ID,PRODUCT_CLASS,PROPERTY,UNITS) VALUES (91001,'T10-1',?,'T10电视','1001',1,1,'台'),(91002,'T10-2',?,'T10耳机','1001',1,0,'个')", Tv, Phones);
             // every message box is answered with OK and its text kept in said
-            FieldInfo text = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             boxes.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal && text.DeclaringType.IsInstanceOfType(f)) { said.Add((string)text.GetValue(f)); f.DialogResult = DialogResult.OK; }
+                    if (f.Modal && BoxText(f) != null) { said.Add(BoxText(f)); f.DialogResult = DialogResult.OK; }
             };
             boxes.Start();
         }
@@ -79,8 +77,6 @@ namespace CalriRix.Tests
 
         T Tab<T>() where T : Form { return (T)host.tabBody_subForm(typeof(T).Name); }
 
-        static DataGridView Grid(Form f) { return (DataGridView)Find(f, c => c is DataGridView); }
-
         // the values of a column on my rows, in grid order (shown text when shown is true)
         static string[] Mine(DataGridView dg, string col, bool shown = false)
         {
@@ -100,9 +96,7 @@ namespace CalriRix.Tests
 
         static void Link(DataGridView dg, string col, string key)
         {
-            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dg, new object[] { new DataGridViewCellEventArgs(dg.Columns[col].Index, Row(dg, col, key)) });
-            Pump();
+            Ui.Link(dg, col, Row(dg, col, key));
         }
 
         // presses 查询 and fills one condition of the search dialog, or cancels it when text is null
@@ -114,21 +108,13 @@ namespace CalriRix.Tests
                 if (text == null) Click(f, "Cancel");
                 else
                 {
-                    ((ctsTools.my_Field)typeof(frmSearch).GetField("myFld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).set_item_text(field, text);
+                    Fld(f).set_item_text(field, text);
                     Click(f, "Query");
                 }
                 return true;
             });
             Click(list, "Query");
         }
-
-        static void Pick(ComboBox cbo, string text)
-        {
-            cbo.SelectedIndex = cbo.FindStringExact(text);
-            Pump();
-        }
-
-        static object One(string sql, params object[] args) { return Sql(sql, args).Rows[0][0]; }
 
         [Fact]
         public void J17_J18_PurchasesShowNewestFirstWithTheirAgentAndSearchNarrowsThem()
@@ -184,7 +170,7 @@ namespace CalriRix.Tests
             fld.get_item("PRICE_REAL").Text = "80";
             Click(edit, "Save");
             Assert.True(Button(edit, "AddNew").Enabled);
-            Assert.Equal(0, One("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM=?", fld.get_item_text("BATCH_NUM")));
+            Assert.Equal(0, Scalar("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM=?", fld.get_item_text("BATCH_NUM")));
             Assert.Equal(2, Mine(Grid(list), "BATCH_NUM").Length);
         }
 
@@ -202,8 +188,8 @@ namespace CalriRix.Tests
             edit.myFld.get_item("CONTRACT_ID").Text = "T10C";
             Click(edit, "Save");
             Assert.Equal(new[] { "采购信息修改成功！" }, said);
-            Assert.Equal("T10C", One("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM='T10P1'"));
-            Assert.Equal("T10C", One("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'"));
+            Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM='T10P1'"));
+            Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'"));
             Assert.Equal(new object[] { 1L, DBNull.Value }, Sql("SELECT COUNT(*),MAX(CONTRACT_ID) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T10P1'").Rows[0].ItemArray);
         }
 
@@ -220,7 +206,7 @@ namespace CalriRix.Tests
             Click(list, "Delete");
             Assert.Equal(new[] { "确实要删除这条记录吗？", "该条纪录财务已经审核，不能删除！", "确实要删除这条记录吗？", "记录删除成功！" }, said);
             Assert.Equal(new[] { "T10P1" }, Mine(dg, "BATCH_NUM"));
-            Assert.Equal("T10P1,T10P1,T10P1", One("SELECT GROUP_CONCAT(B) FROM (SELECT BATCH_NUM B FROM CRM_PRODUCT_STORAGE_ORDER UNION ALL SELECT BATCH_NUM FROM CRM_PRODUCT_STORAGE_INCOME UNION ALL SELECT FLOW_ID FROM CRM_PRODUCT_PAYMENT) x WHERE B LIKE 'T10P%'"));
+            Assert.Equal("T10P1,T10P1,T10P1", Scalar("SELECT GROUP_CONCAT(B) FROM (SELECT BATCH_NUM B FROM CRM_PRODUCT_STORAGE_ORDER UNION ALL SELECT BATCH_NUM FROM CRM_PRODUCT_STORAGE_INCOME UNION ALL SELECT FLOW_ID FROM CRM_PRODUCT_PAYMENT) x WHERE B LIKE 'T10P%'"));
         }
 
         [Fact]
@@ -284,14 +270,14 @@ namespace CalriRix.Tests
             edit.myFld.get_item("STARTSERIALNO").Text = "5003";
             edit.myFld.get_item("ENDSERIALNO").Text = "5001";
             Click(edit, "Save");
-            Assert.Equal(0L, One("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T10R1'"));
+            Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T10R1'"));
             edit.myFld.get_item("STARTSERIALNO").Text = "5001";
             edit.myFld.get_item("ENDSERIALNO").Text = "5003";
             Click(edit, "Save");
             Assert.Equal(new[] { "开始序列号不能大于结束序列号！", "成功保存入库信息！" }, said);
-            Assert.Equal(1, One("SELECT ISINCOME FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10R1'"));
+            Assert.Equal(1, Scalar("SELECT ISINCOME FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10R1'"));
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_INCOME_DETAIL", "CRM_PRODUCT_STORAGE" })
-                Assert.Equal("5001/1/50.00,5002/1/50.00,5003/1/50.00", One("SELECT GROUP_CONCAT(SERIAL_NO,'/',COUNTS,'/',MONEY ORDER BY SERIAL_NO) FROM " + t + " WHERE BATCH_NUM='T10R1'"));
+                Assert.Equal("5001/1/50.00,5002/1/50.00,5003/1/50.00", Scalar("SELECT GROUP_CONCAT(SERIAL_NO,'/',COUNTS,'/',MONEY ORDER BY SERIAL_NO) FROM " + t + " WHERE BATCH_NUM='T10R1'"));
             Assert.Empty(Mine(Grid(list), "BATCH_NUM"));
 
             Assert.True(Button(edit, "Detail").Enabled);
@@ -325,12 +311,8 @@ namespace CalriRix.Tests
             var list = Open<frmStorage_income_product_list>("2");
             var dg = Grid(list);
             Assert.Equal(3, Mine(dg, "FLOW_ID").Length);
-            var classes = (ToolStripComboBox)Button(list, "Select_product_class");
-            classes.SelectedIndex = classes.FindStringExact("1(家用电器)");
-            Pump();
-            var products = (ToolStripComboBox)Button(list, "Select_product");
-            products.SelectedIndex = products.FindStringExact(Tv);
-            Pump();
+            Pick(Combo(list, "Select_product_class"), "1(家用电器)");
+            Pick(Combo(list, "Select_product"), Tv);
             Assert.Equal(new[] { "T10S1", "T10S2" }, Mine(dg, "FLOW_ID"));
             Assert.Equal(2, dg.RowCount);
             Search(list, "SERIAL_NO", "T10-B");
@@ -371,7 +353,7 @@ namespace CalriRix.Tests
             Click(unit, "Save");
             Assert.Equal(new[] { "产品序列号存在重复，请重新输入！", "请输入产品序列号！", "保存成功！" }, said);
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_INCOME_DETAIL", "CRM_PRODUCT_STORAGE" })
-                Assert.Equal("T10-1,T10-9,T10-3", One("SELECT GROUP_CONCAT(SERIAL_NO ORDER BY FLOW_ID) FROM " + t + " WHERE BATCH_NUM=?", Batch));
+                Assert.Equal("T10-1,T10-9,T10-3", Scalar("SELECT GROUP_CONCAT(SERIAL_NO ORDER BY FLOW_ID) FROM " + t + " WHERE BATCH_NUM=?", Batch));
             Assert.Equal(new[] { "T10-1", "T10-3", "T10-9" }, Mine(Grid(Tab<frmStorage_income_product_list>()), "SERIAL_NO").OrderBy(n => n));
         }
 

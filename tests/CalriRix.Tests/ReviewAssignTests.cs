@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalriRix;
 using Xunit;
@@ -59,15 +58,12 @@ namespace CalriRix.Tests
             Sql("DELETE FROM CRM_PRODUCT_DELIVER_DEPT WHERE DEPT_ID='T13'");
         }
 
-        // the text of a message box (Mono keeps it in msgbox_text)
-        static string BoxText(Form f) { return f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? ""; }
-
         // answers the message box that holds this text and keeps what it said
         void Reply(string text, DialogResult result)
         {
             Answer(f =>
             {
-                if (!BoxText(f).Contains(text)) return false;
+                if (!(BoxText(f) ?? "").Contains(text)) return false;
                 said.Add(BoxText(f));
                 f.DialogResult = result;
                 return true;
@@ -87,9 +83,8 @@ namespace CalriRix.Tests
 
         // the first column of the rows, joined by commas
         static string Col(string sql) { return string.Join(",", Sql(sql).Rows.Cast<DataRow>().Select(r => r[0])); }
-        static DataGridView Grid(Control f, string name) { return (DataGridView)Find(f, c => c.Name == name); }
-        static string[] Ids(DataGridView g) { return g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["CASEID"].Value.ToString()).Where(s => s.StartsWith("T13")).ToArray(); }
-        static void Select(DataGridView g, string col, string value) { g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells[col].Value.ToString() == value).Cells[col]; Pump(); }
+        static string[] Ids(DataGridView g) { return Column(g, "CASEID").Where(s => s.StartsWith("T13")).ToArray(); }
+        static void Select(DataGridView g, string col, string value) { g.CurrentCell = Row(g, col, value).Cells[col]; Pump(); }
 
         // the edit control after the label of a my_Field field
         static Control Field(Control f, string label)
@@ -118,15 +113,13 @@ namespace CalriRix.Tests
         // clicks the 审核 link of the order in a list
         static void Link(DataGridView g, string caseid)
         {
-            int row = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells["CASEID"].Value.ToString() == caseid).Index;
-            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { new DataGridViewCellEventArgs(g.Columns["CHECK"].Index, row) });
-            Pump();
+            Ui.Link(g, "CHECK", Row(g, "CASEID", caseid).Index);
         }
 
         Form Review(Form host, string caseid)
         {
             if (caseid == "T13_R1" || caseid == "T13_R3")		// 工单中有相同、或相近的记录: open it all the same
-                Answer(f => { f.DialogResult = DialogResult.Cancel; return BoxText(f).Contains("相同"); });
+                Answer(f => { f.DialogResult = DialogResult.Cancel; return (BoxText(f) ?? "").Contains("相同"); });
             Link(List(host), caseid);
             return Tab(host, "订单-" + caseid);
         }
@@ -187,7 +180,7 @@ namespace CalriRix.Tests
                 var row = Sql("SELECT CASENAME,TEL,STATUS,SH_PERSON FROM CRM_CASE2 WHERE CASEID='T13_R1'").Rows[0];
                 Assert.Equal(new object[] { "电饭煲订单(改)", "13912345670", 10, pmAgent.uid }, row.ItemArray);
                 Assert.Null(Tab(host, "订单-T13_R1"));
-                Assert.Equal("电饭煲订单(改)", List(host).Rows.Cast<DataGridViewRow>().First(r => r.Cells["CASEID"].Value.ToString() == "T13_R1").Cells["CASENAME"].Value);
+                Assert.Equal("电饭煲订单(改)", Row(List(host), "CASEID", "T13_R1").Cells["CASENAME"].Value);
             }
         }
 
@@ -370,10 +363,9 @@ namespace CalriRix.Tests
             {
                 var edit = Review(host, "T13_R1");
                 Control address = Field(edit, "详细地址"), zip = Field(edit, "邮编");
-                MethodInfo doubleClick = typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
                 Answer(f => { if (!(f is frmSearch_Address)) return false; Click(f, "Cancel"); return true; });
                 address.Text = "";
-                doubleClick.Invoke(address, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0) });
+                DoubleClick(address);
                 Assert.Equal("", address.Text);
                 zip.Text = "";
                 Answer(f =>
@@ -383,7 +375,7 @@ namespace CalriRix.Tests
                     Click(f, "Select");
                     return true;
                 });
-                doubleClick.Invoke(address, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0) });
+                DoubleClick(address);
                 Assert.Equal("北京市海淀区中关村大街1号", address.Text);
                 Assert.Equal("100080", zip.Text);
             }
@@ -573,7 +565,7 @@ namespace CalriRix.Tests
                 {
                     if (!(f is frmTranExcelToSql)) return false;
                     Reply("请选择一个Excel文件！", DialogResult.OK);
-                    ((Button)Find(f, c => c.Name == "btnNext")).PerformClick();
+                    Ctl<Button>(f, "btnNext").PerformClick();
                     return true;
                 });
                 Click(frm, "Input_ec");
