@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.Odbc;
 using System.Windows.Forms;
 using ctsTools;
 
@@ -83,7 +82,7 @@ namespace CalriRix
             string strSql = "SELECT * FROM " + pTableName + " WHERE ((TEL=? AND TEL<>'') OR (USERID=? AND USERID<>''))";
             if (pType >= 0)
                 strSql += " AND UTYPE=" + pType;
-            mydg.refresh(Odbc_Find(strSql + " ORDER BY TEL,USERID", pTel, pUserid));
+            mydg.refresh(fun_CRM.odbc_select(pTableName, strSql + " ORDER BY TEL,USERID", pTel, pUserid));
             if (dgvTelno.RowCount > 0)
                 Show_Row(0);
             else
@@ -141,10 +140,10 @@ namespace CalriRix
                 if (myFld.get_item_text("UTYPE").Trim() != "")
                     oType = Functions.atoi(myFld.get_item_text("UTYPE"));
                 if (pOld_tel != "")
-                    Odbc_Do("UPDATE " + pTableName + " SET TEL=?,USERID=?,UNAME=?,UTYPE=? WHERE TEL=? AND USERID=?",
+                    fun_CRM.odbc_do("UPDATE " + pTableName + " SET TEL=?,USERID=?,UNAME=?,UTYPE=? WHERE TEL=? AND USERID=?",
                         strTel, strUserid, myFld.get_item_text("UNAME"), oType, pOld_tel, pOld_userid);
                 else
-                    Odbc_Do("INSERT INTO " + pTableName + " (TEL,USERID,UNAME,UTYPE) VALUES (?,?,?,?)",
+                    fun_CRM.odbc_do("INSERT INTO " + pTableName + " (TEL,USERID,UNAME,UTYPE) VALUES (?,?,?,?)",
                         strTel, strUserid, myFld.get_item_text("UNAME"), oType);
                 Fill_List();
                 Show_Row(mydg.set_rows_pos("USERID", strUserid));
@@ -156,39 +155,13 @@ namespace CalriRix
                     return;
                 if (Functions.MsgBox_OK("确定要删除电话<" + pOld_tel + ">与客户<" + pOld_userid + ">的关联吗？"))
                 {
-                    Odbc_Do("DELETE FROM " + pTableName + " WHERE TEL=? AND USERID=?", pOld_tel, pOld_userid);
+                    fun_CRM.odbc_do("DELETE FROM " + pTableName + " WHERE TEL=? AND USERID=?", pOld_tel, pOld_userid);
                     Fill_List();
                 }
             }
             else if (name == "Close")
             {
                 Close();
-            }
-        }
-
-        //带参数的查询和执行
-        private static DataTable Odbc_Find(string strSql, params object[] values)
-        {
-            DataTable dt = new DataTable();
-            using (OdbcConnection conn = new OdbcConnection(pmSys.conn_crm))
-            {
-                OdbcCommand cmd = new OdbcCommand(strSql, conn);
-                foreach (object v in values)
-                    cmd.Parameters.Add(my_odbc.my_odbc_param(v));
-                my_odbc.my_odbc_fill(cmd, dt);
-            }
-            return dt;
-        }
-
-        private static int Odbc_Do(string strSql, params object[] values)
-        {
-            using (OdbcConnection conn = new OdbcConnection(pmSys.conn_crm))
-            {
-                OdbcCommand cmd = new OdbcCommand(strSql, conn);
-                foreach (object v in values)
-                    cmd.Parameters.Add(my_odbc.my_odbc_param(v));
-                conn.Open();
-                return cmd.ExecuteNonQuery();
             }
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.Odbc;
 using System.Windows.Forms;
 using ctsTools;
 
@@ -57,18 +56,8 @@ namespace CalriRix
         private void Fill_Address()
         {
             string strWhere = " WHERE ((TEL=? AND TEL<>'') OR (ZIP=? AND ZIP<>'')) AND ADDRESS<>''";
-            DataTable dt = new DataTable();
-            using (OdbcConnection conn = new OdbcConnection(pmSys.conn_crm))
-            {
-                OdbcCommand cmd = new OdbcCommand("SELECT ADDRESS,ZIP FROM CRM_CASE2" + strWhere
-                    + " UNION SELECT ADDRESS,ZIP FROM CRM_PRODUCT_DELIVER" + strWhere, conn);
-                for (int i = 0; i < 2; i++)
-                {
-                    cmd.Parameters.Add(my_odbc.my_odbc_param(pTel.Trim()));
-                    cmd.Parameters.Add(my_odbc.my_odbc_param(pZip.Trim()));
-                }
-                my_odbc.my_odbc_fill(cmd, dt);
-            }
+            DataTable dt = fun_CRM.odbc_select("CRM_CASE2", "SELECT ADDRESS,ZIP FROM CRM_CASE2" + strWhere
+                + " UNION SELECT ADDRESS,ZIP FROM CRM_PRODUCT_DELIVER" + strWhere, pTel.Trim(), pZip.Trim(), pTel.Trim(), pZip.Trim());
             mydg.refresh(dt);
         }
 

@@ -4,7 +4,6 @@
 // routed like a click. Names may repeat (separators): a name addresses every item that carries it.
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -106,17 +105,8 @@ namespace ctsTools
 		{
 			ComboBox cbo = get_item_cbo(name);
 			if (cbo == null) return;
-			string[] cols = fields.Split(',');
-			DataTable dt = null;
-			my_odbc odbc = new my_odbc(conn);
-			odbc.my_odbc_find(sql, ref dt);
-			odbc.my_odbc_disconnect();
-			foreach (DataRow row in dt.Rows)
-			{
-				string text = row[cols[0].Trim()].ToString();
-				if (cols.Length > 1) text += "(" + row[cols[1].Trim()] + ")";
-				cbo.Items.Add(text);
-			}
+			foreach (my_Field.ListItem li in my_Field.ListItems.FromSql(sql, fields, conn))
+				cbo.Items.Add(fields.IndexOf(',') >= 0 ? li.Value + "(" + li.Text + ")" : li.Text);
 		}
 
 		public void set_readonly(string name, bool ro)
