@@ -37,31 +37,6 @@ namespace CalriRix
             Fill_frame();
             Fill_Text(pCaseid);
             Fill_dgvList(pCaseid);
-
-            string strTel = "";
-            if (myFld.isExist("SH_PERSON"))
-            {
-                // The current agent is recorded as the reviewer as soon as the form opens.
-                myFld.set_item_text("SH_PERSON", pmAgent.uid);
-            }
-            if (myFld.isExist("TEL"))
-            {
-                strTel = myFld.get_item_text("TEL");
-            }
-            // The number to call falls back from TEL to MOBILE to CALLER, taking the first
-            // non-empty field that exists on the form.
-            if( strTel.Length < 1 && myFld.isExist("MOBILE") )
-            {
-                strTel = myFld.get_item_text("MOBILE");
-            }
-            if (strTel.Length < 1 && myFld.isExist("CALLER"))
-            {
-                strTel = myFld.get_item_text("CALLER");
-            }
-            if (strTel.Length > 0)
-            {
-                myToorBar.set_item_text("Tel", strTel);
-            }
         }
 
         private void Fill_frame()
@@ -92,6 +67,31 @@ namespace CalriRix
         {
             int retval;
             retval = myFld.Load(pTableName, "CASEID='" + tvs_submit_check_order.SqlText(strCaseid) + "'", pmSys.conn_crm);
+
+            string strTel = "";
+            if (myFld.isExist("SH_PERSON"))
+            {
+                // The current agent is recorded as the reviewer of each order shown.
+                myFld.set_item_text("SH_PERSON", pmAgent.uid);
+            }
+            if (myFld.isExist("TEL"))
+            {
+                strTel = myFld.get_item_text("TEL");
+            }
+            // The number to call falls back from TEL to MOBILE to CALLER, taking the first
+            // non-empty field that exists on the form.
+            if( strTel.Length < 1 && myFld.isExist("MOBILE") )
+            {
+                strTel = myFld.get_item_text("MOBILE");
+            }
+            if (strTel.Length < 1 && myFld.isExist("CALLER"))
+            {
+                strTel = myFld.get_item_text("CALLER");
+            }
+            if (strTel.Length > 0)
+            {
+                myToorBar.set_item_text("Tel", strTel);
+            }
         }
         private void Fill_dgvList(string strCaseid)
         {

@@ -699,8 +699,6 @@ namespace CalriRix
         }
         private void Fill_Goods_inCart()
         {
-            string my_value = "";
-            string strValue = "";
             string strTableName_Detial = "CRM_CASE_ORDER_DETAIL";
             lstCart.Items.Clear();
             // Cases at or below nSigned, or at or above nSigned_fail, read their lines from the
@@ -710,26 +708,12 @@ namespace CalriRix
             string caseid = myFld.get_item_text("CASEID");
             if (caseid == "")
                 return;
-            ctsTools.my_odbc myOdbc = new ctsTools.my_odbc(pmSys.conn_crm);
-            int iRtn = myOdbc.my_odbc_find(strTableName_Detial, "CASEID='" + SqlStr(caseid) + "' ");
-            // Each row becomes one cart line in the same id-name-count-price-total format that
-            // Refresh_CaseRecord and the duplicate check parse.
-            while (iRtn > 0)
-            {
-                myOdbc.my_odbc_result("PRODUCT_ID", ref my_value);
-                strValue = my_value;
-                myOdbc.my_odbc_result("PRODUCT_NAME", ref my_value);
-                strValue += "-" + my_value;
-                myOdbc.my_odbc_result("COUNTS", ref my_value);
-                strValue += "-" + my_value;
-                myOdbc.my_odbc_result("PRICE_REAL", ref my_value);
-                strValue += "-" + my_value;
-                myOdbc.my_odbc_result("PRICE_TOTAL", ref my_value);
-                strValue += "-" + my_value;
-                lstCart.Items.Add(strValue);
-                iRtn = myOdbc.my_odbc_nextrows(1);
-            }
-            myOdbc.my_odbc_disconnect();
+            // Each product becomes one cart line in the same id-name-count-price-total format that
+            // Refresh_CaseRecord and the duplicate check parse; a large item (PROPERTY 1) has a row
+            // per unit, so the counts and totals of a product's rows are added up.
+            DataTable dt = fun_CRM.odbc_select(strTableName_Detial, "SELECT PRODUCT_ID, PRODUCT_NAME, SUM(COUNTS) AS COUNTS, PRICE_REAL, SUM(PRICE_TOTAL) AS PRICE_TOTAL FROM " + strTableName_Detial + " WHERE CASEID=? GROUP BY PRODUCT_ID, PRODUCT_NAME, PRICE_REAL", caseid);
+            foreach (DataRow dr in dt.Rows)
+                lstCart.Items.Add(dr["PRODUCT_ID"] + "-" + dr["PRODUCT_NAME"] + "-" + dr["COUNTS"] + "-" + dr["PRICE_REAL"] + "-" + dr["PRICE_TOTAL"]);
         }
         private void Init_dgvProduct()     //产品清单
         {
@@ -1087,13 +1071,8 @@ namespace CalriRix
             if (myFld.isExist("POINT_CASE"))   //计算消费积分
             {
                 asPoint = ctsTotalPriceFee * pmSys_tvs.nPoint_rate;
-                string s = asPoint.ToString();
-                // Truncates the point total toward zero by cutting the text at the decimal point,
-                // e.g. 199.50 total at rate 1.00 gives 199.5000 and shows 199. IndexOf returns -1
-                // when the product has no decimal point, and Remove then throws, so this relies on
-                // decimal products keeping a fractional part, as they do when the rate is a
-                // decimal with digits after the point.
-                myFld.set_item_text("POINT_CASE", Convert.ToInt32(s.Remove(s.IndexOf("."), s.Length - s.IndexOf("."))).ToString());
+                // Truncates the point total toward zero, e.g. 199.50 total at rate 1.00 shows 199.
+                myFld.set_item_text("POINT_CASE", Convert.ToInt32(decimal.Truncate(asPoint)).ToString());
             }
             // The grand total is goods plus postage, e.g. goods 398.00 plus FEE_EXTRA 15 gives
             // 413.00. The FEE_EXTRA field overrides the configured default when the form has it.

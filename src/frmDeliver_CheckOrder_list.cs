@@ -103,8 +103,7 @@ namespace CalriRix
             {
                 mydg.fill_header(dgvOrderList, dsCase);
             }
-            if(rows>0)
-                mydg.CellLinkClicked += new ctsTools.CellLinkClickedEventHandler(dataGrid_CellLinkClicked);
+            mydg.CellLinkClicked += new ctsTools.CellLinkClickedEventHandler(dataGrid_CellLinkClicked);
 		}
 
 		private void dataGrid_CellLinkClicked(object sender, string text,int rows, int cols)

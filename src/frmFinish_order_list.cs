@@ -75,12 +75,7 @@ namespace CalriRix
             mydg.fill_fld(nFld_index++, "完成", "CHECK", 6, 6, ".\\icon\\solution.ico");
             mydg.fill_fld(nFld_index++, "退货", "REJECT", 6, 6, ".\\icon\\solution.ico");
             mydg.fill_header(dgvOrderList, ds);
-            // The link handler is attached only when the first load found orders. If the grid
-            // starts empty and a later query fills it, the CHECK and REJECT links do nothing.
-            if (nfind > 0)
-            {
-                mydg.CellLinkClicked += new CellLinkClickedEventHandler(dataGrid_CellLinkClicked);
-            }
+            mydg.CellLinkClicked += new CellLinkClickedEventHandler(dataGrid_CellLinkClicked);
         }
 
         /// <summary>

@@ -83,10 +83,7 @@ namespace CalriRix
 			mydg.fill_fld(i++,"产品类型","PRODUCT_TYPE",0);
 
 			mydg.fill_header(dgvProduct_Info_list, ds);	
-			if(rtn>0)//写入数据到dataGrid
-			{
-				mydg.CellLinkClicked +=new CellLinkClickedEventHandler(dataGrid_CellLinkClicked);
-			}
+			mydg.CellLinkClicked +=new CellLinkClickedEventHandler(dataGrid_CellLinkClicked);
 					
 		}//private void Filldgv()
 		

@@ -187,6 +187,12 @@ namespace CalriRix.Tests
             fld.set_item_text("FEE_EXTRA", "20");
             Enter(fld.get_item("FEE_EXTRA"));
             Assert.Equal(new[] { "1", "35.00" }, new[] { "COUNTS", "PRICE_TOTAL" }.Select(fld.get_item_text));
+            ((ListBox)Ctl(f, "lstCart")).SelectedIndex = 0;
+            Push(f, "btnRemove_fromCart");
+            Pick(f, 91402, "2");
+            Ctl(f, "txtProduct_RealPrice").Text = "100";
+            Push(f, "btnAdd_toCart");
+            Assert.Equal("200", fld.get_item_text("POINT_CASE"));
         }
 
         // the cart's rules: at most five products, a bundle's least count, the same product again replaces it on Yes
@@ -221,13 +227,15 @@ namespace CalriRix.Tests
             Assert.Equal(5, cart.Items.Count);
         }
 
-        // J92 (callback task) and J97: submitting finishes the task as 回访完成 and closes the form; the task list refreshes
+        // J92 (callback task) and J97: the large item's rows make one cart line; submitting keeps its units,
+        // finishes the task as 回访完成 and closes the form; the task list refreshes
         [Fact]
         public void CallbackTaskSubmitFinishesTheTask()
         {
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,CASEID,PRODUCT_ID,PRODUCT_NAME,PROPERTY,COUNTS,PRICE_REAL,PRICE_TOTAL) VALUES ('T14F3','T14C01',91400,'T14电饭锅',1,1,180,180),('T14F4','T14C01',91400,'T14电饭锅',1,1,180,180)");
             var f = Callback("T14C01", 1);
             Assert.Equal(new[] { "T14C01", "9" }, new[] { "CASEID", "STATUS" }.Select(Fld(f).get_item_text));
-            Assert.Equal(new[] { "91401-T14水杯-1-15.00-15.00" }, Cart(f));
+            Assert.Equal(new[] { "91400-T14电饭锅-2-180.00-360.00", "91401-T14水杯-1-15.00-15.00" }, Cart(f));
             Pick(f, 91402, "2");
             Push(f, "btnAdd_toCart");
             Replies(DialogResult.OK, DialogResult.OK);
@@ -235,6 +243,7 @@ namespace CalriRix.Tests
             Assert.Equal(new[] { "订单提交成功！", "确认该任务已完成吗？" }, msgs);
             Assert.True(f.IsDisposed);
             Assert.Equal(new object[] { 10, 2 }, Case("T14C01"));
+            Assert.Equal(new[] { "91400:1", "91400:1", "91401:1", "91402:2" }, Rows("SELECT PRODUCT_ID,COUNTS FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T14C01' ORDER BY PRODUCT_ID"));
             Assert.Equal(new object[] { 2, "回访完成" }, Task("T14C01"));
             var list = Application.OpenForms.OfType<frmCallBack_Task_list>().Last();
             Assert.DoesNotContain("T14C01", Column(Grid(list), "CASEID"));

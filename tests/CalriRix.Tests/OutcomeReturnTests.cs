@@ -366,10 +366,14 @@ namespace CalriRix.Tests
             Assert.Equal(new[] { "T11C2" }, Col(fin.mydg, Grid(fin), "CASEID"));
         }
 
+        // the list opened while no order is paid takes the links of the orders that come later
         [Fact]
         public void J54_FinishingAnOrderClosesItAndItsItems()
         {
+            Sql("UPDATE CRM_CASE2 SET STATUS=STATUS+100 WHERE CASEID LIKE 'T11%'");
             var fin = OpenFinish();
+            Sql("UPDATE CRM_CASE2 SET STATUS=STATUS-100 WHERE CASEID LIKE 'T11%'");
+            Click(fin, "Query_all");
             Say(DialogResult.Cancel);
             Link(Grid(fin), fin.mydg, "CASEID", "T11C1", "CHECK");
             Assert.Equal(16, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));

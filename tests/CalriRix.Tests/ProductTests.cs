@@ -78,7 +78,8 @@ namespace CalriRix.Tests
             return host;
         }
 
-        // J3, J6: 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent and date, and the list shows it.
+        // J3, J6: 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent and date, and the list, opened
+        // empty, shows it and opens it by its name link.
         [Fact]
         public void ProductIsAdded()
         {
@@ -104,6 +105,11 @@ namespace CalriRix.Tests
                 Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), r["CDATE"]);
                 Assert.Equal(0, r["PRODUCT_TYPE"]);
                 Assert.Contains("9901", Ids(list, "PRODUCT_ID"));
+                var tabs = Member<ctsTools.Controls.TabControl>(host, "tabBody");
+                tabs.SelectedIndex = 0;
+                Select(Grid(list), "PRODUCT_ID", "9901");
+                Link(Grid(list), "PRODUCT_NAME", Grid(list).CurrentCell.RowIndex);
+                Assert.Equal("产品-9901", tabs.SelectedTab.Title);
             }
         }
 

@@ -124,12 +124,17 @@ namespace CalriRix.Tests
             return Tab(host, "订单-" + caseid);
         }
 
+        // opened while no order awaits review, the list shows and opens the orders that come later
         [Fact]
         public void ReviewListShowsSignedAndHeldOrdersAndSearchNarrowsIt()
         {
+            Sql("UPDATE CRM_CASE2 SET STATUS=STATUS+100 WHERE CASEID LIKE 'T13_R%'");
             using (var host = OpenReview())
             {
                 var list = Tab(host, "订单审核");
+                Assert.Empty(Ids(List(host)));
+                Sql("UPDATE CRM_CASE2 SET STATUS=STATUS-100 WHERE CASEID LIKE 'T13_R%'");
+                Click(list, "Query_all");
                 Assert.Equal(new[] { "T13_R4", "T13_R3", "T13_R2", "T13_R1" }, Ids(List(host)));
                 Search("客户名称", "李四");
                 Click(list, "Query");
@@ -139,6 +144,7 @@ namespace CalriRix.Tests
                 Assert.Equal(new[] { "T13_R2" }, Ids(List(host)));
                 Click(list, "Query_all");
                 Assert.Equal(4, Ids(List(host)).Length);
+                Assert.NotNull(Review(host, "T13_R2"));
             }
         }
 
@@ -338,6 +344,7 @@ namespace CalriRix.Tests
                 Click(edit, "Previous");
                 Assert.Equal("T13_R3", Field(edit, "订单编号").Text);
                 Assert.Same(edit, Tab(host, "工单-T13_R3"));
+                Assert.Equal(new[] { pmAgent.uid, "01062345678" }, new[] { Field(edit, "审核人").Text, Button(edit, "Tel").Text });
                 Click(edit, "Next");
                 Click(edit, "Next");
                 Assert.Equal("T13_R1", Field(edit, "订单编号").Text);
