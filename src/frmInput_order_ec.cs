@@ -160,13 +160,12 @@ namespace CalriRix
 
                         nStatus = 0;
                         odbc.my_odbc_result("STATUS", ref nStatus);
-                        // A case found in any status other than nDelivering ends the whole handler
-                        // with return. Rows after it in the grid are left unprocessed, and the
-                        // grids are not refreshed.
+                        // A case found in any status other than nDelivering is skipped; its import
+                        // row keeps STATUS 0, and the rows after it go on.
                         if (nStatus != e_Status_case.nDelivering)
                         {
                             odbc.my_odbc_disconnect();
-                            return;
+                            continue;
                         }
 
                         if (strComment == "配送失败")

@@ -525,13 +525,16 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void AnOrderNotOutForDeliveryStopsTheWriteBack()
+        public void AnOrderNotOutForDeliveryIsSkippedAndTheRestWrittenBack()
         {
-            Sql("UPDATE CRM_CASE2 SET STATUS=18 WHERE CASEID='T13_E1'");		// the first row listed
+            Sql("UPDATE CRM_CASE2 SET STATUS=15 WHERE CASEID='T13_E1'");		// the first row listed
             using (var frm = OpenEc())
+            {
                 Click(frm, "Update_ec");
-            Assert.Equal("16", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_E2'"));
-            Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' AND STATUS<>0"));
+                Assert.Equal(new[] { "T13_E1" }, Ids(Grid(frm, "dgvReturnEc")));
+            }
+            Assert.Equal("15,29,30", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID"));
+            Assert.Equal("0,1,1,2", Col("SELECT STATUS FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' ORDER BY CASEID"));
         }
 
         [Fact]
