@@ -251,20 +251,12 @@ namespace Fun_Class
             {
                 try
                 {
-                    // An existing file is saved with Save; only a new file name goes through
-                    // SaveAs.
-                    if (File.Exists(excelFileName))
-                    {
-                        myWorkBook.Save();
-                    }
-                    else
-                    {
-                        //可以进行保存文件的操作
-                        myWorkBook.SaveAs(excelFileName, System.Reflection.Missing.Value, System.Reflection.Missing.Value,
-                            System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value,
-                            Excel.XlSaveAsAccessMode.xlNoChange, System.Reflection.Missing.Value, System.Reflection.Missing.Value,
-                            System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-                    }
+                    // The workbook is made from the template, so it is always written with SaveAs to
+                    // the chosen file; an existing file's overwrite was confirmed in getExcelFile.
+                    myWorkBook.SaveAs(excelFileName, System.Reflection.Missing.Value, System.Reflection.Missing.Value,
+                        System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value,
+                        Excel.XlSaveAsAccessMode.xlNoChange, System.Reflection.Missing.Value, System.Reflection.Missing.Value,
+                        System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                     MessageBox.Show("输出到 " + excelFileName + " 成功！", "Output to Excel", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 catch

@@ -165,6 +165,7 @@ namespace CalriRix.Tests
             grid.TableStyles.Add(style);
             excel.dgInput = grid;
             excel.excelFileName = file;
+            File.WriteAllText(file, "");		// an existing file, its overwrite confirmed in getExcelFile
             excel.iRowNum = 3;
             excel.iColNum = 2;
             excel.OutputItem_toExcelFile(2, 1, "2024-03-15", ref ok);
