@@ -514,6 +514,7 @@ namespace CalriRix
             string address = null;
             string zip = null;
             string tel = null;
+            string mobile = null;
             string fax = null;
             string email = null;
             string person = null;
@@ -544,6 +545,7 @@ namespace CalriRix
             dm.my_odbc_result("ADDRESS", ref address);
             dm.my_odbc_result("ZIP", ref zip);
             dm.my_odbc_result("TEL", ref tel);
+            dm.my_odbc_result("MOBILE", ref mobile);
             dm.my_odbc_result("FAX", ref fax);
             dm.my_odbc_result("EMAIL", ref email);
             dm.my_odbc_result("PERSON", ref person);
@@ -593,6 +595,7 @@ namespace CalriRix
                 {"","PAYMENTTYPE",strPaymentType},//15
                 {"","PREMONEY",premoney.ToString()},//16
                 {"","VIPTYPE",ViptyPe.ToString()},
+                {"","MOBILE",mobile},
                 {"","GHID_DELIVER",pmAgent.uid},
                 {"","IFPRINT","0"},
                 {"","STATUS","3"}

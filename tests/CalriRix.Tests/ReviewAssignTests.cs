@@ -411,14 +411,15 @@ namespace CalriRix.Tests
         [Fact]
         public void AssigningAnOrderHandsEachItemToTheCarrier()
         {
+            Sql("UPDATE CRM_CASE2 SET MOBILE='13900000001' WHERE CASEID='T13_A1'");
             using (var frm = OpenPicking())
             {
                 Select(Grid(frm, "dgUnAssign"), "CASEID", "T13_A1");
                 Click(frm, "Assign");
                 Assert.Equal(new object[] { 15, "T13" }, Sql("SELECT STATUS,GHID_SEND FROM CRM_CASE2 WHERE CASEID='T13_A1'").Rows[0].ItemArray);
                 Assert.Equal("2", Col("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_A1' AND STATUS=3 AND GHID_SEND='T13'"));
-                var deliver = Sql("SELECT PRODUCT_NAME,PERSON,TEL,ADDRESS,GHID_DELIVER,IFPRINT,STATUS FROM CRM_PRODUCT_DELIVER WHERE CASEID='T13_A1' AND GHID_SEND='T13' ORDER BY FLOW_ID");
-                Assert.Equal(new object[] { "豆浆机", "张三收", "01062345678", "北京市海淀区中关村大街1号", pmAgent.uid, 0, 3 }, deliver.Rows[1].ItemArray);
+                var deliver = Sql("SELECT PRODUCT_NAME,PERSON,TEL,MOBILE,ADDRESS,GHID_DELIVER,IFPRINT,STATUS FROM CRM_PRODUCT_DELIVER WHERE CASEID='T13_A1' AND GHID_SEND='T13' ORDER BY FLOW_ID");
+                Assert.Equal(new object[] { "豆浆机", "张三收", "01062345678", "13900000001", "北京市海淀区中关村大街1号", pmAgent.uid, 0, 3 }, deliver.Rows[1].ItemArray);
                 var assigned = Grid(frm, "dgAssign");
                 Assert.Equal(2, assigned.RowCount);
                 Assert.Equal("张三收", assigned.Rows[0].Cells["PERSON"].FormattedValue);
