@@ -68,8 +68,6 @@ namespace CalriRix
             mydg_D_Dept.fill_fld(i++, "公司名称", "DEPT_NAME", 15);
             mydg_D_Dept.fill_fld(i++, "联系人", "PERSON", -1);
 
-            mydg_D_Dept.fill_header(dgD_Dept);
-
             //未分拣订单
             string strSQL;
             i = 0;
@@ -123,6 +121,8 @@ namespace CalriRix
                 "GHID_SEND,DEPT_NAME", pmSys.conn_crm);
 
             mydg_Assign.fill_header(dgAssign);
+
+            mydg_D_Dept.fill_header(dgD_Dept);		//选中的配送公司刷新已分拣订单,放在其连接设定之后
         }
 
         private void InitToolBar()

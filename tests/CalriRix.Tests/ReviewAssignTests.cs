@@ -393,8 +393,13 @@ namespace CalriRix.Tests
         [Fact]
         public void PickingListsCarriersAndPaidOrdersAndSearchNarrowsThem()
         {
-            using (var frm = OpenPicking())
+            Sql("INSERT INTO CRM_PRODUCT_DELIVER (FLOW_ID,CASEID,GHID_SEND,STATUS) VALUES ('T13_D1_1','T13_D1','01',3)");		// 同城快递, the first carrier
+            using (var frm = new frmDeliver_Order_Assign())
             {
+                frm.Show();
+                Pump();
+                Assert.Equal(new[] { "T13_D1" }, Ids(Grid(frm, "dgAssign")));
+                Select(Grid(frm, "dgD_Dept"), "DEPT_ID", "T13");
                 var orders = Grid(frm, "dgUnAssign");
                 Assert.Equal(new[] { "T13_A1", "T13_A2", "T13_A3" }, Ids(orders));
                 Assert.Equal("张三收", orders.Rows[0].Cells["PERSON"].Value);
