@@ -68,8 +68,6 @@ namespace CalriRix
             mydg_D_Dept.fill_fld(i++, "公司名称", "DEPT_NAME", 15);
             mydg_D_Dept.fill_fld(i++, "联系人", "PERSON", -1);
 
-            mydg_D_Dept.fill_header(dgD_Dept);
-
             //未分拣订单
             string strSQL;
             i = 0;
@@ -123,6 +121,8 @@ namespace CalriRix
                 "GHID_SEND,DEPT_NAME", pmSys.conn_crm);
 
             mydg_Assign.fill_header(dgAssign);
+
+            mydg_D_Dept.fill_header(dgD_Dept);		//选中的配送公司刷新已分拣订单,放在其连接设定之后
         }
 
         private void InitToolBar()
@@ -514,6 +514,7 @@ namespace CalriRix
             string address = null;
             string zip = null;
             string tel = null;
+            string mobile = null;
             string fax = null;
             string email = null;
             string person = null;
@@ -544,6 +545,7 @@ namespace CalriRix
             dm.my_odbc_result("ADDRESS", ref address);
             dm.my_odbc_result("ZIP", ref zip);
             dm.my_odbc_result("TEL", ref tel);
+            dm.my_odbc_result("MOBILE", ref mobile);
             dm.my_odbc_result("FAX", ref fax);
             dm.my_odbc_result("EMAIL", ref email);
             dm.my_odbc_result("PERSON", ref person);
@@ -593,6 +595,7 @@ namespace CalriRix
                 {"","PAYMENTTYPE",strPaymentType},//15
                 {"","PREMONEY",premoney.ToString()},//16
                 {"","VIPTYPE",ViptyPe.ToString()},
+                {"","MOBILE",mobile},
                 {"","GHID_DELIVER",pmAgent.uid},
                 {"","IFPRINT","0"},
                 {"","STATUS","3"}

@@ -400,8 +400,13 @@ namespace CalriRix.Tests
         [Fact]
         public void PickingListsCarriersAndPaidOrdersAndSearchNarrowsThem()
         {
-            using (var frm = OpenPicking())
+            Sql("INSERT INTO CRM_PRODUCT_DELIVER (FLOW_ID,CASEID,GHID_SEND,STATUS) VALUES ('T13_D1_1','T13_D1','01',3)");		// 同城快递, the first carrier
+            using (var frm = new frmDeliver_Order_Assign())
             {
+                frm.Show();
+                Pump();
+                Assert.Equal(new[] { "T13_D1" }, Ids(Grid(frm, "dgAssign")));
+                Select(Grid(frm, "dgD_Dept"), "DEPT_ID", "T13");
                 var orders = Grid(frm, "dgUnAssign");
                 Assert.Equal(new[] { "T13_A1", "T13_A2", "T13_A3" }, Ids(orders));
                 Assert.Equal("张三收", orders.Rows[0].Cells["PERSON"].Value);
@@ -418,14 +423,15 @@ namespace CalriRix.Tests
         [Fact]
         public void AssigningAnOrderHandsEachItemToTheCarrier()
         {
+            Sql("UPDATE CRM_CASE2 SET MOBILE='13900000001' WHERE CASEID='T13_A1'");
             using (var frm = OpenPicking())
             {
                 Select(Grid(frm, "dgUnAssign"), "CASEID", "T13_A1");
                 Click(frm, "Assign");
                 Assert.Equal(new object[] { 15, "T13" }, Sql("SELECT STATUS,GHID_SEND FROM CRM_CASE2 WHERE CASEID='T13_A1'").Rows[0].ItemArray);
                 Assert.Equal("2", Col("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T13_A1' AND STATUS=3 AND GHID_SEND='T13'"));
-                var deliver = Sql("SELECT PRODUCT_NAME,PERSON,TEL,ADDRESS,GHID_DELIVER,IFPRINT,STATUS FROM CRM_PRODUCT_DELIVER WHERE CASEID='T13_A1' AND GHID_SEND='T13' ORDER BY FLOW_ID");
-                Assert.Equal(new object[] { "豆浆机", "张三收", "01062345678", "北京市海淀区中关村大街1号", pmAgent.uid, 0, 3 }, deliver.Rows[1].ItemArray);
+                var deliver = Sql("SELECT PRODUCT_NAME,PERSON,TEL,MOBILE,ADDRESS,GHID_DELIVER,IFPRINT,STATUS FROM CRM_PRODUCT_DELIVER WHERE CASEID='T13_A1' AND GHID_SEND='T13' ORDER BY FLOW_ID");
+                Assert.Equal(new object[] { "豆浆机", "张三收", "01062345678", "13900000001", "北京市海淀区中关村大街1号", pmAgent.uid, 0, 3 }, deliver.Rows[1].ItemArray);
                 var assigned = Grid(frm, "dgAssign");
                 Assert.Equal(2, assigned.RowCount);
                 Assert.Equal("张三收", assigned.Rows[0].Cells["PERSON"].FormattedValue);
@@ -532,13 +538,16 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void AnOrderNotOutForDeliveryStopsTheWriteBack()
+        public void AnOrderNotOutForDeliveryIsSkippedAndTheRestWrittenBack()
         {
-            Sql("UPDATE CRM_CASE2 SET STATUS=18 WHERE CASEID='T13_E1'");		// the first row listed
+            Sql("UPDATE CRM_CASE2 SET STATUS=15 WHERE CASEID='T13_E1'");		// the first row listed
             using (var frm = OpenEc())
+            {
                 Click(frm, "Update_ec");
-            Assert.Equal("16", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T13_E2'"));
-            Assert.Equal("0", Col("SELECT COUNT(*) FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' AND STATUS<>0"));
+                Assert.Equal(new[] { "T13_E1" }, Ids(Grid(frm, "dgvReturnEc")));
+            }
+            Assert.Equal("15,29,30", Col("SELECT STATUS FROM CRM_CASE2 WHERE CASEID LIKE 'T13_E%' ORDER BY CASEID"));
+            Assert.Equal("0,1,1,2", Col("SELECT STATUS FROM CRM_PRODUCT_DELIVER_RETURN_EC WHERE CASEID LIKE 'T13%' ORDER BY CASEID"));
         }
 
         [Fact]
