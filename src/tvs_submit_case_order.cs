@@ -702,6 +702,15 @@ namespace CalriRix
             {
                 mydb.my_odbc_result("COUNTS",ref pro_counts);
                 mydb.my_odbc_result("PRICE_TOTAL",ref pro_prices);
+                // A large item (PROPERTY 1) has a row per unit: the counts and totals of its rows are added up.
+                decimal nCounts = 0, nPrices = 0;
+                while(mydb.my_odbc_nextrows(1) > 0)
+                {
+                    mydb.my_odbc_result("COUNTS",ref nCounts);
+                    mydb.my_odbc_result("PRICE_TOTAL",ref nPrices);
+                    pro_counts += nCounts;
+                    pro_prices += nPrices;
+                }
                 if(ctsTools.Functions.atodec(htTemp["COUNTS"].ToString()) > pro_counts)
                 {
                     // Example: stored count 2 total 20, new count 5 total 50 gives an added row of

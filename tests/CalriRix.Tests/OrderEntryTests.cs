@@ -244,6 +244,7 @@ namespace CalriRix.Tests
             Assert.True(f.IsDisposed);
             Assert.Equal(new object[] { 10, 2 }, Case("T14C01"));
             Assert.Equal(new[] { "91400:1", "91400:1", "91401:1", "91402:2" }, Rows("SELECT PRODUCT_ID,COUNTS FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID='T14C01' ORDER BY PRODUCT_ID"));
+            Assert.Equal(new[] { "91402:2:0" }, Rows("SELECT PRODUCT_ID,COUNTS,CTYPE FROM CRM_CASE_ORDER_DETAIL WHERE CASEID='T14C01'"));
             Assert.Equal(new object[] { 2, "回访完成" }, Task("T14C01"));
             var list = Application.OpenForms.OfType<frmCallBack_Task_list>().Last();
             Assert.DoesNotContain("T14C01", Column(Grid(list), "CASEID"));
