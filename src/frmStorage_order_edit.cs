@@ -379,6 +379,8 @@ namespace CalriRix
                 {
                     ht.Remove("GHID");
                 }
+                // The intake row's IFPASS is the finance approval; the form's is the order's.
+                ht.Remove("IFPASS");
                 if (ht.Contains("COUNTS"))
                 {
                     if (Functions.atoi(ht["COUNTS"].ToString()) <= 1)

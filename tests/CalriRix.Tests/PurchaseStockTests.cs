@@ -175,9 +175,9 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J20_EditingAPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePayment()
+        public void J20_EditingAnApprovedPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePaymentNorTheApproval()
         {
-            Purchase("T10P1", Tv, "2024-01-01", 0);
+            Purchase("T10P1", Tv, "2024-01-01", 1);
             var list = Open<frmStorage_order_list>("8");
             Select(Grid(list), "BATCH_NUM", "T10P1");
             Click(list, "Modify");
@@ -189,7 +189,7 @@ namespace CalriRix.Tests
             Click(edit, "Save");
             Assert.Equal(new[] { "采购信息修改成功！" }, said);
             Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM='T10P1'"));
-            Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'"));
+            Assert.Equal(new object[] { "T10C", 1 }, Sql("SELECT CONTRACT_ID,IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'").Rows[0].ItemArray);
             Assert.Equal(new object[] { 1L, DBNull.Value }, Sql("SELECT COUNT(*),MAX(CONTRACT_ID) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T10P1'").Rows[0].ItemArray);
         }
 
