@@ -42,15 +42,6 @@ namespace CalriRix
             InitToolbar();
 
             InitDataGridView();
-
-            // Save, Delete and Output_Excel start read-only when the first load returns no rows.
-            // Nothing on this form turns them back on after a later query fills the grid.
-            if (dgOrder.Rows.Count == 0)
-            {
-                myToorBar.set_readonly("Save", true);
-                myToorBar.set_readonly("Delete", true);
-                myToorBar.set_readonly("Output_Excel", true);
-            }
         }
 
         //构造工具条

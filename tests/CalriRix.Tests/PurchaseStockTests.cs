@@ -139,6 +139,7 @@ namespace CalriRix.Tests
         public void J19_J21_APurchaseNeedsAProductAndACountThenWritesOrderIntakeAndPayment()
         {
             var list = Open<frmStorage_order_list>("8");
+            Assert.Equal(0, Grid(list).RowCount);
             Click(list, "AddNew");
             var edit = Tab<frmStorage_order_edit>();
             var fld = edit.myFld;
@@ -172,6 +173,8 @@ namespace CalriRix.Tests
             Assert.True(Button(edit, "AddNew").Enabled);
             Assert.Equal(0, Scalar("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM=?", fld.get_item_text("BATCH_NUM")));
             Assert.Equal(2, Mine(Grid(list), "BATCH_NUM").Length);
+            // the list opened empty offers 删除 and 输出到Excel once it has rows
+            Assert.True(Button(list, "Delete").Enabled && Button(list, "Output_Excel").Enabled);
         }
 
         [Fact]
