@@ -221,6 +221,8 @@ namespace CalriRix
                     // line now shown.
                     pTable.my_odbc_update(pTableName, "FLOW_ID='" + SqlText(strFlowid) + "'");
                     pTable.my_odbc_update("CRM_PRODUCT_STORAGE", "FLOW_ID='" + SqlText(strFlowid) + "'");
+                    // Pre and Next show the serials read at load, so the line shown takes the new one.
+                    if (pArrSerialno != null) pArrSerialno[pCounts] = strSerial_NO;
                     //断开连接
                     pTable.my_odbc_disconnect();
                     ctsTools.Functions.MsgBox("保存成功！");

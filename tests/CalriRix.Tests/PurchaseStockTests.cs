@@ -371,6 +371,12 @@ namespace CalriRix.Tests
             Click(unit, "Pre");
             Click(unit, "Pre");
             Assert.Equal("T10U1 T10-1 False True", shown());
+            // a saved serial is what the unit shows when stepped back to
+            unit.myFld.get_item("SERIAL_NO").Text = "T10-5";
+            Click(unit, "Save");
+            Click(unit, "Next");
+            Click(unit, "Pre");
+            Assert.Equal("T10U1 T10-5 False True", shown());
         }
     }
 }
