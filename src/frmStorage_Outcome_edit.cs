@@ -113,8 +113,8 @@ namespace CalriRix
                 "STORE_HOUSE_ID,FLD_VALUE", pmSys.conn_crm);
             
             myFld.fill_fld("入库批次号", "BATCH_NUM", 20, 11, true, true, "", "");
-            // The condition 1>1 is never true, so the batch list starts empty and is filled only
-            // once a product is chosen.
+            // The condition 1>1 is never true, so the batch list starts empty and is filled once
+            // a product is chosen, or with the record opened for edit.
             myFld.set_list("BATCH_NUM", "SELECT DISTINCT BATCH_NUM FROM CRM_PRODUCT_STORAGE WHERE 1>1", "BATCH_NUM", pmSys.conn_crm);
             myFld.set_item_relation("BATCH_NUM", "STORE_HOUSE_ID,PDATE,SERIAL_NO,PRICE_COST", "SELECT STORE_HOUSE_ID,PDATE,SERIAL_NO,PRICE_REAL AS PRICE_COST FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='[BATCH_NUM]'", pmSys.conn_crm, 0);
 
@@ -329,6 +329,10 @@ namespace CalriRix
                 return;
             }
 
+            myFld.Load(pTableName, "FLOW_ID= '" + SqlText(pFlow_id) + "'", pmSys.conn_crm);
+            // The batch list of the row's product is filled as the product link fills it for a new
+            // record; that link clears the batch fields, so the record is loaded again.
+            myFld_FieldLinkClicked(myFld, "PRODUCT_NAME", myFld.get_item_value("PRODUCT_NAME"), 0, 1);
             myFld.Load(pTableName, "FLOW_ID= '" + SqlText(pFlow_id) + "'", pmSys.conn_crm);
             // These fields are locked once a record exists, because the order, price and delivery
             // details were set when it was saved.

@@ -213,12 +213,17 @@ namespace CalriRix.Tests
             var edit = OpenOutcome("T11O4");
             Say();
             Click(edit, "Save");
-            edit.myFld.set_item_text("BATCH_NUM", "T11B2");
+            // the batches of the row's product are offered; picking one brings its warehouse, price and serials
+            var batch = edit.myFld.get_item_cbo("BATCH_NUM");
+            Assert.Equal(new[] { "T11B2" }, batch.Items.Cast<object>().Select(i => i.ToString()));
+            Pick(batch, "T11B2");
+            Assert.Equal("80.00", edit.myFld.get_item_text("PRICE_COST"));
+            Assert.Equal(new[] { "T11S1", "T11S2", "T11S3" }, edit.myFld.get_item_cbo("SERIAL_NO").Items.Cast<object>().Select(i => i.ToString()).OrderBy(i => i));
             edit.myFld.get_item("SERIAL_NO_ALL").Text = "T11S3";
             Say();
             Click(edit, "Save");
             Assert.Equal(new[] { "请选择入库批次号！", "修改成功！" }, said);
-            Assert.Equal(new object[] { "T11B2", "T11S3", 3 }, Sql("SELECT BATCH_NUM,SERIAL_NO,STATUS FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE FLOW_ID='T11O4'").Rows[0].ItemArray);
+            Assert.Equal(new object[] { "T11B2", "T11S3", 3, 1 }, Sql("SELECT BATCH_NUM,SERIAL_NO,STATUS,STORE_HOUSE_ID FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE FLOW_ID='T11O4'").Rows[0].ItemArray);
         }
 
         [Fact]
