@@ -662,6 +662,7 @@ namespace CalriRix
                         ctsTools.Functions.ht_SaveEx("STATUS", "4", ref ht);
                     }
                     ctsTools.Functions.ht_SaveEx("SERIAL_NO", strSerialNo[0], ref ht);
+                    ctsTools.Functions.ht_SaveEx("SDATE_OUT", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ref ht);
                     
                     my_odbc.my_odbc_update(pTableName, ht, "FLOW_ID='" + SqlText(myFld.get_item_text("FLOW_ID").Trim()) + "'");
                 }

@@ -96,13 +96,25 @@ namespace CalriRix.Tests
         [Fact]
         public void TodaysStockTakeCountsTheMovementsSinceTheLastReportAndExports()
         {
+            // 2 more of T12B1 go out today for internal use (confirmed by finance), dispatched through 出库管理
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,BATCH_NUM,PRODUCT_ID,PRODUCT_NAME,STORE_HOUSE_ID,COUNTS,OUTTYPE,DELIVERTYPE,STATUS) VALUES ('T12O2','T12B1',91201,'T12产品甲',?,2,'内部领用',0,3)", house);
+            host = new frmStorage("3");
+            host.Show();
+            Pump();
+            var outs = ((frmStorage_Outcome_list)host.tabBody_subForm("frmStorage_Outcome_list")).mydgStorage_come;
+            Link(outs.myDataGridView, "FLOW_ID", Enumerable.Range(0, outs.myDataGridView.RowCount).Single(i => outs.get_cell(i, "FLOW_ID") == "T12O2"));
+            Assert.Equal("出库操作完成！", Said(() => Click(host.tabBody_subForm("frmStorage_Outcome_edit"), "Outcome")));
+            host.Close();
+            // the report counts what went out before the second it starts in
+            System.Threading.Thread.Sleep(1000);
+
             var list = OpenStockTake();
             Assert.Equal(new[] { yesterday.Replace("-", "") }, Combo(list, "Select_Storage_Date").Items.Cast<string>());
             Assert.Equal(today, Combo(list, "Select_Storage_Date").Text);
             Click(list, "Start");
 
             string[] cols = { "PRODUCT_NAME", "LASTSTOCKNUM", "INNUM", "OUTNUM", "STOCKNUM", "STOCKMONEY" };
-            Assert.Equal("T12产品甲,10,0,3,7,70.00", Line(list, "T12B1", cols));
+            Assert.Equal("T12产品甲,10,0,5,5,70.00", Line(list, "T12B1", cols));
             Assert.Equal("T12产品乙,0,4,0,4,80.00", Line(list, "T12B2", cols));
             Assert.True(Button(list, "ModifyStock").Enabled);
             Assert.Equal(1, Sql("SELECT * FROM CRM_PRODUCT_STORAGE_RLIST WHERE REPORT_NAME=?", "CRM_PRODUCT_STORAGE_REPORT_" + house + "_" + today).Rows.Count);
