@@ -139,6 +139,7 @@ namespace CalriRix.Tests
         public void J19_J21_APurchaseNeedsAProductAndACountThenWritesOrderIntakeAndPayment()
         {
             var list = Open<frmStorage_order_list>("8");
+            Assert.Equal(0, Grid(list).RowCount);
             Click(list, "AddNew");
             var edit = Tab<frmStorage_order_edit>();
             var fld = edit.myFld;
@@ -172,12 +173,14 @@ namespace CalriRix.Tests
             Assert.True(Button(edit, "AddNew").Enabled);
             Assert.Equal(0, Scalar("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM=?", fld.get_item_text("BATCH_NUM")));
             Assert.Equal(2, Mine(Grid(list), "BATCH_NUM").Length);
+            // the list opened empty offers 删除 and 输出到Excel once it has rows
+            Assert.True(Button(list, "Delete").Enabled && Button(list, "Output_Excel").Enabled);
         }
 
         [Fact]
-        public void J20_EditingAPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePayment()
+        public void J20_EditingAnApprovedPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePaymentNorTheApproval()
         {
-            Purchase("T10P1", Tv, "2024-01-01", 0);
+            Purchase("T10P1", Tv, "2024-01-01", 1);
             var list = Open<frmStorage_order_list>("8");
             Select(Grid(list), "BATCH_NUM", "T10P1");
             Click(list, "Modify");
@@ -189,7 +192,7 @@ namespace CalriRix.Tests
             Click(edit, "Save");
             Assert.Equal(new[] { "采购信息修改成功！" }, said);
             Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM='T10P1'"));
-            Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'"));
+            Assert.Equal(new object[] { "T10C", 1 }, Sql("SELECT CONTRACT_ID,IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'").Rows[0].ItemArray);
             Assert.Equal(new object[] { 1L, DBNull.Value }, Sql("SELECT COUNT(*),MAX(CONTRACT_ID) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T10P1'").Rows[0].ItemArray);
         }
 
@@ -368,6 +371,12 @@ namespace CalriRix.Tests
             Click(unit, "Pre");
             Click(unit, "Pre");
             Assert.Equal("T10U1 T10-1 False True", shown());
+            // a saved serial is what the unit shows when stepped back to
+            unit.myFld.get_item("SERIAL_NO").Text = "T10-5";
+            Click(unit, "Save");
+            Click(unit, "Next");
+            Click(unit, "Pre");
+            Assert.Equal("T10U1 T10-5 False True", shown());
         }
     }
 }
