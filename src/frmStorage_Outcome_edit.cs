@@ -629,7 +629,8 @@ namespace CalriRix
                 else//非大件产品
                 {
                     // A remainder of 0 removes the batch row; otherwise COUNTS is set to the
-                    // remaining quantity. Example: stock 5 and dispatch 2 leave 3.
+                    // remaining quantity and MONEY to it at the batch's unit price.
+                    // Example: stock 5 and dispatch 2 leave 3.
                     if (iFlag == 0)
                     {
                         my_odbc.my_odbc_delete("CRM_PRODUCT_STORAGE", "BATCH_NUM='" + SqlText(myFld.get_item_text("BATCH_NUM")) + "'");
@@ -639,6 +640,7 @@ namespace CalriRix
                         System.Collections.Hashtable htTemp = new System.Collections.Hashtable();
                         htTemp.Add("COUNTS", iFlag.ToString());
                         my_odbc.my_odbc_update("CRM_PRODUCT_STORAGE", htTemp, "BATCH_NUM='" + SqlText(myFld.get_item_text("BATCH_NUM")) + "'");
+                        fun_CRM.odbc_do("UPDATE CRM_PRODUCT_STORAGE SET MONEY=PRICE_REAL*COUNTS WHERE BATCH_NUM=?", myFld.get_item_text("BATCH_NUM"));
                     }
 
                    

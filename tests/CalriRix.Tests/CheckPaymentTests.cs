@@ -32,7 +32,7 @@ namespace CalriRix.Tests
             Sql("INSERT INTO CRM_PRODUCT_STORAGE_RLIST VALUES (?,?,?,'8001')", past, yesterday + " 12:00:00", house);
             Sql("INSERT INTO CRM_PRODUCT_STORAGE_INCOME (FLOW_ID,BATCH_NUM,PRODUCT_ID,STORE_HOUSE_ID,COUNTS,SDATE_IN,ISINCOME) VALUES ('T12I1','T12B1',91201,?,10,'2020-01-01 10:00:00',1),('T12I2','T12B2',91202,?,4,?,1)", house, house, yesterday + " 13:00:00");
             Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,BATCH_NUM,PRODUCT_ID,STORE_HOUSE_ID,COUNTS,SDATE_OUT,STATUS) VALUES ('T12O1','T12B1',91201,?,3,?,4)", house, yesterday + " 14:00:00");
-            Sql("INSERT INTO CRM_PRODUCT_STORAGE (FLOW_ID,BATCH_NUM,PRODUCT_ID,STORE_HOUSE_ID,COUNTS,MONEY) VALUES ('T12S1','T12B1',91201,?,7,70),('T12S2','T12B2',91202,?,4,80)", house, house);
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE (FLOW_ID,BATCH_NUM,PRODUCT_ID,STORE_HOUSE_ID,COUNTS,PRICE_REAL,MONEY) VALUES ('T12S1','T12B1',91201,?,7,10,70),('T12S2','T12B2',91202,?,4,20,80)", house, house);
             // Finance: orders with two lines each (outcome rows of their own FLOW_IDs, copied to payments), and stock-outs of two units.
             Sql("INSERT INTO CRM_CASE2 (CASEID,STATUS,UNAME,GHID_SEND) VALUES ('T12A',11,'T12客户甲','T12D'),('T12B',11,'T12客户乙',NULL),('T12C',11,'T12客户丙',NULL),('T12E',18,'T12客户丁',NULL)");
             Sql(@"INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,CASEID,PRODUCT_ID,PRODUCT_NAME,COUNTS,PRICE_TOTAL,DELIVERTYPE,STATUS) VALUES
@@ -105,6 +105,8 @@ namespace CalriRix.Tests
             Link(outs.myDataGridView, "FLOW_ID", Enumerable.Range(0, outs.myDataGridView.RowCount).Single(i => outs.get_cell(i, "FLOW_ID") == "T12O2"));
             Assert.Equal("出库操作完成！", Said(() => Click(host.tabBody_subForm("frmStorage_Outcome_edit"), "Outcome")));
             host.Close();
+            // the 5 left of T12B1 keep their money at its unit price of 10
+            Assert.Equal(50m, Scalar("SELECT MONEY FROM CRM_PRODUCT_STORAGE WHERE FLOW_ID='T12S1'"));
             // the report counts what went out before the second it starts in
             System.Threading.Thread.Sleep(1000);
 
@@ -114,7 +116,7 @@ namespace CalriRix.Tests
             Click(list, "Start");
 
             string[] cols = { "PRODUCT_NAME", "LASTSTOCKNUM", "INNUM", "OUTNUM", "STOCKNUM", "STOCKMONEY" };
-            Assert.Equal("T12产品甲,10,0,5,5,70.00", Line(list, "T12B1", cols));
+            Assert.Equal("T12产品甲,10,0,5,5,50.00", Line(list, "T12B1", cols));
             Assert.Equal("T12产品乙,0,4,0,4,80.00", Line(list, "T12B2", cols));
             Assert.True(Button(list, "ModifyStock").Enabled);
             Assert.Equal(1, Sql("SELECT * FROM CRM_PRODUCT_STORAGE_RLIST WHERE REPORT_NAME=?", "CRM_PRODUCT_STORAGE_REPORT_" + house + "_" + today).Rows.Count);
