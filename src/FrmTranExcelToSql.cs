@@ -48,7 +48,7 @@ namespace CalriRix
         private void btnNext_Click(object sender, EventArgs e)
         {
             fnTransfer();
-            this.Close();
+            if (txtFile.Text.Length > 0) this.Close();
         }
 
         #endregion
@@ -57,6 +57,7 @@ namespace CalriRix
         private void fnTransfer()
         {
             Excel.Application ObjExcel = null;
+            my_odbc odbc = new my_odbc(pmSys.conn_crm);
             if (txtFile.Text.Length == 0)
             {
                 Functions.MsgBox("请选择一个Excel文件！");
@@ -72,8 +73,6 @@ namespace CalriRix
                 DataSet ds = new DataSet();
                 ds = Functions.inputDataSet_fromExcelFile(txtFile.Text);
                 Hashtable ht = new Hashtable();
-
-                my_odbc odbc = new my_odbc(pmSys.conn_crm);
 
 
                 DataTable dt = ds.Tables[0];
@@ -150,6 +149,7 @@ namespace CalriRix
             }
             catch (System.Exception e)
             {
+                odbc.my_odbc_disconnect();
                 if (ObjExcel != null)
                 {
                     ((Excel._Application)ObjExcel).Quit();

@@ -554,6 +554,7 @@ namespace CalriRix
                 PrintPreviewDialog prDlg = new PrintPreviewDialog();
                 prDlg.Document = prDoc;
                 prDlg.ShowDialog();
+                prDlg.Dispose();
             }
 
             /// <summary>
@@ -667,6 +668,7 @@ namespace CalriRix
                 // across the slip.
                 y = e.MarginBounds.Top - prFont.GetHeight();
                 e.Graphics.DrawString(szCaption, prFont, Brushes.Black, x, y, new StringFormat());
+                prFont.Dispose();
                 prFont = new Font("宋体", Convert.ToSingle(10.5), FontStyle.Regular);
                 fHeight = prFont.GetHeight();
                 // Row height is 1.5 times the 10.5-point line height, and _x is a quarter of it,
@@ -903,6 +905,7 @@ namespace CalriRix
                         // slip's last row is 37, the highest index LinesPoints holds (Lines is
                         // 38), so it has no spare rows.
                         j += 5;
+                        prFont.Dispose();
                         prFont = new Font("宋体", 18.0F, FontStyle.Bold);
                         x = e.MarginBounds.Left + 250;
                         y = e.MarginBounds.Top - prFont.GetHeight();
@@ -910,6 +913,7 @@ namespace CalriRix
                         // position comes from row 21, not the top margin. The x and y assigned
                         // just above it are not read.
                         e.Graphics.DrawString(szCaption, prFont, Brushes.Black, e.MarginBounds.Left + 230, LinesPoints[j].LeftTop.Y - prFont.GetHeight(), new StringFormat());
+                        prFont.Dispose();
                         prFont = new Font("宋体", Convert.ToSingle(10.5), FontStyle.Regular);
                         j++;
 
@@ -1076,6 +1080,7 @@ namespace CalriRix
                     // only one page with at most two slips. Printing more orders means refilling
                     // the arrays and calling Print again.
                     e.HasMorePages = false;
+                    prFont.Dispose();
                 }
             }
         }

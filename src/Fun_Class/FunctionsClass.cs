@@ -280,6 +280,7 @@ namespace Fun_Class
             {
                 // false closes without a save prompt, so saving must already be done.
                 myWorkBook.Close(false, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                myWorkBook = null;
             }
             if (myExcel != null)
             {
@@ -355,13 +356,13 @@ namespace Fun_Class
             int si = 0;
             while (i > System.Convert.ToInt32('Z'))
             {
-                i = i - System.Convert.ToInt32('Z');
+                i = i - 26;
                 si = si + 1;
             }
             if (si > 0)
             {
                 char c = System.Convert.ToChar(si + 64);
-                sRange = c.ToString() + System.Convert.ToChar(i + 64);
+                sRange = c.ToString() + System.Convert.ToChar(i);
             }
             else
             {

@@ -582,6 +582,7 @@ namespace CalriRix.Tests
                     if (!(f is frmTranExcelToSql)) return false;
                     Reply("请选择一个Excel文件！", DialogResult.OK);
                     Ctl<Button>(f, "btnNext").PerformClick();
+                    Ctl<Button>(f, "btnCancel").PerformClick();
                     return true;
                 });
                 Click(frm, "Input_ec");
