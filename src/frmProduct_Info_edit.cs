@@ -178,7 +178,7 @@ namespace CalriRix
             myFld.fill_fld("计量单位", "UNITS", 20);
             myFld.fill_fld("最小库存数量", "MINSTORE", 20);
             myFld.fill_fld("产品级别", "LEVELS", 20, 1, true, true);
-            myFld.set_list("LEVELS", "0-非品牌,1-一般品牌,2-国内品牌,2-国际品牌");
+            myFld.set_list("LEVELS", "0-非品牌,1-一般品牌,2-国内品牌,3-国际品牌");
 
             myFld.fill_fld("产品类型", "PRODUCT_TYPE", 20, 1, false, false);
             myFld.set_list("PRODUCT_TYPE", "0-单件产品,1-套餐,2-服务");

@@ -77,7 +77,7 @@ namespace CalriRix
 			mydg.set_cols_cbo_list("PRODUCT_CLASS","SELECT FLD_INDEX AS PRODUCT_CLASS,FLD_VALUE  FROM CRM_DIRECT_COMMON WHERE FLD_NAME='PRODUCT_CLASS'","PRODUCT_CLASS,FLD_VALUE",pmSys.conn_crm);
 
 			mydg.fill_fld(i++,"产品级别","LEVELS",16,1);
-			mydg.set_cols_cbo_list("LEVELS","0-非品牌,1-一般品牌,2-国内品牌,2-国际品牌");
+			mydg.set_cols_cbo_list("LEVELS","0-非品牌,1-一般品牌,2-国内品牌,3-国际品牌");
 
 			mydg.fill_fld(i++,"最小库存数量","MINSTORE",0);
 			mydg.fill_fld(i++,"产品类型","PRODUCT_TYPE",0);

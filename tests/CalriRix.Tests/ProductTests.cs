@@ -78,8 +78,8 @@ namespace CalriRix.Tests
             return host;
         }
 
-        // J3, J6: 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent and date, and the list, opened
-        // empty, shows it and opens it by its name link.
+        // J3, J6: 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent, date and level 国际品牌 (3), and
+        // the list, opened empty, shows it and opens it by its name link.
         [Fact]
         public void ProductIsAdded()
         {
@@ -95,6 +95,7 @@ namespace CalriRix.Tests
                 fld.get_item("PRODUCT_NAME").Focus();
                 fld.get_item("PRICE").Focus();
                 fld.set_item_text("PROVIDER_ID", "T9S1");
+                Pick((ComboBox)fld.get_item("LEVELS"), "国际品牌");
                 Reply(DialogResult.OK);
                 Click(edit, "Save");
                 Assert.Equal("添加产品信息成功！", said);
@@ -104,7 +105,9 @@ namespace CalriRix.Tests
                 Assert.Equal("8001", r["GHID"]);
                 Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), r["CDATE"]);
                 Assert.Equal(0, r["PRODUCT_TYPE"]);
+                Assert.Equal(3, r["LEVELS"]);
                 Assert.Contains("9901", Ids(list, "PRODUCT_ID"));
+                Assert.Equal("国际品牌", Row(Grid(list), "PRODUCT_ID", "9901").Cells["LEVELS"].FormattedValue);
                 var tabs = Member<ctsTools.Controls.TabControl>(host, "tabBody");
                 tabs.SelectedIndex = 0;
                 Select(Grid(list), "PRODUCT_ID", "9901");
