@@ -158,8 +158,9 @@ namespace CalriRix
 
             if (name == "AddNew")
             {
-                // Only clears the text boxes; strProductId keeps its old value until the next
-                // Save, so Delete right after this still targets the previous supplier.
+                // Clears the text boxes and strProductId, so Delete right after this targets no
+                // supplier until the new one is saved.
+                strProductId = "";
                 Fill_Text_default();
                 return;
             }
@@ -232,11 +233,11 @@ namespace CalriRix
                     // PROVIDER_ID read at the last Save, not necessarily what the text box shows
                     // now.
                     _db.my_odbc_disconnect();
+                    // Only a confirmed delete closes the form and refreshes the owner list; myform
+                    // is null when the parameterless constructor was used.
+                    Close();
+                    myform.Reflash_dgv();//刷新列表
                 }
-                // The form closes and the owner list refreshes whether or not the user confirmed
-                // the delete; myform is null when the parameterless constructor was used.
-                Close();
-                myform.Reflash_dgv();//刷新列表
 
                 return;
             }
