@@ -198,9 +198,9 @@ namespace CalriRix   {
             {
                 return;
             }
-            // Disposing while the list page is selected, or when at most one page remains, closes
-            // the whole window.
-            if (this.tabBody.SelectedIndex == 0)
+            // Disposing the list page's form, or when at most one page remains, closes the whole
+            // window.
+            if (this.tabBody.TabPages[0].Control == e.Control)
             {
                 this.Close();
                 this.Dispose(true);
@@ -212,9 +212,14 @@ namespace CalriRix   {
                 this.Dispose(true);
                 return;
             }
-            ctsTools.Controls.TabPage tPage;
-            tPage = this.tabBody.SelectedTab;
-            if (tPage != null && this.tabBody.SelectedIndex > 0)
+            // The page removed is the one whose form is being disposed, not necessarily the
+            // selected one.
+            ctsTools.Controls.TabPage tPage = null;
+            for (int m = 1; m < this.tabBody.TabPages.Count; m++)
+            {
+                if (tabBody.TabPages[m].Control == e.Control) tPage = tabBody.TabPages[m];
+            }
+            if (tPage != null)
             {
                 this.tabBody.TabPages.Remove(tPage);
             }

@@ -113,8 +113,8 @@ namespace CalriRix
                 return;
             }
 
-            // Disposing the list page, or the last page left, ends the whole supplier window.
-            if (tabBody.SelectedIndex == 0)
+            // Disposing the list page's form, or the last page left, ends the whole supplier window.
+            if (tabBody.TabPages[0].Control == e.Control)
             {
                 this.Close();
                 this.Dispose(true);
@@ -127,10 +127,12 @@ namespace CalriRix
                 return;
             }
 
-            TabPage selPg = tabBody.SelectedTab;
-            if (selPg != null && tabBody.SelectedIndex > 0)
+            // The page removed is the one whose form is being disposed, which need not be the
+            // selected page.
+            TabPage closedPg = tabBody.TabPages.Cast<TabPage>().FirstOrDefault(tp => tp.Control == e.Control);
+            if (closedPg != null)
             {
-                tabBody.TabPages.Remove(selPg);
+                tabBody.TabPages.Remove(closedPg);
             }
             int count = tabBody.TabPages.Count;//返回或设置选项卡页中的数量
             if (count == 1)

@@ -387,7 +387,8 @@ namespace CalriRix.Tests
             }
         }
 
-        // J14, J16 checks: a supplier without number or name is not written; answering No keeps the supplier.
+        // J14, J16 checks: a supplier without number or name is not written; answering No keeps the supplier; a
+        // form closed in a background tab takes only its own tab away.
         [Fact]
         public void SupplierChecks()
         {
@@ -398,12 +399,14 @@ namespace CalriRix.Tests
                 var list = host.tabBody_subForm("frmProduct_Supply_list");
                 Select(Grid(list), "PROVIDER_ID", "T9S1");
                 Click(list, "Modify");
+                var first = host.tabBody_subForm("frmProduct_Supply_edit");
                 Reply(DialogResult.No);
-                Click(host.tabBody_subForm("frmProduct_Supply_edit"), "Delete");
+                Click(first, "Delete");
                 Assert.NotNull(Cell("SELECT 1 FROM CRM_PRODUCT_PROVIDER WHERE PROVIDER_ID='T9S1'"));
 
                 Click(list, "AddNew");
-                var edit = host.tabBody_subForm("frmProduct_Supply_edit");
+                var tabs = Member<ctsTools.Controls.TabControl>(host, "tabBody");
+                var edit = (Form)tabs.SelectedTab.Control;
                 var fld = Fld(edit);
                 foreach (var c in new[] { new[] { "", "T9无编号", "供应商编号不能为空，请检查！" }, new[] { "T9S3", "", "供应商名称不能为空，请检查！" } })
                 {
@@ -414,6 +417,15 @@ namespace CalriRix.Tests
                     Assert.Equal(c[2], said);
                 }
                 Assert.Null(Cell("SELECT 1 FROM CRM_PRODUCT_PROVIDER WHERE PROVIDER_ID IN ('','T9S3')"));
+
+                // a form closing in a background tab drops its own tab, also while the list is selected
+                Click(first, "Close");
+                Assert.Equal(new[] { "供应商信息", "新添供应商" }, tabs.TabPages.Cast<ctsTools.Controls.TabPage>().Select(p => p.Title));
+                Assert.Same(edit, tabs.SelectedTab.Control);
+                tabs.SelectedIndex = 0;
+                Click(edit, "Close");
+                Assert.False(host.IsDisposed);
+                Assert.Equal(new[] { "供应商信息" }, tabs.TabPages.Cast<ctsTools.Controls.TabPage>().Select(p => p.Title));
             }
         }
     }
