@@ -351,9 +351,9 @@ namespace CalriRix
                         ht_para = myFld.Save();
                         myDb.my_odbc_update(pTableName, ht_para, "PRODUCT_ID=" + SqlLiteral(pProductId));
 
-                        // Set members are written only when the cart is non-empty. An emptied cart
-                        // therefore leaves the old detail rows untouched.
-                        if (lstCart.Items.Count > 0 && pType == 1)
+                        // Set members are written from the cart; an emptied cart drops all the
+                        // set's old detail rows.
+                        if (pType == 1)
                         {
                             SaveGroup_Member();
                         }
