@@ -78,8 +78,8 @@ namespace CalriRix.Tests
             return host;
         }
 
-        // J3, J6: 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent and date, and the list, opened
-        // empty, shows it and opens it by its name link.
+        // J3, J6: 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent, date and level 国际品牌 (3), and
+        // the list, opened empty, shows it and opens it by its name link.
         [Fact]
         public void ProductIsAdded()
         {
@@ -95,6 +95,7 @@ namespace CalriRix.Tests
                 fld.get_item("PRODUCT_NAME").Focus();
                 fld.get_item("PRICE").Focus();
                 fld.set_item_text("PROVIDER_ID", "T9S1");
+                Pick((ComboBox)fld.get_item("LEVELS"), "国际品牌");
                 Reply(DialogResult.OK);
                 Click(edit, "Save");
                 Assert.Equal("添加产品信息成功！", said);
@@ -104,7 +105,9 @@ namespace CalriRix.Tests
                 Assert.Equal("8001", r["GHID"]);
                 Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), r["CDATE"]);
                 Assert.Equal(0, r["PRODUCT_TYPE"]);
+                Assert.Equal(3, r["LEVELS"]);
                 Assert.Contains("9901", Ids(list, "PRODUCT_ID"));
+                Assert.Equal("国际品牌", Row(Grid(list), "PRODUCT_ID", "9901").Cells["LEVELS"].FormattedValue);
                 var tabs = Member<ctsTools.Controls.TabControl>(host, "tabBody");
                 tabs.SelectedIndex = 0;
                 Select(Grid(list), "PRODUCT_ID", "9901");
@@ -384,7 +387,8 @@ namespace CalriRix.Tests
             }
         }
 
-        // J14, J16 checks: a supplier without number or name is not written; answering No keeps the supplier.
+        // J14, J16 checks: a supplier without number or name is not written; answering No keeps the supplier; a
+        // form closed in a background tab takes only its own tab away.
         [Fact]
         public void SupplierChecks()
         {
@@ -395,12 +399,14 @@ namespace CalriRix.Tests
                 var list = host.tabBody_subForm("frmProduct_Supply_list");
                 Select(Grid(list), "PROVIDER_ID", "T9S1");
                 Click(list, "Modify");
+                var first = host.tabBody_subForm("frmProduct_Supply_edit");
                 Reply(DialogResult.No);
-                Click(host.tabBody_subForm("frmProduct_Supply_edit"), "Delete");
+                Click(first, "Delete");
                 Assert.NotNull(Cell("SELECT 1 FROM CRM_PRODUCT_PROVIDER WHERE PROVIDER_ID='T9S1'"));
 
                 Click(list, "AddNew");
-                var edit = host.tabBody_subForm("frmProduct_Supply_edit");
+                var tabs = Member<ctsTools.Controls.TabControl>(host, "tabBody");
+                var edit = (Form)tabs.SelectedTab.Control;
                 var fld = Fld(edit);
                 foreach (var c in new[] { new[] { "", "T9无编号", "供应商编号不能为空，请检查！" }, new[] { "T9S3", "", "供应商名称不能为空，请检查！" } })
                 {
@@ -411,6 +417,15 @@ namespace CalriRix.Tests
                     Assert.Equal(c[2], said);
                 }
                 Assert.Null(Cell("SELECT 1 FROM CRM_PRODUCT_PROVIDER WHERE PROVIDER_ID IN ('','T9S3')"));
+
+                // a form closing in a background tab drops its own tab, also while the list is selected
+                Click(first, "Close");
+                Assert.Equal(new[] { "供应商信息", "新添供应商" }, tabs.TabPages.Cast<ctsTools.Controls.TabPage>().Select(p => p.Title));
+                Assert.Same(edit, tabs.SelectedTab.Control);
+                tabs.SelectedIndex = 0;
+                Click(edit, "Close");
+                Assert.False(host.IsDisposed);
+                Assert.Equal(new[] { "供应商信息" }, tabs.TabPages.Cast<ctsTools.Controls.TabPage>().Select(p => p.Title));
             }
         }
     }
