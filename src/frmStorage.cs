@@ -226,8 +226,8 @@ namespace CalriRix
             // tab, are skipped.
             if (!e.Control.Disposing) return;
 
-            // Disposing a form on the first tab, or on the only tab, closes the whole host window.
-            if (tabBody.SelectedIndex == 0)
+            // Disposing the form of the first tab, or of the only tab, closes the whole host window.
+            if (tabBody.TabPages[0].Control == e.Control)
             {
                 this.Close();
                 Dispose(true);
@@ -239,10 +239,16 @@ namespace CalriRix
             }
             else
             {
-                ctsTools.Controls.TabPage tp = tabBody.SelectedTab;
+                // The tab removed is the one whose form is being disposed, not necessarily the
+                // selected one.
+                ctsTools.Controls.TabPage tp = null;
+                foreach (ctsTools.Controls.TabPage tal in this.tabBody.TabPages)
+                {
+                    if (tal.Control == e.Control) tp = tal;
+                }
                 if (tp != null)
                 {
-                    if (tabBody.SelectedIndex > 0)
+                    if (tp != tabBody.TabPages[0])
                     {
                         tabBody.TabPages.Remove(tp);
                     }

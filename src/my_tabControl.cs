@@ -88,16 +88,24 @@ namespace CalriRix
 			}
 		}
 
-		//页中的窗口关闭: 第一页或唯一的页关闭时关闭主窗口, 否则移去该页
+		//页中的窗口关闭: 第一页或唯一的页的窗口关闭时关闭主窗口, 否则移去该窗口的页(不一定是选中的页)
 		private void tabBody_Control_Removed(object sender, ControlEventArgs e)
 		{
 			if (!e.Control.Disposing) return;
-			if (tabBody.SelectedIndex == 0 || tabBody.TabPages.Count <= 1)
+			if (tabBody.TabPages[0].Control == e.Control || tabBody.TabPages.Count <= 1)
 			{
 				myHost.Close();
 				return;
 			}
-			tabBody_ClosePressed(sender, e);
+			ctsTools.Controls.TabPage tp = null;
+			foreach (ctsTools.Controls.TabPage tal in tabBody.TabPages)
+				if (tal.Control == e.Control) tp = tal;
+			tabBody.TabPages.Remove(tp);
+			if (tabBody.TabPages.Count == 1)
+			{
+				tabBody.ShowArrows = false;
+				tabBody.ShowClose = false;
+			}
 		}
 	}
 }

@@ -136,6 +136,13 @@ namespace CalriRix.Tests
             Assert.Equal(1, tabs.TabPages.Count);
             Assert.False(host.IsDisposed);
 
+            // a form closing in a background tab, while the list is selected, takes only its own tab
+            Click(list, "AddNew");
+            tabs.SelectedIndex = 0;
+            Click(host.tabBody_subForm("frmStorage_order_edit"), "Close");
+            Assert.False(host.IsDisposed);
+            Assert.Equal(1, tabs.TabPages.Count);
+
             Click(list, "Close");
             Assert.True(host.IsDisposed);
         }
