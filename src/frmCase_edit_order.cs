@@ -101,7 +101,8 @@ namespace CalriRix
                 string strCaseid = ctsTools.Functions.ht_Get_strValue("CASEID", htTask_select);
                 // When the task gives no FROM_TYPE, the source is inferred: a USERID key means a
                 // customer record (1) and a CASEID key means an existing case (3). With neither a
-                // table nor a key, it falls back to whichever id is present.
+                // table nor a key, it falls back to whichever id is present, read from the
+                // customer table or the case table.
                 if (pFromType < 1)
                 {
                     if (Tablename != "" && TableKey == "USERID")
@@ -116,7 +117,10 @@ namespace CalriRix
                             pFromType = 1;
                         }
                         else if (strCaseid.Length > 0)
+                        {
+                            Tablename = pTableName_Case;
                             pFromType = 3;
+                        }
                     }
                 }
                 if (pFromType == 1)
@@ -362,7 +366,7 @@ namespace CalriRix
             if (myFld.isExist("USERID"))
                 myFld.set_item_text("USERID", userid);
             if (myFld.isExist("SDATE"))
-                myFld.set_item_text("SDATE", DateTime.Now.ToString("yyyy-MM-dd"));
+                myFld.set_item_text("SDATE", DateTime.Now.ToString("yyyyMMdd"));
             if (myFld.isExist("STIME"))
                 myFld.set_item_text("STIME", DateTime.Now.ToString("HHmmss"));
             if (myFld.isExist("EDATE"))
@@ -452,11 +456,11 @@ namespace CalriRix
             if (myFld.isExist("CURRENTGHID"))
                 myFld.set_item_text("CURRENTGHID", pmAgent.uid);
             string ht_poupText;
-            if (myFld.isExist("PROV") || myFld.isExist("CITY"))
+            string strTel = ctsTools.Functions.ht_Get_strValue("TEL", htTask_select);
+            // PROV and CITY are looked up by the task's TEL; with no number they stay empty.
+            if ((myFld.isExist("PROV") || myFld.isExist("CITY")) && strTel != "")
             {
-                // Assumes htTask_select holds TEL. Only the call-in constructor adds it, so other
-                // entry paths can throw here when PROV or CITY fields exist.
-                ht_poupText = fun_CRM.get_prov_by_caller(htTask_select["TEL"].ToString());
+                ht_poupText = fun_CRM.get_prov_by_caller(strTel);
                 if (myFld.isExist("PROV"))
                     myFld.set_item_text("PROV", ctsTools.Functions.GetItemValue(1, "PROV_NAME", ht_poupText));
                 if (myFld.isExist("CITY"))

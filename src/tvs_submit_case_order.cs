@@ -209,6 +209,10 @@ namespace CalriRix
                         return retstatus;
                     }
 
+                    // Only a submit writes outcome rows, so a case that has them was submitted
+                    // before and its points were credited; a case only saved or held has none.
+                    bool bCredited = fun_CRM.odbc_select("CRM_PRODUCT_STORAGE_OUTCOME", "SELECT FLOW_ID FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE CASEID=?", strCaseid).Rows.Count > 0;
+
                     // Outcome rows for products no longer in the cart are reversed before the
                     // remaining lines are rewritten.
                     Check_OutCome(htList);
@@ -255,13 +259,15 @@ namespace CalriRix
                         }
                         // The old points must be read before UpdateCaseRecord overwrites
                         // POINT_CASE, or the subtraction would cancel the new value. Example:
-                        // total 100, old 20, new 30 gives 110.
+                        // total 100, old 20, new 30 gives 110. They are taken off only when they
+                        // were credited; a held case's first submit gives 100 + 30.
                         nret = mydb.my_odbc_find("SELECT * FROM " + TableName +" WHERE CASEID ='" + SqlStr(strCaseid) + "'");
                         if ( nret > 0 )
                         {
                             mydb.my_odbc_result("POINT_CASE",ref old_case_point);
                         }
-                        total_point -= old_case_point;
+                        if (bCredited)
+                            total_point -= old_case_point;
                         total_point += case_point;
 
                         // Case types 2, 3 and 4 become type 1 once submitted.
@@ -575,6 +581,7 @@ namespace CalriRix
             int nret = mydb.my_odbc_find("SELECT * FROM CRM_PRODUCT_INFO WHERE PRODUCT_ID = '" + SqlStr(str[0]) + "'", ref table1);
             if (nret < 1)
             {
+                mydb.my_odbc_disconnect();
                 return retstatus;
             }
             htOrder = Functions.dt_GetHashTable(table1, 0);

@@ -113,6 +113,12 @@ namespace CalriRix.Tests
             Sql("INSERT INTO CRM_PRODUCT_PAYMENT (CASEID,TYPE,FLOW_ID) VALUES (?,2,'T14F1')", caseid);
             Sql("INSERT INTO CRM_PRODUCT_DELIVER (FLOW_ID,CASEID,PRODUCT_ID) VALUES ('T14F1',?,91401)", caseid);
             Sql("INSERT INTO CRM_CALLBACK_TASK (FROM_TYPE,CASETYPE,TABLE_NAME,TABLE_KEY,CASEID,TEL,STATUS) VALUES (3,?,'CRM_CASE2','CASEID',?,'01099140001',0)", casetype, caseid);
+            return OpenTask(caseid);
+        }
+
+        // the case's callback task, opened from 回访任务
+        frmCase_edit_order OpenTask(string caseid)
+        {
             Menu("回访任务");
             var list = Application.OpenForms.OfType<frmCallBack_Task_list>().Last();
             var g = Grid(list);
@@ -159,11 +165,14 @@ namespace CalriRix.Tests
             Assert.False(Button(f, "Hold").Available);
         }
 
-        // J93-J96: an unknown caller gets a new customer id and the province of the number; find, add, remove, recalculate
+        // J93-J96: an unknown caller gets a new customer id and the province of the number (a task without one, none);
+        // find, add, remove, recalculate
         [Fact]
         public void CartAddsRemovesAndRecalculates()
         {
-            Sql("INSERT INTO CRM_CASE2 (CASEID,STATUS,TEL,PROV,CITY,SDATE) VALUES ('T14C03',10,'01099140009','广东','广州','20990101')");
+            Sql("INSERT INTO CRM_CASE2 (CASEID,STATUS,TEL,CALLER,PROV,CITY,SDATE) VALUES ('T14C03',10,'01099140009','','广东','广州','20990101')");
+            Sql("INSERT INTO CRM_CALLBACK_TASK (FROM_TYPE,CASETYPE,CASEID) VALUES (2,1,'T14C04')");
+            Assert.Equal(new[] { "", "" }, new[] { "PROV", "CITY" }.Select(Fld(OpenTask("T14C04")).get_item_text));
             var f = CallIn("01099140009");
             var fld = Fld(f);
             Assert.NotEqual("", fld.get_item_text("USERID"));
@@ -271,6 +280,23 @@ namespace CalriRix.Tests
             Assert.StartsWith("回访次数超过设定值", msgs[msgs.Count - 2]);
             Assert.Equal(new object[] { 20, 4 }, Case("T14C02"));
             Assert.Equal(new long[] { 0, 0, 0 }, new[] { "CRM_PRODUCT_PAYMENT", "CRM_PRODUCT_STORAGE_OUTCOME", "CRM_PRODUCT_DELIVER" }.Select(t => Count(t, "T14C02")));
+
+            // a call-in held with points; its task, with only the case type and CASEID, opens the case, and the submit credits them
+            f = CallIn("01099140002");
+            Pick(f, 91401, "2");
+            Push(f, "btnAdd_toCart");
+            string caseid = Fld(f).get_item_text("CASEID");
+            Replies(DialogResult.OK);
+            Click(f, "Hold");
+            Assert.Equal(new object[] { 9, 30m }, Sql("SELECT STATUS,POINT_CASE FROM CRM_CASE2 WHERE CASEID=?", caseid).Rows[0].ItemArray);
+            Sql("INSERT INTO CRM_CALLBACK_TASK (CASETYPE,CASEID) VALUES (1,?)", caseid);
+            f = OpenTask(caseid);
+            Assert.Equal(new[] { caseid, "T14李四" }, new[] { "CASEID", "UNAME" }.Select(Fld(f).get_item_text));
+            Pick(f, 91401, "2");
+            Push(f, "btnAdd_toCart");
+            Replies(DialogResult.OK, DialogResult.OK);
+            Click(f, "Submit");
+            Assert.Equal(30m, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T14U02'"));
         }
 
         // J99: No keeps the order; Yes makes it 未成单, removes its payment, deliver and outcome rows, and fails the task
