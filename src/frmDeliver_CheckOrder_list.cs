@@ -59,7 +59,7 @@ namespace CalriRix
 			//最大化无效
 			this.MaximizeBox = false;
 			//控制按钮无效
-			this.MaximizeBox = false;
+			this.ControlBox = false;
 
 			InitToolbar();
 			Filldgv();

@@ -66,7 +66,7 @@ namespace CalriRix
                 "STATUS,STATUS_NAME", pmSys.conn_crm);
 
             mydg.fill_fld(nFld_index++, "客户名称", "UNAME", 15);
-            mydg.fill_fld(nFld_index++, "收货人", "PERSON ", 8);
+            mydg.fill_fld(nFld_index++, "收货人", "PERSON", 8);
             mydg.fill_fld(nFld_index++, "详细地址", "ADDRESS", -1);
             mydg.fill_fld(nFld_index++, "购买数量", "COUNTS", 8);
             mydg.fill_fld(nFld_index++, "购买总价", "PRICE_TOTAL", 8);

@@ -57,7 +57,7 @@ namespace CalriRix
             mydg.set_cols_cbo_list("STATUS", "SELECT STATUS_ID AS STATUS,STATUS_NAME AS STATUS_NAME FROM CRM_CASE_STATUS", "STATUS,STATUS_NAME", pmSys.conn_crm);
             mydg.fill_fld(i++, "客户名称", "UNAME", 12);
 
-            mydg.fill_fld(i++, "收货人", "PERSON ", 8);
+            mydg.fill_fld(i++, "收货人", "PERSON", 8);
             mydg.fill_fld(i++, "详细地址", "ADDRESS", -1);
             mydg.fill_fld(i++, "购买数量", "COUNTS", 8);
             mydg.fill_fld(i++, "购买总价", "PRICE_TOTAL", 8);
