@@ -181,6 +181,12 @@ namespace CalriRix
                     myFld.set_item_text(name, Functions.Substring(f1, name, 1));
                 }
             }
+            //选定产品后，大件产品才可输入序列号
+            if (name == "PRODUCT_NAME")
+            {
+                myFld.set_readonly("STARTSERIALNO", myFld.get_item_value("PROPERTY") != "1");
+                myFld.set_readonly("ENDSERIALNO", myFld.get_item_value("PROPERTY") != "1");
+            }
             // Changing the product class reloads the product name list and clears every field that
             // came from the previous product, so old details cannot stay paired with the new
             // class.

@@ -248,7 +248,11 @@ namespace CalriRix.Tests
             var fld = edit.myFld;
             Click(edit, "Save");
             Pick(fld.get_item_cbo("PRODUCT_CLASS"), "家用电器");
+            // a large item takes a serial range, a small one none
+            Pick(fld.get_item_cbo("PRODUCT_NAME"), Tv);
+            Assert.False(fld.get_item_txt("STARTSERIALNO").ReadOnly || fld.get_item_txt("ENDSERIALNO").ReadOnly);
             Pick(fld.get_item_cbo("PRODUCT_NAME"), Phones);
+            Assert.True(fld.get_item_txt("STARTSERIALNO").ReadOnly && fld.get_item_txt("ENDSERIALNO").ReadOnly);
             Click(edit, "Save");
             fld.get_item("COUNTS").Text = "4";
             fld.get_item("PRICE_REAL").Text = "60";
