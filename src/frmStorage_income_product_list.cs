@@ -168,7 +168,8 @@ namespace CalriRix
 
             if (name == "Modify")
             {
-                // CurrentCell is null when the grid has no rows, so RowIndex would throw here.
+                // CurrentCell is null when the grid has no rows, so there is nothing to open.
+                if (dgvDetail.CurrentCell == null) return;
                 gRow = dgvDetail.CurrentCell.RowIndex;
                 strFLOW_ID = mydgDetail.get_cell(gRow, "FLOW_ID");
 
@@ -234,6 +235,7 @@ namespace CalriRix
             }
             else if (name == "Delete")
             {
+                if (dgvDetail.CurrentCell == null) return;
                 my_odbc odbc=new my_odbc(pmSys.conn_crm);
                 gRow = dgvDetail.CurrentCell.RowIndex;
                 strFLOW_ID = mydgDetail.get_cell(gRow, "FLOW_ID");

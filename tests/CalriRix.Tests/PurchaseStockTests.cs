@@ -291,6 +291,11 @@ namespace CalriRix.Tests
             Click(edit, "Detail");
             var units = Tab<frmStorage_income_product_list>();
             Assert.Equal(new[] { "5001", "5002", "5003" }, Mine(Grid(units), "SERIAL_NO").OrderBy(s => s));
+            // with no unit listed 修改 opens nothing
+            Search(units, "SERIAL_NO", "T10-无");
+            Assert.Equal(0, Grid(units).RowCount);
+            Click(units, "Modify");
+            Assert.Null(Tab<frmStorage_income_product_edit>());
         }
 
         [Fact]
