@@ -305,12 +305,14 @@ namespace CalriRix
                 // unit after that gets an empty SERIAL_NO.
                 if (serial != 0)
                 {
-                    Functions.ht_SaveEx("SERIAL_NO", serial.ToString(), ref htTemp);
-                    Functions.ht_SaveEx("SERIAL_NO", serial.ToString(), ref ht_Storage);
-                    // The end is matched as text against the counter. If the end value has leading
-                    // zeros it never matches, and numbering keeps going past it. Example: start 5,
-                    // end 6, num 4 gives serials 5, 6, then empty, empty.
-                    if (serial.ToString() == strEndSerialno)
+                    // The serial keeps the width of the start, so leading zeros stay: start 0098
+                    // gives 0098, 0099.
+                    string strSerial = serial.ToString().PadLeft(strStartSerialno.Length, '0');
+                    Functions.ht_SaveEx("SERIAL_NO", strSerial, ref htTemp);
+                    Functions.ht_SaveEx("SERIAL_NO", strSerial, ref ht_Storage);
+                    // The end is matched as a number against the counter. Example: start 5, end 6,
+                    // num 4 gives serials 5, 6, then empty, empty.
+                    if (serial == Functions.atol(strEndSerialno))
                     {
                         serial = 0;  //当到结束序列号，产品自动获取不到下一个序列号，故为0。
                     }

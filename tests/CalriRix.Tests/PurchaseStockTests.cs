@@ -296,6 +296,12 @@ namespace CalriRix.Tests
             Assert.Equal(0, Grid(units).RowCount);
             Click(units, "Modify");
             Assert.Null(Tab<frmStorage_income_product_edit>());
+
+            // a range written with leading zeros keeps them and ends at its end
+            edit.myFld.get_item("STARTSERIALNO").Text = "0098";
+            edit.myFld.get_item("ENDSERIALNO").Text = "0099";
+            Click(edit, "Save");
+            Assert.Equal(",0098,0099", Scalar("SELECT GROUP_CONCAT(SERIAL_NO ORDER BY SERIAL_NO) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T10R1'"));
         }
 
         [Fact]
