@@ -167,12 +167,12 @@ namespace CalriRix
                 pArrSerialno[i] = strTmp;
                 n = pTable.my_odbc_nextrows(1);
             }
-            // On the first line only Next is enabled, on the last only Pre, otherwise both; Next
-            // and Pre repeat this rule after each move.
+            // On the first line only Next is enabled (neither when it is also the last), on the
+            // last only Pre, otherwise both; Next and Pre repeat this rule after each move.
             if (this.pCounts == 1)
             {
                 myToorBar.set_readonly("Pre", true);
-                myToorBar.set_readonly("Next", false);
+                myToorBar.set_readonly("Next", i == 1);
             }
             else if (i == pCounts)
             {

@@ -392,6 +392,14 @@ namespace CalriRix.Tests
             Click(unit, "Next");
             Click(unit, "Pre");
             Assert.Equal("T10U1 T10-5 False True", shown());
+            // a batch of a single unit has nothing to step to
+            Click(unit, "Close");
+            Sql("DELETE FROM CRM_PRODUCT_STORAGE_INCOME_DETAIL WHERE FLOW_ID IN ('T10U2','T10U3')");
+            var units = Tab<frmStorage_income_product_list>();
+            Click(units, "Fresh");
+            Link(Grid(units), "FLOW_ID", "T10U1");
+            unit = Tab<frmStorage_income_product_edit>();
+            Assert.Equal("T10U1 T10-5 False False", shown());
         }
     }
 }
