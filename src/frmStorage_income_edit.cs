@@ -493,7 +493,7 @@ namespace CalriRix
             Form F = null;
             // The list is only refreshed when the form is hosted inside frmStorage and that host
             // has an open frmStorage_income_list tab.
-            if (this.ParentForm.GetType().Name == "frmStorage")
+            if (this.ParentForm != null && this.ParentForm.GetType().Name == "frmStorage")
             {
                 F = ((frmStorage)this.ParentForm).tabBody_subForm("frmStorage_income_list");
             }

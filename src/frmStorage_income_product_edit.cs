@@ -69,7 +69,7 @@ namespace CalriRix
             Form m_form = null;
             // The batch list is refreshed only when this form is hosted inside frmStorage;
             // elsewhere the refresh is skipped.
-            if (this.ParentForm.GetType().Name == "frmStorage")
+            if (this.ParentForm != null && this.ParentForm.GetType().Name == "frmStorage")
             {
                 m_frmStorage = (frmStorage)this.ParentForm;
                 m_form = m_frmStorage.tabBody_subForm("frmStorage_income_product_list");

@@ -296,7 +296,7 @@ namespace CalriRix
 
             // The order list refreshes only when this form sits inside a frmStorage host that has
             // the "frmStorage_order_list" tab open. Otherwise nothing is refreshed.
-            if (this.ParentForm.GetType().Name == "frmStorage")
+            if (this.ParentForm != null && this.ParentForm.GetType().Name == "frmStorage")
             {
                 pform = ((frmStorage)this.ParentForm).tabBody_subForm("frmStorage_order_list");
             }

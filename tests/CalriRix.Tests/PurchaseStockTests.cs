@@ -194,6 +194,13 @@ namespace CalriRix.Tests
             Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM='T10P1'"));
             Assert.Equal(new object[] { "T10C", 1 }, Sql("SELECT CONTRACT_ID,IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'").Rows[0].ItemArray);
             Assert.Equal(new object[] { 1L, DBNull.Value }, Sql("SELECT COUNT(*),MAX(CONTRACT_ID) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T10P1'").Rows[0].ItemArray);
+            // opened as a window of its own (tabBody_AddForm's way without a host) it saves as well
+            var lone = new frmStorage_order_edit("T10P1");
+            lone.Show();
+            Pump();
+            Click(lone, "Save");
+            lone.Close();
+            Assert.Equal("采购信息修改成功！", said.Last());
         }
 
         [Fact]
@@ -316,6 +323,13 @@ namespace CalriRix.Tests
             Click(edit, "Save");
             Click(edit, "Save");
             Assert.False(Button(edit, "Detail").Enabled);
+            // also from a window of its own
+            var lone = new frmStorage_income_edit("T10R2", "Modify");
+            lone.Show();
+            Pump();
+            Click(lone, "Save");
+            lone.Close();
+            Assert.Equal("成功保存入库信息！", said.Last());
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_INCOME_DETAIL", "CRM_PRODUCT_STORAGE" })
                 Assert.Equal(new object[] { "T10R2", 5 }, Sql("SELECT FLOW_ID,COUNTS FROM " + t + " WHERE BATCH_NUM='T10R2'").Rows.Cast<System.Data.DataRow>().Single().ItemArray);
         }
@@ -373,6 +387,14 @@ namespace CalriRix.Tests
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_INCOME_DETAIL", "CRM_PRODUCT_STORAGE" })
                 Assert.Equal("T10-1,T10-9,T10-3", Scalar("SELECT GROUP_CONCAT(SERIAL_NO ORDER BY FLOW_ID) FROM " + t + " WHERE BATCH_NUM=?", Batch));
             Assert.Equal(new[] { "T10-1", "T10-3", "T10-9" }, Mine(Grid(Tab<frmStorage_income_product_list>()), "SERIAL_NO").OrderBy(n => n));
+            // also from a window of its own
+            var lone = new frmStorage_income_product_edit("T10U3");
+            lone.Show();
+            Pump();
+            lone.myFld.get_item("SERIAL_NO").Text = "T10-8";
+            Click(lone, "Save");
+            lone.Close();
+            Assert.Equal("T10-8", Scalar("SELECT SERIAL_NO FROM CRM_PRODUCT_STORAGE WHERE FLOW_ID='T10U3'"));
         }
 
         [Fact]
