@@ -192,8 +192,8 @@ namespace CalriRix
                     string report_name = "CRM_PRODUCT_STORAGE_REPORT_" + nStorageId + "_" + myToorBar.get_item_text("Select_Storage_Date");
                     if (Functions.isExist_Table(report_name, pmSys.conn_crm) == true)
                     {
-                        // The report on screen is the one a clicked line opens. ModifyStock always
-                        // targets today's table regardless of which report is on screen.
+                        // The report on screen is the one a clicked line opens. ModifyStock stays
+                        // disabled for a past report.
                         this.pTableName = report_name;
                         mydg.refresh("select * from " + report_name);
                         myToorBar.set_readonly("ModifyStock", true);
@@ -253,10 +253,9 @@ namespace CalriRix
             else if (name == "ModifyStock")
             {
                 //修正库存值
-                int nStorageId = myToorBar.get_item_cbo("Select_Storage_ID").SelectedIndex + 1;
-                // Always today's table, not the selected date. If no report was generated today,
-                // the UPDATE fails because the table does not exist.
-                string Storage_Table = "CRM_PRODUCT_STORAGE_REPORT_" + nStorageId + "_" + DateTime.Now.ToString("yyyyMMdd");
+                // The report shown, which is today's generated one (ModifyStock is enabled only
+                // then), whatever warehouse is picked since.
+                string Storage_Table = this.pTableName;
                 my_odbc myConn = new my_odbc(pmSys.conn_crm);
                 // Rows with no counted stock keep their book value. Only counted rows overwrite
                 // STOCKNUM.

@@ -177,7 +177,10 @@ namespace CalriRix.Tests
             Assert.Equal("保存库存盘点记录成功！", Said(() => Click(line, "Save")));
             Assert.Equal("6,60.00,-1,-10.00", Line(list, "T12B1", "REALSTOCKNUM", "REALSTOCKMONEY", "WAXNUM", "WAXMONEY"));
 
-            // Only counted lines take the count; the stock itself is not touched.
+            // Only counted lines take the count; the stock itself is not touched. It is the report shown that is
+            // corrected, whichever warehouse is picked since.
+            Combo(list, "Select_Storage_ID").SelectedIndex = 0;
+            Pump();
             Click(list, "ModifyStock");
             Assert.Equal("6", Line(list, "T12B1", "STOCKNUM"));
             Assert.Equal("4", Line(list, "T12B2", "STOCKNUM"));
