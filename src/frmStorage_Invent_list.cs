@@ -404,35 +404,37 @@ namespace CalriRix
                 {
                     //首先查询此表中不存在的产品数据，添加到其中
                     j = myConn_Record.my_odbc_find("SELECT * FROM CRM_PRODUCT_STORAGE_INCOME WHERE PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND STORE_HOUSE_ID=" + strStorage_ID + " and " + strFilter_In);
-                    // Stock-in rows are inserted without checking for duplicates, so two stock-in
-                    // records for the same batch make two report rows.
+                    // A batch gets one report row, also when it came in by two stock-in records;
+                    // its totals below add up all of them.
                     while (j > 0)
                     {
                         myConn_Record.my_odbc_result("BATCH_NUM", ref strBatch_Num);
-                        string[,] Samples;
-                        Samples = new string[4, 3];
-                        Samples[0, 0] = "";
-                        Samples[0, 1] = "GHID";
-                        Samples[0, 2] = pmAgent.uid;
-                        Samples[1, 0] = "";
-                        Samples[1, 1] = "BATCH_NUM";
-                        Samples[1, 2] = strBatch_Num;
-                        Samples[2, 0] = "";
-                        Samples[2, 1] = "SDATE";
-                        Samples[2, 2] = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                        Samples[3, 0] = "";
-                        Samples[3, 1] = "STORAGEHOUSE_ID";
-                        Samples[3, 2] = strStorage_ID;
-                       DataTable dtNew = Functions.convert_dt_to_dt((DataTable)dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
-                       myConn_Store.my_odbc_addnew(Storage_Table, dtNew);
+                        if (myConn_Store.my_odbc_find(Storage_Table, " PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND BATCH_NUM='" + SqlText(strBatch_Num) + "'") != 1)
+                        {
+                            string[,] Samples;
+                            Samples = new string[4, 3];
+                            Samples[0, 0] = "";
+                            Samples[0, 1] = "GHID";
+                            Samples[0, 2] = pmAgent.uid;
+                            Samples[1, 0] = "";
+                            Samples[1, 1] = "BATCH_NUM";
+                            Samples[1, 2] = strBatch_Num;
+                            Samples[2, 0] = "";
+                            Samples[2, 1] = "SDATE";
+                            Samples[2, 2] = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                            Samples[3, 0] = "";
+                            Samples[3, 1] = "STORAGEHOUSE_ID";
+                            Samples[3, 2] = strStorage_ID;
+                           DataTable dtNew = Functions.convert_dt_to_dt((DataTable)dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
+                           myConn_Store.my_odbc_addnew(Storage_Table, dtNew);
+                        }
                         j = myConn_Record.my_odbc_nextrows(1);
                     }
                     j = myConn_Record.my_odbc_find("SELECT * FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND STORE_HOUSE_ID=" + strStorage_ID + " AND STATUS>=4 and " + strFilter_Out);
                     while (j > 0)
                     {
                         myConn_Record.my_odbc_result("BATCH_NUM", ref strBatch_Num);
-                        // Anything other than exactly one match inserts a row. This includes a
-                        // batch that already has two rows from the stock-in step.
+                        // A batch already in the report (from the stock-in step) is not added again.
                         if (myConn_Store.my_odbc_find(Storage_Table, " PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND BATCH_NUM='" + SqlText(strBatch_Num) + "'") != 1)
                         {
                             //该批次产品不存在,插入该产品数据

@@ -105,6 +105,9 @@ namespace CalriRix.Tests
             Link(outs.myDataGridView, "FLOW_ID", Enumerable.Range(0, outs.myDataGridView.RowCount).Single(i => outs.get_cell(i, "FLOW_ID") == "T12O2"));
             Assert.Equal("出库操作完成！", Said(() => Click(host.tabBody_subForm("frmStorage_Outcome_edit"), "Outcome")));
             host.Close();
+            // batch T12B3 came in by two stock-ins, 2 and 1
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE_INCOME (FLOW_ID,BATCH_NUM,PRODUCT_ID,STORE_HOUSE_ID,COUNTS,SDATE_IN,ISINCOME) VALUES ('T12I3','T12B3',91202,?,2,?,1),('T12I4','T12B3',91202,?,1,?,1)", house, yesterday + " 15:00:00", house, yesterday + " 16:00:00");
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE (FLOW_ID,BATCH_NUM,PRODUCT_ID,STORE_HOUSE_ID,COUNTS,PRICE_REAL,MONEY) VALUES ('T12S3','T12B3',91202,?,3,20,60)", house);
             // the 5 left of T12B1 keep their money at its unit price of 10
             Assert.Equal(50m, Scalar("SELECT MONEY FROM CRM_PRODUCT_STORAGE WHERE FLOW_ID='T12S1'"));
             // the report counts what went out before the second it starts in
@@ -118,6 +121,7 @@ namespace CalriRix.Tests
             string[] cols = { "PRODUCT_NAME", "LASTSTOCKNUM", "INNUM", "OUTNUM", "STOCKNUM", "STOCKMONEY" };
             Assert.Equal("T12产品甲,10,0,5,5,50.00", Line(list, "T12B1", cols));
             Assert.Equal("T12产品乙,0,4,0,4,80.00", Line(list, "T12B2", cols));
+            Assert.Equal("T12产品乙,0,3,0,3,60.00", Line(list, "T12B3", cols));
             Assert.True(Button(list, "ModifyStock").Enabled);
             Assert.Equal(1, Sql("SELECT * FROM CRM_PRODUCT_STORAGE_RLIST WHERE REPORT_NAME=?", "CRM_PRODUCT_STORAGE_REPORT_" + house + "_" + today).Rows.Count);
 
@@ -128,7 +132,7 @@ namespace CalriRix.Tests
             using (var fs = File.OpenRead(file)) book = new HSSFWorkbook(fs);
             File.Delete(file);
             var sheet = book.GetSheet("库存盘点信息列表" + today);
-            Assert.Equal(3, sheet.LastRowNum);
+            Assert.Equal(4, sheet.LastRowNum);
             Assert.Contains("T12B2", new[] { 2, 3 }.SelectMany(i => sheet.GetRow(i).Cells.Select(c => c.StringCellValue)));
         }
 
