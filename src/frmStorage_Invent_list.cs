@@ -328,12 +328,12 @@ namespace CalriRix
                     }
                     nRows = myConn.my_odbc_nextrows(1);
                 }
-                // If no listed report still has a table, the filter covers all history before now.
-                // Pro_ReportName still holds the last name read, though, and that name is later
-                // used as the previous-stock table.
+                // If no listed report still has a table, the filter covers all history before now,
+                // and there is no previous-stock table.
                 if (Filter_In == "")
                 {
                     Filter_In = "SDATE_IN<'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                    Pro_ReportName = "";
                 }
                 if (Filter_Out == "")
                 {

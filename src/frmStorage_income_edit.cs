@@ -170,15 +170,17 @@ namespace CalriRix
             if (ntype == 11 || ntype == 12)
             {
                 if (parms == null) return;
-                frmDirect frmDirectED_form = new frmDirect(parms);
-                frmDirectED_form.ShowDialog();
-                if (frmDirectED_form.Tag == null) return;
-                string f1 = frmDirectED_form.Tag.ToString();
-                if (f1 != "")
+                using (frmDirect frmDirectED_form = new frmDirect(parms))
                 {
-                    // The dialog returns its selection as text in Tag. Only the part that
-                    // Functions.Substring extracts for this field's name is copied in.
-                    myFld.set_item_text(name, Functions.Substring(f1, name, 1));
+                    frmDirectED_form.ShowDialog();
+                    if (frmDirectED_form.Tag == null) return;
+                    string f1 = frmDirectED_form.Tag.ToString();
+                    if (f1 != "")
+                    {
+                        // The dialog returns its selection as text in Tag. Only the part that
+                        // Functions.Substring extracts for this field's name is copied in.
+                        myFld.set_item_text(name, Functions.Substring(f1, name, 1));
+                    }
                 }
             }
             //选定产品后，大件产品才可输入序列号

@@ -178,11 +178,13 @@ namespace CalriRix
             if (ntype == 11 || ntype == 12)
             {
                 if (parms == null) return;
-                frmDirect direct = new frmDirect(parms);
-                direct.ShowDialog();
-                if (direct.Tag == null) return;
-                string tmpTxt = direct.Tag.ToString();
-                if (tmpTxt != "") myFld.set_item_text(name, Functions.Substring(tmpTxt, name, 1));
+                using (frmDirect direct = new frmDirect(parms))
+                {
+                    direct.ShowDialog();
+                    if (direct.Tag == null) return;
+                    string tmpTxt = direct.Tag.ToString();
+                    if (tmpTxt != "") myFld.set_item_text(name, Functions.Substring(tmpTxt, name, 1));
+                }
             }
             if (name == "PRODUCT_CLASS" && myFld.get_item_value("PRODUCT_CLASS").Length > 0)
             {

@@ -92,9 +92,9 @@ namespace CalriRix
             }
             else if (name == "Delete")//删除
             {
-                // Only an empty grid stops a delete here. Delete_OrderRecord also reads
-                // CurrentCell, so a grid with rows but no current cell still reaches it.
-                if (dgOrder.Rows.Count == 0) return;
+                // Delete_OrderRecord works from the current cell's row, so with no current cell
+                // there is nothing to delete.
+                if (dgOrder.CurrentCell == null) return;
 
                 if (Functions.MsgBox_OK("确实要删除这条记录吗？"))
                 {
@@ -248,8 +248,10 @@ namespace CalriRix
         {
             int nItem = dgOrder.CurrentCell.RowIndex;
             string strBatchNum = mydg.get_cell(nItem, "BATCH_NUM");
+            // A row without a batch number has no key; deleting by an empty key would hit other rows.
+            if (strBatchNum == "") return;
             // Doubling single quotes keeps a batch number containing ' from ending the string
-            // literal early in the WHERE clauses below. A null cell becomes an empty key.
+            // literal early in the WHERE clauses below.
             string strSqlKey = (strBatchNum ?? "").Replace("'", "''");
             my_odbc db_conn = new my_odbc(pmSys.conn_crm);
 
