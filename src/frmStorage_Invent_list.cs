@@ -192,8 +192,8 @@ namespace CalriRix
                     string report_name = "CRM_PRODUCT_STORAGE_REPORT_" + nStorageId + "_" + myToorBar.get_item_text("Select_Storage_Date");
                     if (Functions.isExist_Table(report_name, pmSys.conn_crm) == true)
                     {
-                        // The report on screen is the one a clicked line opens. ModifyStock always
-                        // targets today's table regardless of which report is on screen.
+                        // The report on screen is the one a clicked line opens. ModifyStock stays
+                        // disabled for a past report.
                         this.pTableName = report_name;
                         mydg.refresh("select * from " + report_name);
                         myToorBar.set_readonly("ModifyStock", true);
@@ -253,10 +253,9 @@ namespace CalriRix
             else if (name == "ModifyStock")
             {
                 //修正库存值
-                int nStorageId = myToorBar.get_item_cbo("Select_Storage_ID").SelectedIndex + 1;
-                // Always today's table, not the selected date. If no report was generated today,
-                // the UPDATE fails because the table does not exist.
-                string Storage_Table = "CRM_PRODUCT_STORAGE_REPORT_" + nStorageId + "_" + DateTime.Now.ToString("yyyyMMdd");
+                // The report shown, which is today's generated one (ModifyStock is enabled only
+                // then), whatever warehouse is picked since.
+                string Storage_Table = this.pTableName;
                 my_odbc myConn = new my_odbc(pmSys.conn_crm);
                 // Rows with no counted stock keep their book value. Only counted rows overwrite
                 // STOCKNUM.
@@ -329,12 +328,12 @@ namespace CalriRix
                     }
                     nRows = myConn.my_odbc_nextrows(1);
                 }
-                // If no listed report still has a table, the filter covers all history before now.
-                // Pro_ReportName still holds the last name read, though, and that name is later
-                // used as the previous-stock table.
+                // If no listed report still has a table, the filter covers all history before now,
+                // and there is no previous-stock table.
                 if (Filter_In == "")
                 {
                     Filter_In = "SDATE_IN<'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                    Pro_ReportName = "";
                 }
                 if (Filter_Out == "")
                 {
@@ -405,35 +404,37 @@ namespace CalriRix
                 {
                     //首先查询此表中不存在的产品数据，添加到其中
                     j = myConn_Record.my_odbc_find("SELECT * FROM CRM_PRODUCT_STORAGE_INCOME WHERE PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND STORE_HOUSE_ID=" + strStorage_ID + " and " + strFilter_In);
-                    // Stock-in rows are inserted without checking for duplicates, so two stock-in
-                    // records for the same batch make two report rows.
+                    // A batch gets one report row, also when it came in by two stock-in records;
+                    // its totals below add up all of them.
                     while (j > 0)
                     {
                         myConn_Record.my_odbc_result("BATCH_NUM", ref strBatch_Num);
-                        string[,] Samples;
-                        Samples = new string[4, 3];
-                        Samples[0, 0] = "";
-                        Samples[0, 1] = "GHID";
-                        Samples[0, 2] = pmAgent.uid;
-                        Samples[1, 0] = "";
-                        Samples[1, 1] = "BATCH_NUM";
-                        Samples[1, 2] = strBatch_Num;
-                        Samples[2, 0] = "";
-                        Samples[2, 1] = "SDATE";
-                        Samples[2, 2] = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                        Samples[3, 0] = "";
-                        Samples[3, 1] = "STORAGEHOUSE_ID";
-                        Samples[3, 2] = strStorage_ID;
-                       DataTable dtNew = Functions.convert_dt_to_dt((DataTable)dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
-                       myConn_Store.my_odbc_addnew(Storage_Table, dtNew);
+                        if (myConn_Store.my_odbc_find(Storage_Table, " PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND BATCH_NUM='" + SqlText(strBatch_Num) + "'") != 1)
+                        {
+                            string[,] Samples;
+                            Samples = new string[4, 3];
+                            Samples[0, 0] = "";
+                            Samples[0, 1] = "GHID";
+                            Samples[0, 2] = pmAgent.uid;
+                            Samples[1, 0] = "";
+                            Samples[1, 1] = "BATCH_NUM";
+                            Samples[1, 2] = strBatch_Num;
+                            Samples[2, 0] = "";
+                            Samples[2, 1] = "SDATE";
+                            Samples[2, 2] = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                            Samples[3, 0] = "";
+                            Samples[3, 1] = "STORAGEHOUSE_ID";
+                            Samples[3, 2] = strStorage_ID;
+                           DataTable dtNew = Functions.convert_dt_to_dt((DataTable)dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
+                           myConn_Store.my_odbc_addnew(Storage_Table, dtNew);
+                        }
                         j = myConn_Record.my_odbc_nextrows(1);
                     }
                     j = myConn_Record.my_odbc_find("SELECT * FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND STORE_HOUSE_ID=" + strStorage_ID + " AND STATUS>=4 and " + strFilter_Out);
                     while (j > 0)
                     {
                         myConn_Record.my_odbc_result("BATCH_NUM", ref strBatch_Num);
-                        // Anything other than exactly one match inserts a row. This includes a
-                        // batch that already has two rows from the stock-in step.
+                        // A batch already in the report (from the stock-in step) is not added again.
                         if (myConn_Store.my_odbc_find(Storage_Table, " PRODUCT_ID='" + SqlText(strProduct_ID) + "' AND BATCH_NUM='" + SqlText(strBatch_Num) + "'") != 1)
                         {
                             //该批次产品不存在,插入该产品数据

@@ -170,16 +170,24 @@ namespace CalriRix
             if (ntype == 11 || ntype == 12)
             {
                 if (parms == null) return;
-                frmDirect frmDirectED_form = new frmDirect(parms);
-                frmDirectED_form.ShowDialog();
-                if (frmDirectED_form.Tag == null) return;
-                string f1 = frmDirectED_form.Tag.ToString();
-                if (f1 != "")
+                using (frmDirect frmDirectED_form = new frmDirect(parms))
                 {
-                    // The dialog returns its selection as text in Tag. Only the part that
-                    // Functions.Substring extracts for this field's name is copied in.
-                    myFld.set_item_text(name, Functions.Substring(f1, name, 1));
+                    frmDirectED_form.ShowDialog();
+                    if (frmDirectED_form.Tag == null) return;
+                    string f1 = frmDirectED_form.Tag.ToString();
+                    if (f1 != "")
+                    {
+                        // The dialog returns its selection as text in Tag. Only the part that
+                        // Functions.Substring extracts for this field's name is copied in.
+                        myFld.set_item_text(name, Functions.Substring(f1, name, 1));
+                    }
                 }
+            }
+            //选定产品后，大件产品才可输入序列号
+            if (name == "PRODUCT_NAME")
+            {
+                myFld.set_readonly("STARTSERIALNO", myFld.get_item_value("PROPERTY") != "1");
+                myFld.set_readonly("ENDSERIALNO", myFld.get_item_value("PROPERTY") != "1");
             }
             // Changing the product class reloads the product name list and clears every field that
             // came from the previous product, so old details cannot stay paired with the new
@@ -299,12 +307,14 @@ namespace CalriRix
                 // unit after that gets an empty SERIAL_NO.
                 if (serial != 0)
                 {
-                    Functions.ht_SaveEx("SERIAL_NO", serial.ToString(), ref htTemp);
-                    Functions.ht_SaveEx("SERIAL_NO", serial.ToString(), ref ht_Storage);
-                    // The end is matched as text against the counter. If the end value has leading
-                    // zeros it never matches, and numbering keeps going past it. Example: start 5,
-                    // end 6, num 4 gives serials 5, 6, then empty, empty.
-                    if (serial.ToString() == strEndSerialno)
+                    // The serial keeps the width of the start, so leading zeros stay: start 0098
+                    // gives 0098, 0099.
+                    string strSerial = serial.ToString().PadLeft(strStartSerialno.Length, '0');
+                    Functions.ht_SaveEx("SERIAL_NO", strSerial, ref htTemp);
+                    Functions.ht_SaveEx("SERIAL_NO", strSerial, ref ht_Storage);
+                    // The end is matched as a number against the counter. Example: start 5, end 6,
+                    // num 4 gives serials 5, 6, then empty, empty.
+                    if (serial == Functions.atol(strEndSerialno))
                     {
                         serial = 0;  //当到结束序列号，产品自动获取不到下一个序列号，故为0。
                     }
@@ -485,7 +495,7 @@ namespace CalriRix
             Form F = null;
             // The list is only refreshed when the form is hosted inside frmStorage and that host
             // has an open frmStorage_income_list tab.
-            if (this.ParentForm.GetType().Name == "frmStorage")
+            if (this.ParentForm != null && this.ParentForm.GetType().Name == "frmStorage")
             {
                 F = ((frmStorage)this.ParentForm).tabBody_subForm("frmStorage_income_list");
             }

@@ -69,7 +69,7 @@ namespace CalriRix
             Form m_form = null;
             // The batch list is refreshed only when this form is hosted inside frmStorage;
             // elsewhere the refresh is skipped.
-            if (this.ParentForm.GetType().Name == "frmStorage")
+            if (this.ParentForm != null && this.ParentForm.GetType().Name == "frmStorage")
             {
                 m_frmStorage = (frmStorage)this.ParentForm;
                 m_form = m_frmStorage.tabBody_subForm("frmStorage_income_product_list");
@@ -167,12 +167,12 @@ namespace CalriRix
                 pArrSerialno[i] = strTmp;
                 n = pTable.my_odbc_nextrows(1);
             }
-            // On the first line only Next is enabled, on the last only Pre, otherwise both; Next
-            // and Pre repeat this rule after each move.
+            // On the first line only Next is enabled (neither when it is also the last), on the
+            // last only Pre, otherwise both; Next and Pre repeat this rule after each move.
             if (this.pCounts == 1)
             {
                 myToorBar.set_readonly("Pre", true);
-                myToorBar.set_readonly("Next", false);
+                myToorBar.set_readonly("Next", i == 1);
             }
             else if (i == pCounts)
             {

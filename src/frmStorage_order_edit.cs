@@ -178,11 +178,13 @@ namespace CalriRix
             if (ntype == 11 || ntype == 12)
             {
                 if (parms == null) return;
-                frmDirect direct = new frmDirect(parms);
-                direct.ShowDialog();
-                if (direct.Tag == null) return;
-                string tmpTxt = direct.Tag.ToString();
-                if (tmpTxt != "") myFld.set_item_text(name, Functions.Substring(tmpTxt, name, 1));
+                using (frmDirect direct = new frmDirect(parms))
+                {
+                    direct.ShowDialog();
+                    if (direct.Tag == null) return;
+                    string tmpTxt = direct.Tag.ToString();
+                    if (tmpTxt != "") myFld.set_item_text(name, Functions.Substring(tmpTxt, name, 1));
+                }
             }
             if (name == "PRODUCT_CLASS" && myFld.get_item_value("PRODUCT_CLASS").Length > 0)
             {
@@ -296,7 +298,7 @@ namespace CalriRix
 
             // The order list refreshes only when this form sits inside a frmStorage host that has
             // the "frmStorage_order_list" tab open. Otherwise nothing is refreshed.
-            if (this.ParentForm.GetType().Name == "frmStorage")
+            if (this.ParentForm != null && this.ParentForm.GetType().Name == "frmStorage")
             {
                 pform = ((frmStorage)this.ParentForm).tabBody_subForm("frmStorage_order_list");
             }

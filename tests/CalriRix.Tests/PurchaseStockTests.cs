@@ -194,6 +194,13 @@ namespace CalriRix.Tests
             Assert.Equal("T10C", Scalar("SELECT CONTRACT_ID FROM CRM_PRODUCT_STORAGE_ORDER WHERE BATCH_NUM='T10P1'"));
             Assert.Equal(new object[] { "T10C", 1 }, Sql("SELECT CONTRACT_ID,IFPASS FROM CRM_PRODUCT_STORAGE_INCOME WHERE BATCH_NUM='T10P1'").Rows[0].ItemArray);
             Assert.Equal(new object[] { 1L, DBNull.Value }, Sql("SELECT COUNT(*),MAX(CONTRACT_ID) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T10P1'").Rows[0].ItemArray);
+            // opened as a window of its own (tabBody_AddForm's way without a host) it saves as well
+            var lone = new frmStorage_order_edit("T10P1");
+            lone.Show();
+            Pump();
+            Click(lone, "Save");
+            lone.Close();
+            Assert.Equal("采购信息修改成功！", said.Last());
         }
 
         [Fact]
@@ -248,7 +255,11 @@ namespace CalriRix.Tests
             var fld = edit.myFld;
             Click(edit, "Save");
             Pick(fld.get_item_cbo("PRODUCT_CLASS"), "家用电器");
+            // a large item takes a serial range, a small one none
+            Pick(fld.get_item_cbo("PRODUCT_NAME"), Tv);
+            Assert.False(fld.get_item_txt("STARTSERIALNO").ReadOnly || fld.get_item_txt("ENDSERIALNO").ReadOnly);
             Pick(fld.get_item_cbo("PRODUCT_NAME"), Phones);
+            Assert.True(fld.get_item_txt("STARTSERIALNO").ReadOnly && fld.get_item_txt("ENDSERIALNO").ReadOnly);
             Click(edit, "Save");
             fld.get_item("COUNTS").Text = "4";
             fld.get_item("PRICE_REAL").Text = "60";
@@ -287,6 +298,17 @@ namespace CalriRix.Tests
             Click(edit, "Detail");
             var units = Tab<frmStorage_income_product_list>();
             Assert.Equal(new[] { "5001", "5002", "5003" }, Mine(Grid(units), "SERIAL_NO").OrderBy(s => s));
+            // with no unit listed 修改 opens nothing
+            Search(units, "SERIAL_NO", "T10-无");
+            Assert.Equal(0, Grid(units).RowCount);
+            Click(units, "Modify");
+            Assert.Null(Tab<frmStorage_income_product_edit>());
+
+            // a range written with leading zeros keeps them and ends at its end
+            edit.myFld.get_item("STARTSERIALNO").Text = "0098";
+            edit.myFld.get_item("ENDSERIALNO").Text = "0099";
+            Click(edit, "Save");
+            Assert.Equal(",0098,0099", Scalar("SELECT GROUP_CONCAT(SERIAL_NO ORDER BY SERIAL_NO) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T10R1'"));
         }
 
         [Fact]
@@ -301,6 +323,13 @@ namespace CalriRix.Tests
             Click(edit, "Save");
             Click(edit, "Save");
             Assert.False(Button(edit, "Detail").Enabled);
+            // also from a window of its own
+            var lone = new frmStorage_income_edit("T10R2", "Modify");
+            lone.Show();
+            Pump();
+            Click(lone, "Save");
+            lone.Close();
+            Assert.Equal("成功保存入库信息！", said.Last());
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_INCOME_DETAIL", "CRM_PRODUCT_STORAGE" })
                 Assert.Equal(new object[] { "T10R2", 5 }, Sql("SELECT FLOW_ID,COUNTS FROM " + t + " WHERE BATCH_NUM='T10R2'").Rows.Cast<System.Data.DataRow>().Single().ItemArray);
         }
@@ -358,6 +387,14 @@ namespace CalriRix.Tests
             foreach (string t in new[] { "CRM_PRODUCT_STORAGE_INCOME_DETAIL", "CRM_PRODUCT_STORAGE" })
                 Assert.Equal("T10-1,T10-9,T10-3", Scalar("SELECT GROUP_CONCAT(SERIAL_NO ORDER BY FLOW_ID) FROM " + t + " WHERE BATCH_NUM=?", Batch));
             Assert.Equal(new[] { "T10-1", "T10-3", "T10-9" }, Mine(Grid(Tab<frmStorage_income_product_list>()), "SERIAL_NO").OrderBy(n => n));
+            // also from a window of its own
+            var lone = new frmStorage_income_product_edit("T10U3");
+            lone.Show();
+            Pump();
+            lone.myFld.get_item("SERIAL_NO").Text = "T10-8";
+            Click(lone, "Save");
+            lone.Close();
+            Assert.Equal("T10-8", Scalar("SELECT SERIAL_NO FROM CRM_PRODUCT_STORAGE WHERE FLOW_ID='T10U3'"));
         }
 
         [Fact]
@@ -377,6 +414,14 @@ namespace CalriRix.Tests
             Click(unit, "Next");
             Click(unit, "Pre");
             Assert.Equal("T10U1 T10-5 False True", shown());
+            // a batch of a single unit has nothing to step to
+            Click(unit, "Close");
+            Sql("DELETE FROM CRM_PRODUCT_STORAGE_INCOME_DETAIL WHERE FLOW_ID IN ('T10U2','T10U3')");
+            var units = Tab<frmStorage_income_product_list>();
+            Click(units, "Fresh");
+            Link(Grid(units), "FLOW_ID", "T10U1");
+            unit = Tab<frmStorage_income_product_edit>();
+            Assert.Equal("T10U1 T10-5 False False", shown());
         }
     }
 }
