@@ -776,8 +776,9 @@ namespace CalriRix
                 int iCounts = ctsTools.Functions.atoi(myFld.get_item_text("COUNTS"));
                 string[] strSerialNo = myFld.get_item_text("SERIAL_NO_ALL").Trim().Split(',');
                 // The trailing comma leaves an empty last entry, so "A,B," splits into three
-                // entries. A quantity of 2 passes and the list is trimmed to "A,B".
-                if (strSerialNo.Length < iCounts)
+                // entries. A quantity of 2 passes and the list is trimmed to "A,B". An empty entry
+                // among the first COUNTS is no serial, so "A," fails for a quantity of 2.
+                if (strSerialNo.Length < iCounts || Array.IndexOf(strSerialNo, "", 0, Math.Max(iCounts, 0)) >= 0)
                 {
                     ctsTools.Functions.MsgBox("序列号的数目小于出库产品的数量，请检查！");
                     my_odbc.my_odbc_disconnect();
@@ -822,7 +823,7 @@ namespace CalriRix
                 // The record itself and rows with status 5 (退货) or 8 (配送失败) are excluded, so
                 // returned or failed serials can be dispatched again.
                 if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "PRODUCT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID").Trim()) + "' AND SERIAL_NO IN ("
-                        + strSerialNoList + ") AND FLOW_ID!='" + SqlText(myFld.get_item_text("FLOW_ID").Trim()) + "' AND (STATUS!=5 AND STATUS!=8)") == 1)
+                        + strSerialNoList + ") AND FLOW_ID!='" + SqlText(myFld.get_item_text("FLOW_ID").Trim()) + "' AND (STATUS!=5 AND STATUS!=8)") > 0)
                 {
                     ctsTools.Functions.MsgBox("序列号重复，请检查！");
                     my_odbc.my_odbc_disconnect();

@@ -423,7 +423,15 @@ namespace CalriRix.Tests
             f.get_item("SERIAL_NO_ALL").Text = "T11S9,";
             Say();
             Click(edit, "Save");
-            Assert.Equal(new[] { "该批次的产品库存量不足以满足本次出库，请检查！", "该批次的产品库存不足，请检查！", "序列号的数目小于出库产品的数量，请检查！", "序列号重复，请检查！" }, said);
+            f.get_item("COUNTS").Text = "2";
+            foreach (string serials in new[] { "T11S1,", "T11S9,T11S8," })
+            {
+                f.get_item("SERIAL_NO_ALL").Text = serials;
+                Say();
+                Click(edit, "Save");
+            }
+            Assert.Equal(new[] { "该批次的产品库存量不足以满足本次出库，请检查！", "该批次的产品库存不足，请检查！", "序列号的数目小于出库产品的数量，请检查！", "序列号重复，请检查！",
+                "序列号的数目小于出库产品的数量，请检查！", "序列号重复，请检查！" }, said);
             Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE PRODUCT_ID=91102 AND STATUS=1")));
         }
 
