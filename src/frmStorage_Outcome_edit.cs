@@ -598,7 +598,7 @@ namespace CalriRix
                         my_odbc.my_odbc_delete("CRM_PRODUCT_STORAGE", "SERIAL_NO='" + SqlText(strSerialNo[0]) + "'"
                      + " AND PRODUCT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID")) + "'");
                     }
-                    else if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE", "BATCH_NUM='" + SqlText(myFld.get_item_text("BATCH_NUM")) + "' AND (SERIAL_NO IS NULL OR LEN(SERIAL_NO)=0)") == 1)
+                    else if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE", "BATCH_NUM='" + SqlText(myFld.get_item_text("BATCH_NUM")) + "' AND (SERIAL_NO IS NULL OR LEN(SERIAL_NO)=0)") > 0)
                     {
                         //如果原始入库记录中无序列号，则填写序列号
                         string strFlowIdTemp = "";

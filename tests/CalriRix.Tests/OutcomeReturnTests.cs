@@ -245,6 +245,14 @@ namespace CalriRix.Tests
             Assert.Equal("4", Status("CRM_PRODUCT_DELIVER", "T11O4"));
             Assert.Equal(16, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C3'"));
             Assert.False(Button(edit, "Outcome").Enabled);
+            // a batch received without serials, two units: the dispatch takes one of them
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE (FLOW_ID,BATCH_NUM,SERIAL_NO,PRODUCT_ID,PROPERTY,COUNTS) VALUES ('T11F4','T11B3','',91102,1,1),('T11F5','T11B3',NULL,91102,1,1)");
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,CASEID,PRODUCT_NAME,PRODUCT_ID,PROPERTY,COUNTS,STATUS,BATCH_NUM,SERIAL_NO,OUTTYPE,DELIVERTYPE) VALUES ('T11O8','T11C3','T11大件',91102,1,1,3,'T11B3','T11S7','直接销售出库',0)");
+            Say();
+            Click(OpenOutcome("T11O8"), "Outcome");
+            Assert.Equal("出库操作完成！", said.Last());
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B3'")));
+            Assert.Equal("4", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O8"));
         }
 
         [Fact]
