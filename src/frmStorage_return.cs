@@ -295,13 +295,14 @@ namespace CalriRix
 
             myOdbc.my_odbc_update("CRM_CASE2", ht, "caseid='" + SqlText(strCaseid) + "'");
             ht.Clear();
+            // A row returned earlier (5) keeps its state; its payment and stock-in were written then.
             ht.Add("STATUS", stuats);
-            myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "'");
-            myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "'");
+            myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5");
+            myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5");
 
             ctsTools.my_odbc myOdbcFind = new ctsTools.my_odbc(pmSys.conn_crm);
-            int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "'");
-            // Each outbound row of the case is handled in turn. It gets a payment record (TYPE 8)
+            int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5");
+            // Each other outbound row of the case is handled in turn. It gets a payment record (TYPE 8)
             // and a matching stock-in record that puts the goods back.
             while (rowno > 0)//一个case可能有多条记录
             {

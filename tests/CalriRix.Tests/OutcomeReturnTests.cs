@@ -308,6 +308,9 @@ namespace CalriRix.Tests
         [Fact]
         public void J48_FailedDeliveryMarksTheOrderAndPutsItsGoodsBack()
         {
+            // T11O8 of the same order was returned earlier: it keeps its state and gets no second credit
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,CASEID,PRODUCT_NAME,PRODUCT_ID,COUNTS,STATUS) VALUES ('T11O8','T11C2','T11大件',91102,1,5)");
+            Sql("INSERT INTO CRM_PRODUCT_DELIVER (FLOW_ID,CASEID,PRODUCT_ID,STATUS) VALUES ('T11O8','T11C2',91102,5)");
             var ret = Select("4", "T11O3");
             Say();
             Click(ret, "DeliverFail");
@@ -315,8 +318,10 @@ namespace CalriRix.Tests
             Assert.Equal("8", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O3"));
             Assert.Equal("8", Status("CRM_PRODUCT_DELIVER", "T11O3"));
             Assert.Equal(new object[] { 30, "8001" }, Sql("SELECT STATUS,CLOSE_GHID FROM CRM_CASE2 WHERE CASEID='T11C2'").Rows[0].ItemArray);
-            Assert.Equal(8, Scalar("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C2'"));
-            Assert.Equal(3, Scalar("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C2'"));
+            Assert.Equal("5", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O8"));
+            Assert.Equal("5", Status("CRM_PRODUCT_DELIVER", "T11O8"));
+            Assert.Equal("8", Scalar("SELECT GROUP_CONCAT(TYPE) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C2'"));
+            Assert.Equal("3", Scalar("SELECT GROUP_CONCAT(PTYPE) FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C2'"));
             Assert.Equal(470m, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
         }
 
