@@ -228,16 +228,17 @@ namespace CalriRix
                     // record, case update or log entry is written for it.
                     if (strCaseid != "")
                     {
+                        // Rows returned (5) or sent back to the maker (6) keep their state.
                         ht.Add("STATUS", 7);
-                        myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "'");
-                        myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "'");
+                        myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
+                        myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
 
                         //产品付款流水表中添加收款记录
                         ctsTools.my_odbc myOdbcFind = new ctsTools.my_odbc(pmSys.conn_crm);
-                        // Every outbound row of the order gets its own payment record (TYPE 4).
+                        // Every other outbound row of the order gets its own payment record (TYPE 4).
                         // The rows are re-read after the status 7 update, so each copy carries
                         // status 7.
-                        int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "'");
+                        int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
                         while (rowno > 0)
                         {
                             string strFlowId = "";
@@ -253,7 +254,7 @@ namespace CalriRix
                         //产品付款流水表中添加收款记录-End
 
                         ht.Clear();
-                        // The case itself is finished only after all its outbound and delivery
+                        // The case itself is finished only after those outbound and delivery
                         // rows are at 7.
                         ht.Add("STATUS", e_Status_case.nFinish);
                         myOdbc.my_odbc_update("CRM_CASE2", ht, "caseid='" + SqlText(strCaseid) + "'");

@@ -339,6 +339,10 @@ namespace CalriRix.Tests
         [Fact]
         public void J50_FinishingADeliveryFinishesEveryItemOfTheOrder()
         {
+            // T11O8 was returned and T11O9 sent for repair: finishing the order leaves them as they are
+            foreach (string fs in new[] { "T11O8,5", "T11O9,6" })
+                foreach (string t in new[] { "STORAGE_OUTCOME", "DELIVER" })
+                    Sql("INSERT INTO CRM_PRODUCT_" + t + " (FLOW_ID,CASEID,PRODUCT_ID,STATUS) VALUES (?,'T11C1',91102,?)", fs.Split(',')[0], fs.Split(',')[1]);
             var ret = Select("4", "T11O1");
             Say();
             Click(ret, "CHECK");
@@ -349,6 +353,8 @@ namespace CalriRix.Tests
                 Assert.Equal("7", Status("CRM_PRODUCT_DELIVER", flow));
                 Assert.Equal(4, Scalar("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID=?", flow));
             }
+            Assert.Equal(new[] { "5", "5", "6", "6" }, new[] { "T11O8", "T11O9" }.SelectMany(f => new[] { Status("CRM_PRODUCT_STORAGE_OUTCOME", f), Status("CRM_PRODUCT_DELIVER", f) }));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID IN ('T11O8','T11O9')")));
             Assert.Equal(18, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
             Assert.Empty(Col(ret.mydg, Grid(ret), "CASEID").Where(c => c == "T11C1"));
         }
