@@ -197,14 +197,16 @@ namespace CalriRix
             if (ntype == 11 || ntype == 12)
             {
                 if (parms == null) return;
-                frmDirect frmDirectNew = new frmDirect(parms);
-                frmDirectNew.ShowDialog();
-                // A null Tag means the dialog was closed without a choice, so the field is left as
-                // it was.
-                if (frmDirectNew.Tag == null) return;
-                string ret_value = frmDirectNew.Tag.ToString();
+                using (frmDirect frmDirectNew = new frmDirect(parms))
+                {
+                    frmDirectNew.ShowDialog();
+                    // A null Tag means the dialog was closed without a choice, so the field is left
+                    // as it was.
+                    if (frmDirectNew.Tag == null) return;
+                    string ret_value = frmDirectNew.Tag.ToString();
 
-                if (ret_value != "") myFld.set_item_text(name, ctsTools.Functions.Substring(ret_value, name, 1));
+                    if (ret_value != "") myFld.set_item_text(name, ctsTools.Functions.Substring(ret_value, name, 1));
+                }
             }
 
             if (name == "PRODUCT_NAME")
@@ -285,8 +287,8 @@ namespace CalriRix
                             my_odbc.my_odbc_disconnect();
                             return;
                         }
-                        my_odbc.my_odbc_disconnect();
                     }
+                    my_odbc.my_odbc_disconnect();
 
                     myFld.set_list("SERIAL_NO", "SELECT SERIAL_NO FROM CRM_PRODUCT_STORAGE WHERE PRODUCT_ID='" + SqlText(myFld.get_item_value("PRODUCT_ID")) + "' AND BATCH_NUM='" + SqlText(myFld.get_item_value("BATCH_NUM")) + "'", "SERIAL_NO", pmSys.conn_crm);
                     myFld.set_item_text("SERIAL_NO", "");

@@ -129,7 +129,7 @@ namespace CalriRix
             }
             else if (name == "Refresh")
             {
-                string sSQL = string.Format("SELECT * FROM {0} WHERE STATUS=3 or ghid='" + pmAgent.uid + "' ORDER BY FLOW_ID DESC", pTableName);
+                string sSQL = string.Format("SELECT * FROM {0} WHERE (STATUS=2 or STATUS=3) or ghid='" + pmAgent.uid + "' ORDER BY FLOW_ID DESC", pTableName);
                 mydgStorage_come.refresh(sSQL);
             }
             else if (name == "Output_Excel")

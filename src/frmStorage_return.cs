@@ -268,6 +268,7 @@ namespace CalriRix
                         ht.Add("STATUS", 7);
                         myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
                         myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
+                        myOdbc.my_odbc_disconnect();
                     }
 
                     mydg.refresh();
@@ -305,6 +306,7 @@ namespace CalriRix
             int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5");
             // Each other outbound row of the case is handled in turn. It gets a payment record (TYPE 8)
             // and a matching stock-in record that puts the goods back.
+            System.Random ran = new Random();//产生随机数流水号
             while (rowno > 0)//一个case可能有多条记录
             {
                 string strFlowId = "";
@@ -333,8 +335,8 @@ namespace CalriRix
                 // Key = 14 timestamp digits from yyyyMMddHHmmss plus two numbers from Next(10,
                 // 99). The upper bound is exclusive, so each number is 10 to 98 and always two
                 // digits. For example, the timestamp followed by "37" and "52" gives 18
-                // characters.
-                System.Random ran = new Random();//产生随机数流水号
+                // characters. One generator serves all rows: generators made within the same
+                // moment are seeded alike and would give every row the same key.
                 int randKey = ran.Next(10, 99);
                 string randKeyStr1 = randKey.ToString();
                 int randKey2 = ran.Next(10, 99);
