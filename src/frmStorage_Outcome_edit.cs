@@ -197,14 +197,16 @@ namespace CalriRix
             if (ntype == 11 || ntype == 12)
             {
                 if (parms == null) return;
-                frmDirect frmDirectNew = new frmDirect(parms);
-                frmDirectNew.ShowDialog();
-                // A null Tag means the dialog was closed without a choice, so the field is left as
-                // it was.
-                if (frmDirectNew.Tag == null) return;
-                string ret_value = frmDirectNew.Tag.ToString();
+                using (frmDirect frmDirectNew = new frmDirect(parms))
+                {
+                    frmDirectNew.ShowDialog();
+                    // A null Tag means the dialog was closed without a choice, so the field is left
+                    // as it was.
+                    if (frmDirectNew.Tag == null) return;
+                    string ret_value = frmDirectNew.Tag.ToString();
 
-                if (ret_value != "") myFld.set_item_text(name, ctsTools.Functions.Substring(ret_value, name, 1));
+                    if (ret_value != "") myFld.set_item_text(name, ctsTools.Functions.Substring(ret_value, name, 1));
+                }
             }
 
             if (name == "PRODUCT_NAME")
@@ -285,8 +287,8 @@ namespace CalriRix
                             my_odbc.my_odbc_disconnect();
                             return;
                         }
-                        my_odbc.my_odbc_disconnect();
                     }
+                    my_odbc.my_odbc_disconnect();
 
                     myFld.set_list("SERIAL_NO", "SELECT SERIAL_NO FROM CRM_PRODUCT_STORAGE WHERE PRODUCT_ID='" + SqlText(myFld.get_item_value("PRODUCT_ID")) + "' AND BATCH_NUM='" + SqlText(myFld.get_item_value("BATCH_NUM")) + "'", "SERIAL_NO", pmSys.conn_crm);
                     myFld.set_item_text("SERIAL_NO", "");
@@ -598,7 +600,7 @@ namespace CalriRix
                         my_odbc.my_odbc_delete("CRM_PRODUCT_STORAGE", "SERIAL_NO='" + SqlText(strSerialNo[0]) + "'"
                      + " AND PRODUCT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID")) + "'");
                     }
-                    else if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE", "BATCH_NUM='" + SqlText(myFld.get_item_text("BATCH_NUM")) + "' AND (SERIAL_NO IS NULL OR LEN(SERIAL_NO)=0)") == 1)
+                    else if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE", "BATCH_NUM='" + SqlText(myFld.get_item_text("BATCH_NUM")) + "' AND (SERIAL_NO IS NULL OR LEN(SERIAL_NO)=0)") > 0)
                     {
                         //如果原始入库记录中无序列号，则填写序列号
                         string strFlowIdTemp = "";
@@ -776,8 +778,9 @@ namespace CalriRix
                 int iCounts = ctsTools.Functions.atoi(myFld.get_item_text("COUNTS"));
                 string[] strSerialNo = myFld.get_item_text("SERIAL_NO_ALL").Trim().Split(',');
                 // The trailing comma leaves an empty last entry, so "A,B," splits into three
-                // entries. A quantity of 2 passes and the list is trimmed to "A,B".
-                if (strSerialNo.Length < iCounts)
+                // entries. A quantity of 2 passes and the list is trimmed to "A,B". An empty entry
+                // among the first COUNTS is no serial, so "A," fails for a quantity of 2.
+                if (strSerialNo.Length < iCounts || Array.IndexOf(strSerialNo, "", 0, Math.Max(iCounts, 0)) >= 0)
                 {
                     ctsTools.Functions.MsgBox("序列号的数目小于出库产品的数量，请检查！");
                     my_odbc.my_odbc_disconnect();
@@ -822,7 +825,7 @@ namespace CalriRix
                 // The record itself and rows with status 5 (退货) or 8 (配送失败) are excluded, so
                 // returned or failed serials can be dispatched again.
                 if (my_odbc.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "PRODUCT_ID='" + SqlText(myFld.get_item_text("PRODUCT_ID").Trim()) + "' AND SERIAL_NO IN ("
-                        + strSerialNoList + ") AND FLOW_ID!='" + SqlText(myFld.get_item_text("FLOW_ID").Trim()) + "' AND (STATUS!=5 AND STATUS!=8)") == 1)
+                        + strSerialNoList + ") AND FLOW_ID!='" + SqlText(myFld.get_item_text("FLOW_ID").Trim()) + "' AND (STATUS!=5 AND STATUS!=8)") > 0)
                 {
                     ctsTools.Functions.MsgBox("序列号重复，请检查！");
                     my_odbc.my_odbc_disconnect();

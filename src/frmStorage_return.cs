@@ -228,16 +228,17 @@ namespace CalriRix
                     // record, case update or log entry is written for it.
                     if (strCaseid != "")
                     {
+                        // Rows returned (5) or sent back to the maker (6) keep their state.
                         ht.Add("STATUS", 7);
-                        myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "'");
-                        myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "'");
+                        myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
+                        myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
 
                         //产品付款流水表中添加收款记录
                         ctsTools.my_odbc myOdbcFind = new ctsTools.my_odbc(pmSys.conn_crm);
-                        // Every outbound row of the order gets its own payment record (TYPE 4).
+                        // Every other outbound row of the order gets its own payment record (TYPE 4).
                         // The rows are re-read after the status 7 update, so each copy carries
                         // status 7.
-                        int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "'");
+                        int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
                         while (rowno > 0)
                         {
                             string strFlowId = "";
@@ -253,7 +254,7 @@ namespace CalriRix
                         //产品付款流水表中添加收款记录-End
 
                         ht.Clear();
-                        // The case itself is finished only after all its outbound and delivery
+                        // The case itself is finished only after those outbound and delivery
                         // rows are at 7.
                         ht.Add("STATUS", e_Status_case.nFinish);
                         myOdbc.my_odbc_update("CRM_CASE2", ht, "caseid='" + SqlText(strCaseid) + "'");
@@ -267,6 +268,7 @@ namespace CalriRix
                         ht.Add("STATUS", 7);
                         myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
                         myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
+                        myOdbc.my_odbc_disconnect();
                     }
 
                     mydg.refresh();
@@ -295,14 +297,16 @@ namespace CalriRix
 
             myOdbc.my_odbc_update("CRM_CASE2", ht, "caseid='" + SqlText(strCaseid) + "'");
             ht.Clear();
+            // A row returned earlier (5) keeps its state; its payment and stock-in were written then.
             ht.Add("STATUS", stuats);
-            myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "'");
-            myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "'");
+            myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5");
+            myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5");
 
             ctsTools.my_odbc myOdbcFind = new ctsTools.my_odbc(pmSys.conn_crm);
-            int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "'");
-            // Each outbound row of the case is handled in turn. It gets a payment record (TYPE 8)
+            int rowno = myOdbcFind.my_odbc_find("CRM_PRODUCT_STORAGE_OUTCOME", "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5");
+            // Each other outbound row of the case is handled in turn. It gets a payment record (TYPE 8)
             // and a matching stock-in record that puts the goods back.
+            System.Random ran = new Random();//产生随机数流水号
             while (rowno > 0)//一个case可能有多条记录
             {
                 string strFlowId = "";
@@ -331,8 +335,8 @@ namespace CalriRix
                 // Key = 14 timestamp digits from yyyyMMddHHmmss plus two numbers from Next(10,
                 // 99). The upper bound is exclusive, so each number is 10 to 98 and always two
                 // digits. For example, the timestamp followed by "37" and "52" gives 18
-                // characters.
-                System.Random ran = new Random();//产生随机数流水号
+                // characters. One generator serves all rows: generators made within the same
+                // moment are seeded alike and would give every row the same key.
                 int randKey = ran.Next(10, 99);
                 string randKeyStr1 = randKey.ToString();
                 int randKey2 = ran.Next(10, 99);

@@ -245,6 +245,14 @@ namespace CalriRix.Tests
             Assert.Equal("4", Status("CRM_PRODUCT_DELIVER", "T11O4"));
             Assert.Equal(16, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C3'"));
             Assert.False(Button(edit, "Outcome").Enabled);
+            // a batch received without serials, two units: the dispatch takes one of them
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE (FLOW_ID,BATCH_NUM,SERIAL_NO,PRODUCT_ID,PROPERTY,COUNTS) VALUES ('T11F4','T11B3','',91102,1,1),('T11F5','T11B3',NULL,91102,1,1)");
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,CASEID,PRODUCT_NAME,PRODUCT_ID,PROPERTY,COUNTS,STATUS,BATCH_NUM,SERIAL_NO,OUTTYPE,DELIVERTYPE) VALUES ('T11O8','T11C3','T11大件',91102,1,1,3,'T11B3','T11S7','直接销售出库',0)");
+            Say();
+            Click(OpenOutcome("T11O8"), "Outcome");
+            Assert.Equal("出库操作完成！", said.Last());
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE WHERE BATCH_NUM='T11B3'")));
+            Assert.Equal("4", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O8"));
         }
 
         [Fact]
@@ -300,6 +308,9 @@ namespace CalriRix.Tests
         [Fact]
         public void J48_FailedDeliveryMarksTheOrderAndPutsItsGoodsBack()
         {
+            // T11O8 of the same order was returned earlier: it keeps its state and gets no second credit
+            Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,CASEID,PRODUCT_NAME,PRODUCT_ID,COUNTS,STATUS) VALUES ('T11O8','T11C2','T11大件',91102,1,5)");
+            Sql("INSERT INTO CRM_PRODUCT_DELIVER (FLOW_ID,CASEID,PRODUCT_ID,STATUS) VALUES ('T11O8','T11C2',91102,5)");
             var ret = Select("4", "T11O3");
             Say();
             Click(ret, "DeliverFail");
@@ -307,8 +318,10 @@ namespace CalriRix.Tests
             Assert.Equal("8", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O3"));
             Assert.Equal("8", Status("CRM_PRODUCT_DELIVER", "T11O3"));
             Assert.Equal(new object[] { 30, "8001" }, Sql("SELECT STATUS,CLOSE_GHID FROM CRM_CASE2 WHERE CASEID='T11C2'").Rows[0].ItemArray);
-            Assert.Equal(8, Scalar("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C2'"));
-            Assert.Equal(3, Scalar("SELECT PTYPE FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C2'"));
+            Assert.Equal("5", Status("CRM_PRODUCT_STORAGE_OUTCOME", "T11O8"));
+            Assert.Equal("5", Status("CRM_PRODUCT_DELIVER", "T11O8"));
+            Assert.Equal("8", Scalar("SELECT GROUP_CONCAT(TYPE) FROM CRM_PRODUCT_PAYMENT WHERE CASEID='T11C2'"));
+            Assert.Equal("3", Scalar("SELECT GROUP_CONCAT(PTYPE) FROM CRM_PRODUCT_STORAGE_INCOME WHERE CONTRACT_ID='T11C2'"));
             Assert.Equal(470m, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T11U'"));
         }
 
@@ -326,6 +339,10 @@ namespace CalriRix.Tests
         [Fact]
         public void J50_FinishingADeliveryFinishesEveryItemOfTheOrder()
         {
+            // T11O8 was returned and T11O9 sent for repair: finishing the order leaves them as they are
+            foreach (string fs in new[] { "T11O8,5", "T11O9,6" })
+                foreach (string t in new[] { "STORAGE_OUTCOME", "DELIVER" })
+                    Sql("INSERT INTO CRM_PRODUCT_" + t + " (FLOW_ID,CASEID,PRODUCT_ID,STATUS) VALUES (?,'T11C1',91102,?)", fs.Split(',')[0], fs.Split(',')[1]);
             var ret = Select("4", "T11O1");
             Say();
             Click(ret, "CHECK");
@@ -336,6 +353,8 @@ namespace CalriRix.Tests
                 Assert.Equal("7", Status("CRM_PRODUCT_DELIVER", flow));
                 Assert.Equal(4, Scalar("SELECT TYPE FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID=?", flow));
             }
+            Assert.Equal(new[] { "5", "5", "6", "6" }, new[] { "T11O8", "T11O9" }.SelectMany(f => new[] { Status("CRM_PRODUCT_STORAGE_OUTCOME", f), Status("CRM_PRODUCT_DELIVER", f) }));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_PAYMENT WHERE FLOW_ID IN ('T11O8','T11O9')")));
             Assert.Equal(18, Scalar("SELECT STATUS FROM CRM_CASE2 WHERE CASEID='T11C1'"));
             Assert.Empty(Col(ret.mydg, Grid(ret), "CASEID").Where(c => c == "T11C1"));
         }
@@ -423,7 +442,15 @@ namespace CalriRix.Tests
             f.get_item("SERIAL_NO_ALL").Text = "T11S9,";
             Say();
             Click(edit, "Save");
-            Assert.Equal(new[] { "该批次的产品库存量不足以满足本次出库，请检查！", "该批次的产品库存不足，请检查！", "序列号的数目小于出库产品的数量，请检查！", "序列号重复，请检查！" }, said);
+            f.get_item("COUNTS").Text = "2";
+            foreach (string serials in new[] { "T11S1,", "T11S9,T11S8," })
+            {
+                f.get_item("SERIAL_NO_ALL").Text = serials;
+                Say();
+                Click(edit, "Save");
+            }
+            Assert.Equal(new[] { "该批次的产品库存量不足以满足本次出库，请检查！", "该批次的产品库存不足，请检查！", "序列号的数目小于出库产品的数量，请检查！", "序列号重复，请检查！",
+                "序列号的数目小于出库产品的数量，请检查！", "序列号重复，请检查！" }, said);
             Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CRM_PRODUCT_STORAGE_OUTCOME WHERE PRODUCT_ID=91102 AND STATUS=1")));
         }
 
