@@ -145,14 +145,14 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J38_StockOutListShowsRowsAwaitingPickingOrDispatch()
+        public void StockOutListShowsRowsAwaitingPickingOrDispatch()
         {
             var list = Open<frmStorage_Outcome_list>("3");
             Assert.Equal(new[] { "T11O4" }, Col(list.mydgStorage_come, Grid(list), "FLOW_ID"));
         }
 
         [Fact]
-        public void J39_StockOutFiltersAwaitingDispatchDispatchedAndRefresh()
+        public void StockOutFiltersAwaitingDispatchDispatchedAndRefresh()
         {
             var list = Open<frmStorage_Outcome_list>("3");
             Click(list, "Query_Outcome");
@@ -165,7 +165,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J40_StockOutSearchByNameAndStatusCancelLeavesTheList()
+        public void StockOutSearchByNameAndStatusCancelLeavesTheList()
         {
             var list = Open<frmStorage_Outcome_list>("3");
             Search(f => { f.set_item_text("PRODUCT_NAME", "T11大"); Pick(f.get_item_cbo("STATUS"), "配送中"); });
@@ -177,7 +177,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J41_ManualStockOutOfTwoUnitsGivesOneRowAndPaymentEach()
+        public void ManualStockOutOfTwoUnitsGivesOneRowAndPaymentEach()
         {
             var edit = NewOutcome(out var list);
             var f = edit.myFld;
@@ -208,7 +208,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J42_CompletingAStockOutRecordSavesBatchAndSerials()
+        public void CompletingAStockOutRecordSavesBatchAndSerials()
         {
             var edit = OpenOutcome("T11O4");
             Say();
@@ -227,7 +227,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J43_DispatchOfALargeItemRemovesTheStockOfItsSerialAndStartsDelivery()
+        public void DispatchOfALargeItemRemovesTheStockOfItsSerialAndStartsDelivery()
         {
             Sql("UPDATE CRM_PRODUCT_STORAGE_OUTCOME SET BATCH_NUM='T11B2',SERIAL_NO='T11S3' WHERE FLOW_ID='T11O4'");
             var edit = OpenOutcome("T11O4");
@@ -256,7 +256,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J44_StockOutListExportsToExcel()
+        public void StockOutListExportsToExcel()
         {
             var list = Open<frmStorage_Outcome_list>("3");
             var sheet = Export(list, Path.Combine(Path.GetTempPath(), "T11出库.xls")).GetSheet("出库清单");
@@ -265,7 +265,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J45_ReturnAndFinishPagesListThisMonthsItemsOutForDelivery()
+        public void ReturnAndFinishPagesListThisMonthsItemsOutForDelivery()
         {
             foreach (string filter in new[] { "4", "7" })
             {
@@ -275,7 +275,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J46_DeliverySearchFindsItemsAwaitingDispatchTooCancelLeavesTheList()
+        public void DeliverySearchFindsItemsAwaitingDispatchTooCancelLeavesTheList()
         {
             var ret = Open<frmStorage_return>("4");
             Search(f => f.set_item_text("CASEID", "T11C"));
@@ -287,7 +287,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J47_ReturnOfEachItemCreditsAndRestocksAndTheLastClosesTheCase()
+        public void ReturnOfEachItemCreditsAndRestocksAndTheLastClosesTheCase()
         {
             foreach (string flow in new[] { "T11O2", "T11O1" })
             {
@@ -306,7 +306,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J48_FailedDeliveryMarksTheOrderAndPutsItsGoodsBack()
+        public void FailedDeliveryMarksTheOrderAndPutsItsGoodsBack()
         {
             // T11O8 of the same order was returned earlier: it keeps its state and gets no second credit
             Sql("INSERT INTO CRM_PRODUCT_STORAGE_OUTCOME (FLOW_ID,CASEID,PRODUCT_NAME,PRODUCT_ID,COUNTS,STATUS) VALUES ('T11O8','T11C2','T11大件',91102,1,5)");
@@ -326,7 +326,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J49_FactoryReturnOfAnItemAddsARepairPayment()
+        public void FactoryReturnOfAnItemAddsARepairPayment()
         {
             var ret = Select("4", "T11O3");
             Say();
@@ -337,7 +337,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J50_FinishingADeliveryFinishesEveryItemOfTheOrder()
+        public void FinishingADeliveryFinishesEveryItemOfTheOrder()
         {
             // T11O8 was returned and T11O9 sent for repair: finishing the order leaves them as they are
             foreach (string fs in new[] { "T11O8,5", "T11O9,6" })
@@ -360,7 +360,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J51_ReturnListExportsToExcel()
+        public void ReturnListExportsToExcel()
         {
             var ret = Open<frmStorage_return>("4");
             var sheet = Export(ret, Path.Combine(Path.GetTempPath(), "T11退货.xls")).GetSheet("退货清单");
@@ -369,7 +369,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J52_FinishedOrdersListShowsPaidOpenOrdersWithTheirLinks()
+        public void FinishedOrdersListShowsPaidOpenOrdersWithTheirLinks()
         {
             var fin = OpenFinish();
             var dgv = Grid(fin);
@@ -379,7 +379,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J53_FinishedOrdersSearchCancelLeavesTheList()
+        public void FinishedOrdersSearchCancelLeavesTheList()
         {
             var fin = OpenFinish();
             Search(f => f.set_item_text("CASENAME", "T11单二"));
@@ -392,7 +392,7 @@ namespace CalriRix.Tests
 
         // the list opened while no order is paid takes the links of the orders that come later
         [Fact]
-        public void J54_FinishingAnOrderClosesItAndItsItems()
+        public void FinishingAnOrderClosesItAndItsItems()
         {
             Sql("UPDATE CRM_CASE2 SET STATUS=STATUS+100 WHERE CASEID LIKE 'T11%'");
             var fin = OpenFinish();
@@ -410,7 +410,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J55_MarkingAnOrderReturnedCancelsItsItemsAndPayments()
+        public void MarkingAnOrderReturnedCancelsItsItemsAndPayments()
         {
             Sql("INSERT INTO CRM_PRODUCT_PAYMENT (CASEID,TYPE,FLOW_ID,PRODUCT_NAME) VALUES ('T11C2',2,'T11O3','T11大件')");
             var fin = OpenFinish();

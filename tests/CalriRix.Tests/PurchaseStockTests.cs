@@ -117,7 +117,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J17_J18_PurchasesShowNewestFirstWithTheirAgentAndSearchNarrowsThem()
+        public void PurchasesShowNewestFirstWithTheirAgentAndSearchNarrowsThem()
         {
             Purchase("T10P1", Tv, "2024-01-01", 0);
             Purchase("T10P2", Phones, "2024-02-01", 0);
@@ -136,7 +136,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J19_J21_APurchaseNeedsAProductAndACountThenWritesOrderIntakeAndPayment()
+        public void APurchaseNeedsAProductAndACountThenWritesOrderIntakeAndPayment()
         {
             var list = Open<frmStorage_order_list>("8");
             Assert.Equal(0, Grid(list).RowCount);
@@ -178,7 +178,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J20_EditingAnApprovedPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePaymentNorTheApproval()
+        public void EditingAnApprovedPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePaymentNorTheApproval()
         {
             Purchase("T10P1", Tv, "2024-01-01", 1);
             var list = Open<frmStorage_order_list>("8");
@@ -204,7 +204,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J22_APurchaseFinanceApprovedStaysOthersGoWithTheirIntakeAndPayment()
+        public void APurchaseFinanceApprovedStaysOthersGoWithTheirIntakeAndPayment()
         {
             Purchase("T10P1", Tv, "2024-01-01", 1);
             Purchase("T10P2", Phones, "2024-02-01", 0);
@@ -220,7 +220,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J24_J25_J26_StockInListsPendingBatchesByRoleFiltersAndSearchesApprovedOnes()
+        public void StockInListsPendingBatchesByRoleFiltersAndSearchesApprovedOnes()
         {
             Income("T10I1", Tv, 1, 2, 0, 0, "9999");
             Income("T10I2", Tv, 1, 2, 0, 1);
@@ -247,7 +247,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J27_ABatchRecordedAsStockedNeedsAProductAndACountAndPutsASmallItemIntoStock()
+        public void ABatchRecordedAsStockedNeedsAProductAndACountAndPutsASmallItemIntoStock()
         {
             var list = Open<frmStorage_income_list>("1");
             Click(list, "AddNew");
@@ -273,7 +273,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J28_J29_J35_AnApprovedLargeBatchIsReceivedOneUnitPerSerialOfAnOrderedRange()
+        public void AnApprovedLargeBatchIsReceivedOneUnitPerSerialOfAnOrderedRange()
         {
             Income("T10R1", Tv, 1, 3, 0, 1);
             var list = Open<frmStorage_income_list>("1");
@@ -312,7 +312,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J28_ASmallBatchIsReceivedIntoOneStockRowAlsoWhenSavedAgain()
+        public void ASmallBatchIsReceivedIntoOneStockRowAlsoWhenSavedAgain()
         {
             Income("T10R2", Phones, 0, 5, 0, 1);
             var list = Open<frmStorage_income_list>("1");
@@ -335,7 +335,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J31_J32_J33_StockFiltersByClassThenProductAndSearchesBySerial()
+        public void StockFiltersByClassThenProductAndSearchesBySerial()
         {
             Unit("T10B", "T10S1", "T10-A");
             Unit("T10B", "T10S2", "T10-B");
@@ -372,7 +372,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J36_ASerialIsSavedToUnitAndStockUnlessEmptyOrTakenAndTheBatchStaysListed()
+        public void ASerialIsSavedToUnitAndStockUnlessEmptyOrTakenAndTheBatchStaysListed()
         {
             var unit = OpenUnit("T10U2");
             var serial = unit.myFld.get_item("SERIAL_NO");
@@ -398,7 +398,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J37_PreviousAndNextStepThroughTheBatchAndStopAtItsEnds()
+        public void PreviousAndNextStepThroughTheBatchAndStopAtItsEnds()
         {
             var unit = OpenUnit("T10U2");
             Func<string> shown = () => unit.myFld.get_item_text("FLOW_ID") + " " + unit.myFld.get_item_text("SERIAL_NO") + " " + Button(unit, "Pre").Enabled + " " + Button(unit, "Next").Enabled;
