@@ -44,7 +44,7 @@ namespace CalriRix.Tests
             Sql(@"INSERT INTO CRM_PRODUCT_PAYMENT (CASEID,TYPE,FLOW_ID,PRODUCT_NAME,PRICE_TOTAL,DELIVERTYPE) VALUES ('T12M1',2,'T12M1','T12产品甲',100,0),('T12M1',2,'T12M2','T12产品甲',100,0),
                 ('T12U1',5,'T12U1','T12产品甲',100,0),('T12U1',5,'T12U2','T12产品甲',100,0),('T12E',4,'T12E1','T12产品甲',100,0),('T12E',4,'T12E2','T12产品乙',20,0),
                 ('T12P',0,'T12P','T12产品甲',450,NULL),('T12R',3,'T12R1','T12产品甲',100,0),('T12F',1,'T12F1','T12产品甲',100,0)");
-            // A purchase batch, and the stock-in row a return (J47) writes: a new batch number, the order in CONTRACT_ID.
+            // A purchase batch, and the stock-in row a return writes: a new batch number, the order in CONTRACT_ID.
             Sql("INSERT INTO CRM_PRODUCT_STORAGE_INCOME (FLOW_ID,BATCH_NUM,PRODUCT_ID,CONTRACT_ID,PTYPE,ISINCOME,IFPASS) VALUES ('T12P','T12P',91201,NULL,0,0,0),('T12X','T12X',91201,'T12R',2,0,NULL)");
         }
 

@@ -14,7 +14,7 @@ using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
-    // Excel export and import (J78, J105, J112) and the delivery slips (J79). Rows use keys 'T_H4%' and are removed.
+    // Excel export and import and the delivery slips. Rows use keys 'T_H4%' and are removed.
     public class ExcelPrintTests : IDisposable
     {
         readonly my_odbc db;

@@ -132,7 +132,7 @@ namespace CalriRix.Tests
         object[] Case(string caseid) => Sql("SELECT STATUS,CALLB_CNT FROM CRM_CASE2 WHERE CASEID=?", caseid).Rows[0].ItemArray;
         static long Count(string table, string caseid) => Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + table + " WHERE CASEID=?", caseid));
 
-        // J92 (call-in) and J97: the caller's customer and member price; a wrong postcode stops the submit; the order's rows
+        // a call-in: the caller's customer and member price; a wrong postcode stops the submit; the order's rows
         [Fact]
         public void CallInOpensTheCallersCaseAndSubmitsTheOrder()
         {
@@ -165,7 +165,7 @@ namespace CalriRix.Tests
             Assert.False(Button(f, "Hold").Available);
         }
 
-        // J93-J96: an unknown caller gets a new customer id and the province of the number (a task without one, none);
+        // an unknown caller gets a new customer id and the province of the number (a task without one, none);
         // find, add, remove, recalculate
         [Fact]
         public void CartAddsRemovesAndRecalculates()
@@ -236,7 +236,7 @@ namespace CalriRix.Tests
             Assert.Equal(5, cart.Items.Count);
         }
 
-        // J92 (callback task) and J97: the large item's rows make one cart line; submitting keeps its units,
+        // a callback task: the large item's rows make one cart line; submitting keeps its units,
         // finishes the task as 回访完成 and closes the form; the task list refreshes
         [Fact]
         public void CallbackTaskSubmitFinishesTheTask()
@@ -259,7 +259,7 @@ namespace CalriRix.Tests
             Assert.DoesNotContain("T14C01", Column(Grid(list), "CASEID"));
         }
 
-        // J98: No keeps all; Yes holds (回访, one callback more, the sale's payment undone); the fourth hold makes the case 未成单
+        // No keeps all; Yes holds (回访, one callback more, the sale's payment undone); the fourth hold makes the case 未成单
         [Fact]
         public void HoldCountsTheCallbacksAndFailsTheCasePastTheLimit()
         {
@@ -299,7 +299,7 @@ namespace CalriRix.Tests
             Assert.Equal(30m, Scalar("SELECT TOTAL_POINT FROM CRM_CUSTOMER WHERE USERID='T14U02'"));
         }
 
-        // J99: No keeps the order; Yes makes it 未成单, removes its payment, deliver and outcome rows, and fails the task
+        // No keeps the order; Yes makes it 未成单, removes its payment, deliver and outcome rows, and fails the task
         [Fact]
         public void CancelAbandonsTheOrderAndFailsTheTask()
         {
@@ -352,7 +352,7 @@ namespace CalriRix.Tests
             Assert.Equal(new object[] { 20, 1 }, Sql("SELECT STATUS,CASETYPE FROM CRM_CASE2 WHERE CASEID='T14C01'").Rows[0].ItemArray);
         }
 
-        // J92 (view): 通过审核 of an order without outcome rows opens the original order in the review's tabs, to view only
+        // 通过审核 of an order without outcome rows opens the original order in the review's tabs, to view only
         [Fact]
         public void OrderReviewOpensTheOriginalOrderToView()
         {
@@ -369,7 +369,7 @@ namespace CalriRix.Tests
             Assert.False(Button(f, "Submit").Available || Ctl(f, "gbCart").Enabled);
         }
 
-        // J100: 呼叫电话 dials the toolbar's number through the main window's telephone with the long-distance prefix
+        // 呼叫电话 dials the toolbar's number through the main window's telephone with the long-distance prefix
         [Fact]
         public void PlaceCallDialsWithThePrefix()
         {
@@ -384,7 +384,7 @@ namespace CalriRix.Tests
             Assert.Equal(new[] { "901099140002", "801" }, new[] { main.ATOCX.strNumber, main.ATOCX.strSeat });
         }
 
-        // J101: the customer picker fills the name and address and links the phone; a phone linked to another opens its links
+        // the customer picker fills the name and address and links the phone; a phone linked to another opens its links
         [Fact]
         public void PickingACustomerLinksThePhone()
         {
@@ -404,7 +404,7 @@ namespace CalriRix.Tests
             Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM CRM_CUSTOMER_TELNO WHERE TEL='01099140009'"));
         }
 
-        // J102: the address link offers the addresses used with this phone and fills ADDRESS and ZIP
+        // the address link offers the addresses used with this phone and fills ADDRESS and ZIP
         [Fact]
         public void AddressLinkFillsAddressAndZip()
         {
@@ -426,7 +426,7 @@ namespace CalriRix.Tests
         static void Tick(Form f, string grid, string col, string value) =>
             Row(Grid(f, grid), col, value).Cells["SELECT"].Value = true;
 
-        // J108: agents with their group, the signed-in one coloured; or the groups
+        // agents with their group, the signed-in one coloured; or the groups
         [Fact]
         public void AutoAssignListsAgentsOrGroups()
         {
@@ -443,7 +443,7 @@ namespace CalriRix.Tests
             Assert.Contains("库房组", Column(Grid(f, "dgvUid"), "GNAME"));
         }
 
-        // J109: without agents or cases it asks for them; the ticked cases go round the ticked agents, and leave the list
+        // without agents or cases it asks for them; the ticked cases go round the ticked agents, and leave the list
         [Fact]
         public void AutoAssignSpreadsTheCasesEvenly()
         {

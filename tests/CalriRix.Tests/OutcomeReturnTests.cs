@@ -11,7 +11,7 @@ using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
-    // Stock-out, returns and finished orders (J38-J55): frmStorage "3", "4", "7" and frmFinish_order_list.
+    // Stock-out, returns and finished orders: frmStorage "3", "4", "7" and frmFinish_order_list.
     // Rows use keys T11..., products 91101 (小件) and 91102 (大件), and are removed.
     public class OutcomeReturnTests : IDisposable
     {

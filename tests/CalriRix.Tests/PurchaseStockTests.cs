@@ -8,7 +8,7 @@ using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
-    // Purchasing (frmStorage "8"), stock-in (frmStorage "1") and stock items (frmStorage "2"): jobs J17-J37.
+    // Purchasing (frmStorage "8"), stock-in (frmStorage "1") and stock items (frmStorage "2").
     public class PurchaseStockTests : IDisposable
     {
         const string Tv = "T10大件电视", Phones = "T10小件耳机";
@@ -46,7 +46,7 @@ namespace CalriRix.Tests
             Sql("DELETE FROM CRM_PRODUCT_PAYMENT WHERE PRODUCT_NAME LIKE 'T10%'");
         }
 
-        // a purchase as J19 leaves it: the order, its pending intake row (finance flag ifpass) and its payment row
+        // a saved purchase: the order, its pending intake row (finance flag ifpass) and its payment row
         static void Purchase(string batch, string product, string sdate, int ifpass)
         {
             Sql("INSERT INTO CRM_PRODUCT_STORAGE_ORDER (BATCH_NUM,PRODUCT_CLASS,PRODUCT_NAME,PRODUCT_ID,PROVIDER_ID,COUNTS,PRICE_REAL,MONEY,SNAME,SDATE) VALUES (?,1,?,91001,'1001',2,50,100,?,?)", batch, product, "代理" + batch, sdate);
@@ -353,8 +353,8 @@ namespace CalriRix.Tests
             Assert.Equal(3, Mine(dg, "FLOW_ID").Length);
         }
 
-        // the units of a stocked large batch (numbered as the program numbers them), opened from the stock-in list as
-        // J29 does; then the unit of this flow
+        // the units of a stocked large batch (numbered as the program numbers them), opened from the stock-in list and
+        // its 产品序列号管理 button; then the unit of this flow
         const string Batch = "201001010000001010";
 
         frmStorage_income_product_edit OpenUnit(string flow)

@@ -10,7 +10,7 @@ using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
-    // Order review (J81-J91), picking (J72-J77, J80) and the carrier's EC numbers (J103-J107). Rows use keys 'T13%'.
+    // Order review, picking and the carrier's EC numbers. Rows use keys 'T13%'.
     public class ReviewAssignTests : IDisposable
     {
         readonly List<string> said = new List<string>();
