@@ -75,8 +75,7 @@ namespace ctsTools
 			}
 			else if (type == 5)
 			{
-				DateTimePicker dtp = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = date_format(f), ShowCheckBox = true, Checked = false };
-				f.ctl = dtp;
+				f.ctl = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = date_format(f), ShowCheckBox = true, Checked = false };
 			}
 			else
 			{

@@ -112,7 +112,7 @@ namespace CalriRix.Tests
             host.Show();
             Pump();
             var tabs = Tabs(host);
-            var list = (Form)host.tabBody_subForm("frmStorage_order_list");
+            var list = host.tabBody_subForm("frmStorage_order_list");
             MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
             Action<int> press = x => mouseDown.Invoke(tabs, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 12, 0) });
             Action pressClose = () => press(tabs.Width - 12);
