@@ -340,9 +340,9 @@ namespace CalriRix.Tests
         public void FinishingADeliveryFinishesEveryItemOfTheOrder()
         {
             // T11O8 was returned and T11O9 sent for repair: finishing the order leaves them as they are
-            foreach (string fs in new[] { "T11O8,5", "T11O9,6" })
+            foreach (string flowStatus in new[] { "T11O8,5", "T11O9,6" })
                 foreach (string t in new[] { "STORAGE_OUTCOME", "DELIVER" })
-                    Sql("INSERT INTO CRM_PRODUCT_" + t + " (FLOW_ID,CASEID,PRODUCT_ID,STATUS) VALUES (?,'T11C1',91102,?)", fs.Split(',')[0], fs.Split(',')[1]);
+                    Sql("INSERT INTO CRM_PRODUCT_" + t + " (FLOW_ID,CASEID,PRODUCT_ID,STATUS) VALUES (?,'T11C1',91102,?)", flowStatus.Split(',')[0], flowStatus.Split(',')[1]);
             var ret = Select("4", "T11O1");
             Say();
             Click(ret, "CHECK");
