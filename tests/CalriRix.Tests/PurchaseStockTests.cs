@@ -8,7 +8,7 @@ using static CalriRix.Tests.Ui;
 
 namespace CalriRix.Tests
 {
-    // Purchasing (frmStorage "8"), stock-in (frmStorage "1") and stock items (frmStorage "2"): jobs J17-J37.
+    // Purchasing (frmStorage "8"), stock-in (frmStorage "1") and stock items (frmStorage "2").
     public class PurchaseStockTests : IDisposable
     {
         const string Tv = "T10大件电视", Phones = "T10小件耳机";
@@ -46,7 +46,7 @@ namespace CalriRix.Tests
             Sql("DELETE FROM CRM_PRODUCT_PAYMENT WHERE PRODUCT_NAME LIKE 'T10%'");
         }
 
-        // a purchase as J19 leaves it: the order, its pending intake row (finance flag ifpass) and its payment row
+        // a saved purchase: the order, its pending intake row (finance flag ifpass) and its payment row
         static void Purchase(string batch, string product, string sdate, int ifpass)
         {
             Sql("INSERT INTO CRM_PRODUCT_STORAGE_ORDER (BATCH_NUM,PRODUCT_CLASS,PRODUCT_NAME,PRODUCT_ID,PROVIDER_ID,COUNTS,PRICE_REAL,MONEY,SNAME,SDATE) VALUES (?,1,?,91001,'1001',2,50,100,?,?)", batch, product, "代理" + batch, sdate);
@@ -117,7 +117,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J17_J18_PurchasesShowNewestFirstWithTheirAgentAndSearchNarrowsThem()
+        public void PurchasesShowNewestFirstWithTheirAgentAndSearchNarrowsThem()
         {
             Purchase("T10P1", Tv, "2024-01-01", 0);
             Purchase("T10P2", Phones, "2024-02-01", 0);
@@ -136,7 +136,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J19_J21_APurchaseNeedsAProductAndACountThenWritesOrderIntakeAndPayment()
+        public void APurchaseNeedsAProductAndACountThenWritesOrderIntakeAndPayment()
         {
             var list = Open<frmStorage_order_list>("8");
             Assert.Equal(0, Grid(list).RowCount);
@@ -178,7 +178,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J20_EditingAnApprovedPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePaymentNorTheApproval()
+        public void EditingAnApprovedPurchaseLocksItsGoodsAndUpdatesOrderAndIntakeButNotThePaymentNorTheApproval()
         {
             Purchase("T10P1", Tv, "2024-01-01", 1);
             var list = Open<frmStorage_order_list>("8");
@@ -204,7 +204,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J22_APurchaseFinanceApprovedStaysOthersGoWithTheirIntakeAndPayment()
+        public void APurchaseFinanceApprovedStaysOthersGoWithTheirIntakeAndPayment()
         {
             Purchase("T10P1", Tv, "2024-01-01", 1);
             Purchase("T10P2", Phones, "2024-02-01", 0);
@@ -220,7 +220,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J24_J25_J26_StockInListsPendingBatchesByRoleFiltersAndSearchesApprovedOnes()
+        public void StockInListsPendingBatchesByRoleFiltersAndSearchesApprovedOnes()
         {
             Income("T10I1", Tv, 1, 2, 0, 0, "9999");
             Income("T10I2", Tv, 1, 2, 0, 1);
@@ -247,7 +247,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J27_ABatchRecordedAsStockedNeedsAProductAndACountAndPutsASmallItemIntoStock()
+        public void ABatchRecordedAsStockedNeedsAProductAndACountAndPutsASmallItemIntoStock()
         {
             var list = Open<frmStorage_income_list>("1");
             Click(list, "AddNew");
@@ -273,7 +273,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J28_J29_J35_AnApprovedLargeBatchIsReceivedOneUnitPerSerialOfAnOrderedRange()
+        public void AnApprovedLargeBatchIsReceivedOneUnitPerSerialOfAnOrderedRange()
         {
             Income("T10R1", Tv, 1, 3, 0, 1);
             var list = Open<frmStorage_income_list>("1");
@@ -312,7 +312,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J28_ASmallBatchIsReceivedIntoOneStockRowAlsoWhenSavedAgain()
+        public void ASmallBatchIsReceivedIntoOneStockRowAlsoWhenSavedAgain()
         {
             Income("T10R2", Phones, 0, 5, 0, 1);
             var list = Open<frmStorage_income_list>("1");
@@ -335,7 +335,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J31_J32_J33_StockFiltersByClassThenProductAndSearchesBySerial()
+        public void StockFiltersByClassThenProductAndSearchesBySerial()
         {
             Unit("T10B", "T10S1", "T10-A");
             Unit("T10B", "T10S2", "T10-B");
@@ -353,8 +353,8 @@ namespace CalriRix.Tests
             Assert.Equal(3, Mine(dg, "FLOW_ID").Length);
         }
 
-        // the units of a stocked large batch (numbered as the program numbers them), opened from the stock-in list as
-        // J29 does; then the unit of this flow
+        // the units of a stocked large batch (numbered as the program numbers them), opened from the stock-in list and
+        // its 产品序列号管理 button; then the unit of this flow
         const string Batch = "201001010000001010";
 
         frmStorage_income_product_edit OpenUnit(string flow)
@@ -372,7 +372,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J36_ASerialIsSavedToUnitAndStockUnlessEmptyOrTakenAndTheBatchStaysListed()
+        public void ASerialIsSavedToUnitAndStockUnlessEmptyOrTakenAndTheBatchStaysListed()
         {
             var unit = OpenUnit("T10U2");
             var serial = unit.myFld.get_item("SERIAL_NO");
@@ -398,7 +398,7 @@ namespace CalriRix.Tests
         }
 
         [Fact]
-        public void J37_PreviousAndNextStepThroughTheBatchAndStopAtItsEnds()
+        public void PreviousAndNextStepThroughTheBatchAndStopAtItsEnds()
         {
             var unit = OpenUnit("T10U2");
             Func<string> shown = () => unit.myFld.get_item_text("FLOW_ID") + " " + unit.myFld.get_item_text("SERIAL_NO") + " " + Button(unit, "Pre").Enabled + " " + Button(unit, "Next").Enabled;
