@@ -47,8 +47,8 @@ namespace CalriRix
             InitializeComponent();
 
             pType = nType;
-            string a = "";
-            fun_CRM.Select_CaseTable(pType, ref pTableName_Case, ref a);
+            string strTableKey = "";
+            fun_CRM.Select_CaseTable(pType, ref pTableName_Case, ref strTableKey);
         }
 
         private void frmDeliver_Order_Assign_Load(object sender, EventArgs e)
@@ -506,7 +506,7 @@ namespace CalriRix
         private int Product_Delivery(string strDept_id, string strCaseid)
         {
             int ret = 0;
-            int iii = -1;
+            int nResult = -1;
             string user_id = null;
             string uname = null;
             string prov = null;
@@ -535,7 +535,7 @@ namespace CalriRix
             if (ret <= 0)
             {
                 dm.my_odbc_disconnect();
-                return iii;
+                return nResult;
             }
 
             dm.my_odbc_result("USERID", ref user_id);
@@ -565,7 +565,7 @@ namespace CalriRix
                     dm.my_odbc_update(pTableName_Case, myhashtable, "CASEID='" + SqlStr(strCaseid) + "'");
                 }
                 dm.my_odbc_disconnect();
-                return iii;
+                return nResult;
             }
 
             //3
@@ -619,7 +619,7 @@ namespace CalriRix
                 dm2.my_odbc_update(pTableName_outcome, myhashtable, strWhere);
 
                 ret = dm.my_odbc_nextrows(1);
-                iii = 1;
+                nResult = 1;
             }
             dm2.my_odbc_disconnect();
 
@@ -630,7 +630,7 @@ namespace CalriRix
             dm.my_odbc_do("UPDATE " + pTableName_Case + " SET GHID_SEND='" + SqlStr(strDept_id) + "' WHERE COL_LENGTH('CRM_CASE2', 'GHID_SEND') IS NOT NULL AND CASEID='" + SqlStr(strCaseid) + "'");
             dm.my_odbc_disconnect();
 
-            return iii;
+            return nResult;
         }
 
         /*

@@ -207,11 +207,11 @@ namespace CalriRix
             newTab2.Control = newForm;
             newTab2.Selected = true;
             this.tabBody.TabPages.Add(newTab2);
-            int intTj = this.tabBody.TabPages.Count;
-            this.tabBody.SelectedIndex = intTj - 1;
+            int intCount = this.tabBody.TabPages.Count;
+            this.tabBody.SelectedIndex = intCount - 1;
             // The arrows and close button appear only once there is a second tab that can be
             // closed.
-            if (intTj > 1)
+            if (intCount > 1)
             {
                 this.tabBody.ShowArrows = true;
                 this.tabBody.ShowClose = true;

@@ -139,8 +139,8 @@ namespace CalriRix
             myFld.fill_gpBox(gbStorage_outcome);
             myFld.FieldLinkClicked += new ctsTools.FieldLinkClickedEventHandler(myFld_FieldLinkClicked);
 
-            myFld.get_item("COUNTS").TextChanged += new EventHandler(frmProduct_Info_edit_Changed);
-            myFld.get_item("PRICE_REAL").TextChanged += new EventHandler(frmProduct_Info_edit_Changed);
+            myFld.get_item("COUNTS").TextChanged += new EventHandler(frmStorage_Outcome_edit_Changed);
+            myFld.get_item("PRICE_REAL").TextChanged += new EventHandler(frmStorage_Outcome_edit_Changed);
             if (pFlow_id == "")
             {
                 myFld.get_item_cbo("SERIAL_NO").SelectedValueChanged += new EventHandler(SERIAL_NO_Changed);
@@ -178,7 +178,7 @@ namespace CalriRix
             myFld.set_item_text("SERIAL_NO_ALL", strSerial);
         }
 
-        private void frmProduct_Info_edit_Changed(object sender, EventArgs e)
+        private void frmStorage_Outcome_edit_Changed(object sender, EventArgs e)
         {
             // The total is recalculated only when both quantity and unit price are filled in.
             if (myFld.get_item_text("COUNTS").Trim() == "" || myFld.get_item_text("PRICE_REAL").Trim() == "") return;

@@ -89,7 +89,7 @@ namespace CalriRix
             if (name == "Query_order")
             {
                 //查询条件变量
-                string[,] Fmdb = { 
+                string[,] mFldName = { 
 								  {"工单编号","CASEID","varchar","",""},
                                   {"用户名称","UNAME","varchar","",""},
                                   {"产品标识","PRODUCT_ID","int","",""},
@@ -99,9 +99,9 @@ namespace CalriRix
                                  };
                 pmSys.frmstrParams = "";
                 //加总窗体
-                frmSearch frm_edit_one = new frmSearch(Fmdb, 5);
+                frmSearch myFrm = new frmSearch(mFldName, 5);
                 // 弹出窗体
-                frm_edit_one.ShowDialog();
+                myFrm.ShowDialog();
                 // frmSearch leaves its condition in pmSys.frmstrParams. It was cleared above, so
                 // an empty value means the search was cancelled and the grid is left unchanged.
                 if (pmSys.frmstrParams != "")
