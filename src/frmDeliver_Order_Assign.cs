@@ -149,8 +149,7 @@ namespace CalriRix
             if (dgD_Dept.Rows.Count <= 0)
                 return;
 
-            int r = e.RowIndex;
-            string strDept = mydg_D_Dept.get_cell(r, "DEPT_ID");
+            string strDept = mydg_D_Dept.get_cell(e.RowIndex, "DEPT_ID");
             Refresh_dgvDeliver(strDept);
         }
 
@@ -604,8 +603,7 @@ namespace CalriRix
 
                 if (my_dt1.Rows.Count > 0)
                 {
-                    int a = dm2.my_odbc_find(pTableName_deliver, strWhere);
-                    if (a > 0)
+                    if (dm2.my_odbc_find(pTableName_deliver, strWhere) > 0)
                     {
                         dm2.my_odbc_delete(pTableName_deliver, strWhere);
                     }

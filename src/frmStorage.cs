@@ -179,10 +179,9 @@ namespace CalriRix
                     tabBody.TabPages.Remove(tp);
                 }
             }
-            int len = this.tabBody.TabPages.Count;
             // With a single tab left, the arrows and close button are hidden, because the first
             // tab cannot be closed.
-            if (len == 1)
+            if (this.tabBody.TabPages.Count == 1)
             {
                 this.tabBody.ShowArrows = false;
                 this.tabBody.ShowClose = false;
@@ -253,8 +252,7 @@ namespace CalriRix
                         tabBody.TabPages.Remove(tp);
                     }
                 }
-                int len = this.tabBody.TabPages.Count;
-                if (len == 1)
+                if (this.tabBody.TabPages.Count == 1)
                 {
                     this.tabBody.ShowArrows = false;
                     this.tabBody.ShowClose = false;

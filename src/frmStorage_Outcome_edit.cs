@@ -238,8 +238,7 @@ namespace CalriRix
                     myFld.set_list("PRODUCT_NAME", "SELECT PRODUCT_NAME FROM CRM_PRODUCT_INFO WHERE PRODUCT_CLASS='" + SqlText(myFld.get_item_value("PRODUCT_CLASS")) + "'",
                "PRODUCT_NAME", pmSys.conn_crm);
 
-                    string strValue = "PRODUCT_NAME,DESP,PRODUCT_ID,PRODUCT_CODE,PROPERTY,PRODUCT_SNAME,PYM,PROVIDER_ID,UNITS,PRICE";
-                    Clear_myFld(strValue);
+                    Clear_myFld("PRODUCT_NAME,DESP,PRODUCT_ID,PRODUCT_CODE,PROPERTY,PRODUCT_SNAME,PYM,PROVIDER_ID,UNITS,PRICE");
                 }
             }
 
@@ -310,7 +309,7 @@ namespace CalriRix
             {
                 // PROPERTY is a combo box whose text is cleared directly instead of going through
                 // set_item_text.
-                if (arrFld[n].ToString() == "PROPERTY")
+                if (arrFld[n] == "PROPERTY")
                 {
                     myFld.get_item_cbo("PROPERTY").Text = "";
                     continue;
@@ -389,8 +388,7 @@ namespace CalriRix
             // The flow id is the 14-digit yyyyMMddHHmmss time followed by two numbers from 10 to
             // 98, which makes 18 characters, e.g. a time string followed by "4571".
             Random ra = new Random();
-            int temp = ra.Next(10, 99);
-            string str = temp.ToString() + ra.Next(10, 99).ToString();
+            string str = ra.Next(10, 99).ToString() + ra.Next(10, 99).ToString();
             string strPayId;
             strPayId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + str;
             if (myFld.isExist("FLOW_ID")) myFld.set_item_text("FLOW_ID", strPayId);
@@ -469,8 +467,7 @@ namespace CalriRix
                             // Adding n changes the suffix per row. From about n=2 onward this part
                             // can reach three digits, so the ids of later rows may be one
                             // character longer.
-                            int temp = ra.Next(10, 99) + n;
-                            string str = temp.ToString() + ra.Next(10, 99).ToString();
+                            string str = (ra.Next(10, 99) + n).ToString() + ra.Next(10, 99).ToString();
 
                             string strPayId;
                             strPayId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + str;

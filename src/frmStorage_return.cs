@@ -337,10 +337,8 @@ namespace CalriRix
                 // digits. For example, the timestamp followed by "37" and "52" gives 18
                 // characters. One generator serves all rows: generators made within the same
                 // moment are seeded alike and would give every row the same key.
-                int randKey = ran.Next(10, 99);
-                string randKeyStr1 = randKey.ToString();
-                int randKey2 = ran.Next(10, 99);
-                string randKeyStr2 = randKey2.ToString();
+                string randKeyStr1 = ran.Next(10, 99).ToString();
+                string randKeyStr2 = ran.Next(10, 99).ToString();
                 string strFlowId_str = System.DateTime.Now.ToString("yyyyMMddHHmmss") + randKeyStr1 + randKeyStr2;
                 ctsTools.Functions.ht_SaveEx("BATCH_NUM", strFlowId_str, ref ht);
                 ctsTools.Functions.ht_SaveEx("FLOW_ID", strFlowId_str, ref ht);
@@ -419,10 +417,8 @@ namespace CalriRix
             ctsTools.Functions.ht_SaveEx("GHID", pmAgent.uid, ref ht);
 
             System.Random ran = new Random();//产生随机数流水号
-            int randKey = ran.Next(10, 99);
-            string randKeyStr1 = randKey.ToString();
-            int randKey2 = ran.Next(10, 99);
-            string randKeyStr2 = randKey2.ToString();
+            string randKeyStr1 = ran.Next(10, 99).ToString();
+            string randKeyStr2 = ran.Next(10, 99).ToString();
             string strFlowId_str = System.DateTime.Now.ToString("yyyyMMddHHmmss") + randKeyStr1 + randKeyStr2;
             ctsTools.Functions.ht_SaveEx("BATCH_NUM", strFlowId_str, ref ht);
             ctsTools.Functions.ht_SaveEx("FLOW_ID", strFlowId_str, ref ht);
