@@ -416,8 +416,7 @@ namespace CalriRix
 
                 if (nRet >= 1)
                 {
-                    System.Collections.Hashtable ht = new System.Collections.Hashtable();
-                    ht = myFld.Save();
+                    System.Collections.Hashtable ht = myFld.Save();
                     // GHID and SDATE_OUT are removed so an update never overwrites who dispatched
                     // the item or when.
                     ht.Remove("GHID");
@@ -435,8 +434,7 @@ namespace CalriRix
                 else
                 {
                     string strMaxFlowId = "";
-                    System.Collections.Hashtable htSave = new System.Collections.Hashtable();
-                    htSave = myFld.Save();
+                    System.Collections.Hashtable htSave = myFld.Save();
                     // Every new record starts at status 1 (待财务确认), whatever the form shows.
                     ctsTools.Functions.ht_SaveEx("STATUS", "1", ref htSave);
                     htSave.Remove("SDATE_OUT");
@@ -450,8 +448,7 @@ namespace CalriRix
                         string[] strSerialNo = myFld.get_item_text("SERIAL_NO_ALL").Trim().Split(',');
                         for (int n = 0; n < iCounts; n++)
                         {
-                            System.Collections.Hashtable htTemp = new System.Collections.Hashtable();
-                            htTemp = htSave.Clone() as System.Collections.Hashtable;
+                            System.Collections.Hashtable htTemp = htSave.Clone() as System.Collections.Hashtable;
 
                             // When there are fewer serials than units, the extra rows keep the
                             // SERIAL_NO value taken from the form.
@@ -582,8 +579,7 @@ namespace CalriRix
                 iFlag = CheckSerialNo();
                 if (iFlag == -1) return;
 
-                System.Collections.Hashtable ht = new System.Collections.Hashtable();
-                ht = myFld.Save();
+                System.Collections.Hashtable ht = myFld.Save();
 
                 string[] strSerialNo = myFld.get_item_text("SERIAL_NO_ALL").Trim().Split(',');
 
