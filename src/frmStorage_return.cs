@@ -229,7 +229,7 @@ namespace CalriRix
                     if (strCaseid != "")
                     {
                         // Rows returned (5) or sent back to the maker (6) keep their state.
-                        ht.Add("STATUS", 7);
+                        ht.Add("STATUS", e_Status_productoutin.nNORMAL);
                         myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
                         myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
 
@@ -265,7 +265,7 @@ namespace CalriRix
                     else
                     {
                         string strFlowid = this.mydg.get_cell(rows, "FLOW_ID");
-                        ht.Add("STATUS", 7);
+                        ht.Add("STATUS", e_Status_productoutin.nNORMAL);
                         myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
                         myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
                         myOdbc.my_odbc_disconnect();
@@ -365,7 +365,7 @@ namespace CalriRix
         }
         private void Reject_Order(string strCaseid, string strProductId, int rows, string strFlowid)
         {
-            int stuats = 5;
+            int stuats = e_Status_productoutin.nCancel;
             string strkey = "";
             decimal nTotalPoint = 0;
             ctsTools.my_odbc myOdbc = new ctsTools.my_odbc(pmSys.conn_crm);
