@@ -47,8 +47,8 @@ namespace CalriRix
             InitializeComponent();
 
             pType = nType;
-            string a = "";
-            fun_CRM.Select_CaseTable(pType, ref pTableName_Case, ref a);
+            string strTableKey = "";
+            fun_CRM.Select_CaseTable(pType, ref pTableName_Case, ref strTableKey);
         }
 
         private void frmDeliver_Order_Assign_Load(object sender, EventArgs e)
@@ -149,8 +149,7 @@ namespace CalriRix
             if (dgD_Dept.Rows.Count <= 0)
                 return;
 
-            int r = e.RowIndex;
-            string strDept = mydg_D_Dept.get_cell(r, "DEPT_ID");
+            string strDept = mydg_D_Dept.get_cell(e.RowIndex, "DEPT_ID");
             Refresh_dgvDeliver(strDept);
         }
 
@@ -506,7 +505,7 @@ namespace CalriRix
         private int Product_Delivery(string strDept_id, string strCaseid)
         {
             int ret = 0;
-            int iii = -1;
+            int nResult = -1;
             string user_id = null;
             string uname = null;
             string prov = null;
@@ -535,7 +534,7 @@ namespace CalriRix
             if (ret <= 0)
             {
                 dm.my_odbc_disconnect();
-                return iii;
+                return nResult;
             }
 
             dm.my_odbc_result("USERID", ref user_id);
@@ -565,7 +564,7 @@ namespace CalriRix
                     dm.my_odbc_update(pTableName_Case, myhashtable, "CASEID='" + SqlStr(strCaseid) + "'");
                 }
                 dm.my_odbc_disconnect();
-                return iii;
+                return nResult;
             }
 
             //3
@@ -604,8 +603,7 @@ namespace CalriRix
 
                 if (my_dt1.Rows.Count > 0)
                 {
-                    int a = dm2.my_odbc_find(pTableName_deliver, strWhere);
-                    if (a > 0)
+                    if (dm2.my_odbc_find(pTableName_deliver, strWhere) > 0)
                     {
                         dm2.my_odbc_delete(pTableName_deliver, strWhere);
                     }
@@ -619,7 +617,7 @@ namespace CalriRix
                 dm2.my_odbc_update(pTableName_outcome, myhashtable, strWhere);
 
                 ret = dm.my_odbc_nextrows(1);
-                iii = 1;
+                nResult = 1;
             }
             dm2.my_odbc_disconnect();
 
@@ -630,7 +628,7 @@ namespace CalriRix
             dm.my_odbc_do("UPDATE " + pTableName_Case + " SET GHID_SEND='" + SqlStr(strDept_id) + "' WHERE COL_LENGTH('CRM_CASE2', 'GHID_SEND') IS NOT NULL AND CASEID='" + SqlStr(strCaseid) + "'");
             dm.my_odbc_disconnect();
 
-            return iii;
+            return nResult;
         }
 
         /*

@@ -179,10 +179,9 @@ namespace CalriRix
                     tabBody.TabPages.Remove(tp);
                 }
             }
-            int len = this.tabBody.TabPages.Count;
             // With a single tab left, the arrows and close button are hidden, because the first
             // tab cannot be closed.
-            if (len == 1)
+            if (this.tabBody.TabPages.Count == 1)
             {
                 this.tabBody.ShowArrows = false;
                 this.tabBody.ShowClose = false;
@@ -207,11 +206,11 @@ namespace CalriRix
             newTab2.Control = newForm;
             newTab2.Selected = true;
             this.tabBody.TabPages.Add(newTab2);
-            int intTj = this.tabBody.TabPages.Count;
-            this.tabBody.SelectedIndex = intTj - 1;
+            int intCount = this.tabBody.TabPages.Count;
+            this.tabBody.SelectedIndex = intCount - 1;
             // The arrows and close button appear only once there is a second tab that can be
             // closed.
-            if (intTj > 1)
+            if (intCount > 1)
             {
                 this.tabBody.ShowArrows = true;
                 this.tabBody.ShowClose = true;
@@ -253,8 +252,7 @@ namespace CalriRix
                         tabBody.TabPages.Remove(tp);
                     }
                 }
-                int len = this.tabBody.TabPages.Count;
-                if (len == 1)
+                if (this.tabBody.TabPages.Count == 1)
                 {
                     this.tabBody.ShowArrows = false;
                     this.tabBody.ShowClose = false;

@@ -139,8 +139,8 @@ namespace CalriRix
             myFld.fill_gpBox(gbStorage_outcome);
             myFld.FieldLinkClicked += new ctsTools.FieldLinkClickedEventHandler(myFld_FieldLinkClicked);
 
-            myFld.get_item("COUNTS").TextChanged += new EventHandler(frmProduct_Info_edit_Changed);
-            myFld.get_item("PRICE_REAL").TextChanged += new EventHandler(frmProduct_Info_edit_Changed);
+            myFld.get_item("COUNTS").TextChanged += new EventHandler(frmStorage_Outcome_edit_Changed);
+            myFld.get_item("PRICE_REAL").TextChanged += new EventHandler(frmStorage_Outcome_edit_Changed);
             if (pFlow_id == "")
             {
                 myFld.get_item_cbo("SERIAL_NO").SelectedValueChanged += new EventHandler(SERIAL_NO_Changed);
@@ -178,7 +178,7 @@ namespace CalriRix
             myFld.set_item_text("SERIAL_NO_ALL", strSerial);
         }
 
-        private void frmProduct_Info_edit_Changed(object sender, EventArgs e)
+        private void frmStorage_Outcome_edit_Changed(object sender, EventArgs e)
         {
             // The total is recalculated only when both quantity and unit price are filled in.
             if (myFld.get_item_text("COUNTS").Trim() == "" || myFld.get_item_text("PRICE_REAL").Trim() == "") return;
@@ -238,8 +238,7 @@ namespace CalriRix
                     myFld.set_list("PRODUCT_NAME", "SELECT PRODUCT_NAME FROM CRM_PRODUCT_INFO WHERE PRODUCT_CLASS='" + SqlText(myFld.get_item_value("PRODUCT_CLASS")) + "'",
                "PRODUCT_NAME", pmSys.conn_crm);
 
-                    string strValue = "PRODUCT_NAME,DESP,PRODUCT_ID,PRODUCT_CODE,PROPERTY,PRODUCT_SNAME,PYM,PROVIDER_ID,UNITS,PRICE";
-                    Clear_myFld(strValue);
+                    Clear_myFld("PRODUCT_NAME,DESP,PRODUCT_ID,PRODUCT_CODE,PROPERTY,PRODUCT_SNAME,PYM,PROVIDER_ID,UNITS,PRICE");
                 }
             }
 
@@ -310,7 +309,7 @@ namespace CalriRix
             {
                 // PROPERTY is a combo box whose text is cleared directly instead of going through
                 // set_item_text.
-                if (arrFld[n].ToString() == "PROPERTY")
+                if (arrFld[n] == "PROPERTY")
                 {
                     myFld.get_item_cbo("PROPERTY").Text = "";
                     continue;
@@ -389,8 +388,7 @@ namespace CalriRix
             // The flow id is the 14-digit yyyyMMddHHmmss time followed by two numbers from 10 to
             // 98, which makes 18 characters, e.g. a time string followed by "4571".
             Random ra = new Random();
-            int temp = ra.Next(10, 99);
-            string str = temp.ToString() + ra.Next(10, 99).ToString();
+            string str = ra.Next(10, 99).ToString() + ra.Next(10, 99).ToString();
             string strPayId;
             strPayId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + str;
             if (myFld.isExist("FLOW_ID")) myFld.set_item_text("FLOW_ID", strPayId);
@@ -418,8 +416,7 @@ namespace CalriRix
 
                 if (nRet >= 1)
                 {
-                    System.Collections.Hashtable ht = new System.Collections.Hashtable();
-                    ht = myFld.Save();
+                    System.Collections.Hashtable ht = myFld.Save();
                     // GHID and SDATE_OUT are removed so an update never overwrites who dispatched
                     // the item or when.
                     ht.Remove("GHID");
@@ -437,8 +434,7 @@ namespace CalriRix
                 else
                 {
                     string strMaxFlowId = "";
-                    System.Collections.Hashtable htSave = new System.Collections.Hashtable();
-                    htSave = myFld.Save();
+                    System.Collections.Hashtable htSave = myFld.Save();
                     // Every new record starts at status 1 (待财务确认), whatever the form shows.
                     ctsTools.Functions.ht_SaveEx("STATUS", "1", ref htSave);
                     htSave.Remove("SDATE_OUT");
@@ -452,8 +448,7 @@ namespace CalriRix
                         string[] strSerialNo = myFld.get_item_text("SERIAL_NO_ALL").Trim().Split(',');
                         for (int n = 0; n < iCounts; n++)
                         {
-                            System.Collections.Hashtable htTemp = new System.Collections.Hashtable();
-                            htTemp = htSave.Clone() as System.Collections.Hashtable;
+                            System.Collections.Hashtable htTemp = htSave.Clone() as System.Collections.Hashtable;
 
                             // When there are fewer serials than units, the extra rows keep the
                             // SERIAL_NO value taken from the form.
@@ -469,8 +464,7 @@ namespace CalriRix
                             // Adding n changes the suffix per row. From about n=2 onward this part
                             // can reach three digits, so the ids of later rows may be one
                             // character longer.
-                            int temp = ra.Next(10, 99) + n;
-                            string str = temp.ToString() + ra.Next(10, 99).ToString();
+                            string str = (ra.Next(10, 99) + n).ToString() + ra.Next(10, 99).ToString();
 
                             string strPayId;
                             strPayId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + str;
@@ -585,8 +579,7 @@ namespace CalriRix
                 iFlag = CheckSerialNo();
                 if (iFlag == -1) return;
 
-                System.Collections.Hashtable ht = new System.Collections.Hashtable();
-                ht = myFld.Save();
+                System.Collections.Hashtable ht = myFld.Save();
 
                 string[] strSerialNo = myFld.get_item_text("SERIAL_NO_ALL").Trim().Split(',');
 

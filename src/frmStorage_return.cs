@@ -89,7 +89,7 @@ namespace CalriRix
             if (name == "Query_order")
             {
                 //查询条件变量
-                string[,] Fmdb = { 
+                string[,] mFldName = { 
 								  {"工单编号","CASEID","varchar","",""},
                                   {"用户名称","UNAME","varchar","",""},
                                   {"产品标识","PRODUCT_ID","int","",""},
@@ -99,9 +99,9 @@ namespace CalriRix
                                  };
                 pmSys.frmstrParams = "";
                 //加总窗体
-                frmSearch frm_edit_one = new frmSearch(Fmdb, 5);
+                frmSearch myFrm = new frmSearch(mFldName, 5);
                 // 弹出窗体
-                frm_edit_one.ShowDialog();
+                myFrm.ShowDialog();
                 // frmSearch leaves its condition in pmSys.frmstrParams. It was cleared above, so
                 // an empty value means the search was cancelled and the grid is left unchanged.
                 if (pmSys.frmstrParams != "")
@@ -229,7 +229,7 @@ namespace CalriRix
                     if (strCaseid != "")
                     {
                         // Rows returned (5) or sent back to the maker (6) keep their state.
-                        ht.Add("STATUS", 7);
+                        ht.Add("STATUS", e_Status_productoutin.nNORMAL);
                         myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
                         myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "CASEID='" + SqlText(strCaseid) + "' AND STATUS!=5 AND STATUS!=6");
 
@@ -265,7 +265,7 @@ namespace CalriRix
                     else
                     {
                         string strFlowid = this.mydg.get_cell(rows, "FLOW_ID");
-                        ht.Add("STATUS", 7);
+                        ht.Add("STATUS", e_Status_productoutin.nNORMAL);
                         myOdbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
                         myOdbc.my_odbc_update("CRM_PRODUCT_DELIVER", ht, "FLOW_ID='" + SqlText(strFlowid) + "'");
                         myOdbc.my_odbc_disconnect();
@@ -337,10 +337,8 @@ namespace CalriRix
                 // digits. For example, the timestamp followed by "37" and "52" gives 18
                 // characters. One generator serves all rows: generators made within the same
                 // moment are seeded alike and would give every row the same key.
-                int randKey = ran.Next(10, 99);
-                string randKeyStr1 = randKey.ToString();
-                int randKey2 = ran.Next(10, 99);
-                string randKeyStr2 = randKey2.ToString();
+                string randKeyStr1 = ran.Next(10, 99).ToString();
+                string randKeyStr2 = ran.Next(10, 99).ToString();
                 string strFlowId_str = System.DateTime.Now.ToString("yyyyMMddHHmmss") + randKeyStr1 + randKeyStr2;
                 ctsTools.Functions.ht_SaveEx("BATCH_NUM", strFlowId_str, ref ht);
                 ctsTools.Functions.ht_SaveEx("FLOW_ID", strFlowId_str, ref ht);
@@ -367,7 +365,7 @@ namespace CalriRix
         }
         private void Reject_Order(string strCaseid, string strProductId, int rows, string strFlowid)
         {
-            int stuats = 5;
+            int stuats = e_Status_productoutin.nCancel;
             string strkey = "";
             decimal nTotalPoint = 0;
             ctsTools.my_odbc myOdbc = new ctsTools.my_odbc(pmSys.conn_crm);
@@ -419,10 +417,8 @@ namespace CalriRix
             ctsTools.Functions.ht_SaveEx("GHID", pmAgent.uid, ref ht);
 
             System.Random ran = new Random();//产生随机数流水号
-            int randKey = ran.Next(10, 99);
-            string randKeyStr1 = randKey.ToString();
-            int randKey2 = ran.Next(10, 99);
-            string randKeyStr2 = randKey2.ToString();
+            string randKeyStr1 = ran.Next(10, 99).ToString();
+            string randKeyStr2 = ran.Next(10, 99).ToString();
             string strFlowId_str = System.DateTime.Now.ToString("yyyyMMddHHmmss") + randKeyStr1 + randKeyStr2;
             ctsTools.Functions.ht_SaveEx("BATCH_NUM", strFlowId_str, ref ht);
             ctsTools.Functions.ht_SaveEx("FLOW_ID", strFlowId_str, ref ht);
