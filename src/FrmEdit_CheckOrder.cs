@@ -54,7 +54,7 @@ namespace CalriRix
             myFld.SetCaption = "订单详细信息";
             myFld.SetConnStr = pmSys.conn_crm;
             myFld.SetTable = pTableName;
-            retval = fun_CRM.Fill_Field(tbl, ref myFld, (int)e_Source.nEdit, group_id);
+            retval = fun_CRM.Fill_Field(tbl, ref myFld, e_Source.nEdit, group_id);
             // The field panel and the address-link handler are set up only when Fill_Field reports
             // at least one field.
             if (retval > 0)
@@ -154,10 +154,10 @@ namespace CalriRix
                 {
                     // The chosen address string is split into its ADDRESS and ZIP parts, and each
                     // part goes into its own field.
-                    myFld.set_item_text(name, Functions.Substring(strAdd, name, (int)e_Source.nEdit));
+                    myFld.set_item_text(name, Functions.Substring(strAdd, name, e_Source.nEdit));
                     if (myFld.isExist("ZIP"))
                     {
-                        myFld.set_item_text("ZIP", Functions.Substring(strAdd, "ZIP", (int)e_Source.nEdit));
+                        myFld.set_item_text("ZIP", Functions.Substring(strAdd, "ZIP", e_Source.nEdit));
                     }
                 }
             }

@@ -191,7 +191,7 @@ namespace CalriRix
                         }
                         else
                             varValue = "-1";
-                        pmSys_tvs.nVipStartPoint[i - 1] = (decimal)ctsTools.Functions.atoi(varValue);
+                        pmSys_tvs.nVipStartPoint[i - 1] = ctsTools.Functions.atoi(varValue);
                     }
                 }
 

@@ -45,7 +45,7 @@ namespace CalriRix
             int nFld_index = 0;
 
             string sSQL = string.Format("SELECT * FROM {0} WHERE (STATUS>={1} AND STATUS<{2}) ORDER BY CASEID"
-                , pTableName, (int)e_Status_case.nPayment_pass, (int)e_Status_case.nFinish);
+                , pTableName, e_Status_case.nPayment_pass, e_Status_case.nFinish);
 
             DataSet ds = null;
             my_odbc db_conn = new my_odbc(pmSys.conn_crm);
@@ -147,7 +147,7 @@ namespace CalriRix
                     // never show orders outside the paid-but-unfinished window.
                     string ssTextbuf =
                     string.Format("SELECT * FROM {0} WHERE (STATUS>={1} AND STATUS<{2})  AND {3} ORDER BY CASEID",
-                        pTableName, (int)e_Status_case.nPayment_pass, (int)e_Status_case.nFinish, pmSys.frmstrParams);
+                        pTableName, e_Status_case.nPayment_pass, e_Status_case.nFinish, pmSys.frmstrParams);
 
                     mydg.refresh(ssTextbuf);
                 }
@@ -157,7 +157,7 @@ namespace CalriRix
             else if (name == "Query_all")
             {
                 string ssTextbuf = string.Format("SELECT * FROM {0} WHERE (STATUS>={1} AND STATUS<{2}) ORDER BY CASEID",
-                                        pTableName, (int)e_Status_case.nPayment_pass, (int)e_Status_case.nFinish);
+                                        pTableName, e_Status_case.nPayment_pass, e_Status_case.nFinish);
 
                 mydg.refresh(ssTextbuf);
                 return;
@@ -173,14 +173,14 @@ namespace CalriRix
         /// </summary>
         private void Finish_order(string strCaseid, String strProduct_id)
         {
-            int nProductOutOrder_nStatus = (int)e_Status_productoutin.nNORMAL;
+            int nProductOutOrder_nStatus = e_Status_productoutin.nNORMAL;
             string strSqlKey = (strCaseid ?? "").Replace("'", "''");
             
             my_odbc db_conn = new my_odbc(pmSys.conn_crm);
             Hashtable htable_Fld = new Hashtable();
             // Setting STATUS to nFinish takes the order out of the status range, so after the
             // refresh it drops off this list.
-            htable_Fld.Add("STATUS", (int)e_Status_case.nFinish);
+            htable_Fld.Add("STATUS", e_Status_case.nFinish);
             htable_Fld.Add("CLOSE_DATE", System.DateTime.Now.ToString());
             htable_Fld.Add("CLOSE_GHID", pmAgent.uid);
             db_conn.my_odbc_update(pTableName, htable_Fld, "caseid='" + strSqlKey + "'");
@@ -188,7 +188,7 @@ namespace CalriRix
 
             // The shipment rows for the case go back to nNORMAL status. The case update and the
             // shipment update are separate, with no transaction.
-            htable_Fld.Add("STATUS", (int)nProductOutOrder_nStatus);
+            htable_Fld.Add("STATUS", nProductOutOrder_nStatus);
             db_conn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htable_Fld, "caseid='" + strSqlKey + "'");
 
             db_conn.my_odbc_disconnect();
@@ -205,19 +205,19 @@ namespace CalriRix
             decimal NTotalPoint_Case = 0;
             int nRet;
 
-            int nProductOutOrder_nStatus = (int)e_Status_productoutin.nCancel;
+            int nProductOutOrder_nStatus = e_Status_productoutin.nCancel;
             string strSqlKey = (strCaseid ?? "").Replace("'", "''");
 
             my_odbc db_conn = new my_odbc(pmSys.conn_crm);
             Hashtable htable_Fld = new Hashtable();
             // nReturn is written to STATUS, and the range check drops the order from the list only
             // if nReturn is outside [nPayment_pass, nFinish).
-            htable_Fld.Add("STATUS", (int)e_Status_case.nReturn);
+            htable_Fld.Add("STATUS", e_Status_case.nReturn);
             db_conn.my_odbc_update(pTableName, htable_Fld, "caseid='" + strSqlKey + "'");
             htable_Fld.Clear();
 
             //出库单退单
-            htable_Fld.Add("STATUS",(int)nProductOutOrder_nStatus);
+            htable_Fld.Add("STATUS",nProductOutOrder_nStatus);
             db_conn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htable_Fld, "caseid='" + strSqlKey + "'");
 
             //出库单退单,子表
