@@ -16,7 +16,7 @@ namespace CalriRix
         private int pType = 1;
         private string pOp = "callback";
         private Hashtable htCase = new Hashtable();
-        private int pStatus = 1;
+        private int pStatus = e_Status_case.nAnsCall;
         private int pFromType;
         private Hashtable htTask_select = new Hashtable();
         ctsTools.my_Field myFld = new ctsTools.my_Field(3);
@@ -252,7 +252,7 @@ namespace CalriRix
                 myFld.SetCaption = "工单资料详细信息";
                 myFld.SetConnStr = pmSys.conn_crm;
                 myFld.SetTable = pTableName_Case;
-                if ((nCnt = fun_CRM.Fill_Field(dt_CaseExFld, ref myFld, 1, nType1)) > 0)
+                if ((nCnt = fun_CRM.Fill_Field(dt_CaseExFld, ref myFld, e_Source.nEdit, nType1)) > 0)
                 {
                     myFld.FieldLinkClicked += new ctsTools.FieldLinkClickedEventHandler(myFld_FieldLinkClicked);
                     myFld.FieldKeyPressed += new ctsTools.FieldKeyPressEventHandler(myFld_FieldKeyPressed);

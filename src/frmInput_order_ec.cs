@@ -286,7 +286,7 @@ namespace CalriRix
             my_odbc odbc1 = new my_odbc(pmSys.conn_crm);
 
             Hashtable htOut = new Hashtable();
-            htOut.Add("STATUS", 7);
+            htOut.Add("STATUS", e_Status_productoutin.nNORMAL);
             // Outgoing and delivery rows of the case are set to STATUS 7 before they are copied
             // into payment records, so each copied row carries 7.
             odbc.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htOut, "CASEID='" + SqlText(strCaseid) + "'");
@@ -329,7 +329,7 @@ namespace CalriRix
             // delivery rows are then written with STATUS 0.
             int nStatus=0;
             if (Case_Status == e_Status_case.nReturn)
-                nStatus = 5;
+                nStatus = e_Status_productoutin.nCancel;
             else if (Case_Status == e_Status_case.nDeliverFail)
                 nStatus = 8;
 
