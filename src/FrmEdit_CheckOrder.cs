@@ -179,8 +179,7 @@ namespace CalriRix
                     Form f = ((frmDeliver_CheckOrder)this.ParentForm).tabBody_subForm("frmDeliver_CheckOrder_list");
                     if (f != null) // 刷新列表
                     {
-                        frmDeliver_CheckOrder_list ff = (frmDeliver_CheckOrder_list)f;
-                        ff.Reflash_dgv();
+                        ((frmDeliver_CheckOrder_list)f).Reflash_dgv();
                     }
                     this.Close();
                 }
@@ -214,8 +213,7 @@ namespace CalriRix
                     Form f = ((frmDeliver_CheckOrder)this.ParentForm).tabBody_subForm("frmDeliver_CheckOrder_list");
                     if (f != null) // 刷新列表
                     {
-                        frmDeliver_CheckOrder_list ff = (frmDeliver_CheckOrder_list)f;
-                        ff.Reflash_dgv();
+                        ((frmDeliver_CheckOrder_list)f).Reflash_dgv();
                     }
                     this.Close();
                 }
@@ -273,8 +271,7 @@ namespace CalriRix
                 Form f = ((frmDeliver_CheckOrder)this.ParentForm).tabBody_subForm("frmDeliver_CheckOrder_list");
                 if (f != null) // 刷新列表
                 {
-                    frmDeliver_CheckOrder_list ff = (frmDeliver_CheckOrder_list)f;
-                    ff.Reflash_dgv();
+                    ((frmDeliver_CheckOrder_list)f).Reflash_dgv();
                 }
                 this.Close();
             }
@@ -290,8 +287,7 @@ namespace CalriRix
                     Form f = ((frmDeliver_CheckOrder)this.ParentForm).tabBody_subForm("frmDeliver_CheckOrder_list");
                     if (f != null) // 刷新列表
                     {
-                        frmDeliver_CheckOrder_list ff = (frmDeliver_CheckOrder_list)f;
-                        ff.Reflash_dgv();
+                        ((frmDeliver_CheckOrder_list)f).Reflash_dgv();
                     }
                     this.Close();
                 }

@@ -774,9 +774,7 @@ namespace CalriRix
         {
             if (dgvProduct.RowCount <= 0)
                 return;
-            int rows = e.RowIndex;
-            int cols = e.ColumnIndex;
-            mydg_CellLinkClicked(sender, "", rows, cols);
+            mydg_CellLinkClicked(sender, "", e.RowIndex, e.ColumnIndex);
         }
         private void mydg_CellLinkClicked(object sender, string text, int rows, int cols)
         {
@@ -834,9 +832,7 @@ namespace CalriRix
         {
             if (dgvProduct_attach.RowCount <= 0)
                 return;
-            int rows = e.RowIndex;
-            int cols = e.ColumnIndex;
-            mydg_attach_CellLinkClicked(sender, "", rows, cols);
+            mydg_attach_CellLinkClicked(sender, "", e.RowIndex, e.ColumnIndex);
         }
         private void mydg_attach_CellLinkClicked(object sender, string text, int rows, int cols)
         {

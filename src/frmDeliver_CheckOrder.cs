@@ -30,8 +30,7 @@ namespace CalriRix
 			this.Text = "订单审核";
 			
 			myTabBody = new my_tabControl(this, this.tabBody);
-			string strTabTitle = "订单审核";
-			myTabBody.AddPage(strTabTitle, new frmDeliver_CheckOrder_list());
+			myTabBody.AddPage("订单审核", new frmDeliver_CheckOrder_list());
 		}
 
 		public void tabBody_AddForm(string Title, Form newForm)

@@ -225,8 +225,6 @@ namespace CalriRix
                             break;
                         }
 
-                        string ghid_send = ctsTools.Functions.ht_Get_strValue("GHID_SEND", htCase);
-
                         Update_case_detail(htOrder, pType);
                         // Stock-out rows for the product are deleted and re-added on every submit,
                         // so repeated submits do not pile up rows.
