@@ -226,25 +226,25 @@ namespace CalriRix
                 // The status is set to "check not passed" first; the limit checks below may
                 // overwrite it with the failed status before submitting.
                 Functions.ht_SaveEx("STATUS", e_Status_case.nCheck_unPass, ref htCase);
-                int nCq = 0;
+                int nCallb_cnt = 0;
                 string strSignDate = DateTime.Now.ToString();
                 my_odbc pdb = new my_odbc(pmSys.conn_crm);
                 retval = pdb.my_odbc_find("select * from " + pTableName + " where caseid ='" + tvs_submit_check_order.SqlText(pCaseid) + "'");
                 if (retval > 0)
                 {
                     pdb.my_odbc_result("FIRST_DATE", ref strSignDate);
-                    pdb.my_odbc_result("CALLB_CNT", ref nCq);
+                    pdb.my_odbc_result("CALLB_CNT", ref nCallb_cnt);
                 }
                 pdb.my_odbc_disconnect();
                 // The counter covers this hold too. A stored count of 0 becomes 1, which marks the
                 // first hold and stamps FIRST_DATE.
-                nCq++;
-                if (nCq == 1)
+                nCallb_cnt++;
+                if (nCallb_cnt == 1)
                 {
                     Functions.ht_SaveEx("FIRST_DATE", DateTime.Now.ToString(), ref htCase);
                 }
                 Functions.ht_SaveEx("LAST_DATE", DateTime.Now.ToString(), ref htCase);
-                Functions.ht_SaveEx("CALLB_CNT", nCq, ref htCase);
+                Functions.ht_SaveEx("CALLB_CNT", nCallb_cnt, ref htCase);
 
                 // 如果回访超过5天或回访次数超过3次，自动进入‘未成单’状态
                 TimeSpan ts = DateTime.Now - Functions.ConvertStrToDateTime(strSignDate);
@@ -258,14 +258,14 @@ namespace CalriRix
                 }
                 // A stored count of 3 becomes 4 here and fails the order. This check runs after
                 // the date check, so either one alone is enough to set the failed status.
-                if (nCq > 3)
+                if (nCallb_cnt > 3)
                 {
                     Functions.ht_SaveEx("STATUS", e_Status_case.nSigned_fail, ref htCase);
                     Functions.MsgBox("回访次数超过设定值，自动进入‘未成单’状态");
                 }
 
-                tvs_submit_check_order pdbb = new tvs_submit_check_order(strCaseid, htCase, pTableName);
-                retval = pdbb.Submit("Hold");
+                tvs_submit_check_order pdbSubmit = new tvs_submit_check_order(strCaseid, htCase, pTableName);
+                retval = pdbSubmit.Submit("Hold");
                 // Unlike Save, Past and Cancel, the list is refreshed and the form closed whatever
                 // Submit returns, including when the confirmation is declined.
                 Form f = ((frmDeliver_CheckOrder)this.ParentForm).tabBody_subForm("frmDeliver_CheckOrder_list");
@@ -326,16 +326,16 @@ namespace CalriRix
                 Form f = ((frmDeliver_CheckOrder)this.ParentForm).tabBody_subForm("frmDeliver_CheckOrder_list");
                 if (f != null)
                 {
-                    frmDeliver_CheckOrder_list ff = (frmDeliver_CheckOrder_list)f;
+                    frmDeliver_CheckOrder_list frmList = (frmDeliver_CheckOrder_list)f;
                     strCaseid = myFld.get_item_text("CASEID");
                     // Finds this order's row in the list grid, then moves one row up or down. Past
                     // either end, nothing is reloaded and only a message is shown.
-                    int nPos = ff.mydg.set_rows_pos("CASEID", strCaseid);
+                    int nPos = frmList.mydg.set_rows_pos("CASEID", strCaseid);
                     if (name == "Previous") nPos--;
                     if (name == "Next") nPos++;
-                    if (nPos >= 0 && nPos < ff.mydg.myDataGridView.RowCount)
+                    if (nPos >= 0 && nPos < frmList.mydg.myDataGridView.RowCount)
                     {
-                        strCaseid = ff.mydg.get_cell(nPos, "CASEID");
+                        strCaseid = frmList.mydg.get_cell(nPos, "CASEID");
                         // pCaseid is updated so that later reloads and the tab title follow the
                         // newly shown order.
                         pCaseid = strCaseid;
