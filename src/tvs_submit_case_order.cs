@@ -438,9 +438,9 @@ namespace CalriRix
             #endregion
 
             #region 客户详细地址
-            String caller;
-            caller = ctsTools.Functions.ht_Get_strValue("ADDRESS", htCase);
-            if(caller == "")
+            String strAddress;
+            strAddress = ctsTools.Functions.ht_Get_strValue("ADDRESS", htCase);
+            if(strAddress == "")
             {
                 ctsTools.Functions.MsgBox("详细地址不能为空！");
                 return retstatus;
@@ -462,8 +462,8 @@ namespace CalriRix
             #region 收件人为空时，设置为客户姓名
             // The address variable is reused for the recipient; an empty recipient takes the
             // customer name.
-            caller = ctsTools.Functions.ht_Get_strValue("PERSON", htCase);
-            if(caller == "")
+            strAddress = ctsTools.Functions.ht_Get_strValue("PERSON", htCase);
+            if(strAddress == "")
             {
                 ctsTools.Functions.ht_SaveEx("PERSON",strSongHuoRen,ref htCase);
             }
@@ -526,47 +526,47 @@ namespace CalriRix
                 return retstatus;
             }
 
-            string[] ArrayList;  // 产品ID--OE产品编码--数量--单价-小结
-            ArrayList=  strList.Split('-'); 
+            string[] strCartDetail;  // 产品ID--OE产品编码--数量--单价-小结
+            strCartDetail=  strList.Split('-'); 
 
             string[] str = new string[5];
 
-            if (ArrayList.Length < 5)
+            if (strCartDetail.Length < 5)
             {
                 return retstatus;
             }
-            else if(ArrayList.Length > 5)
+            else if(strCartDetail.Length > 5)
             {
                 int j = 1;   //记念当前赋值位置
                 // Filling from the end keeps the numeric fields fixed even when the code has
                 // hyphens.
-                for (int i = ArrayList.Length-1; i >= 0; i--)
+                for (int i = strCartDetail.Length-1; i >= 0; i--)
                 {
                     if ((5 - j) > 1)
                     {
-                        str[5-j] = ArrayList[i];
+                        str[5-j] = strCartDetail[i];
                         j++;
                     }
                     else if (((5 - j) == 1) && (i >= 1))
                     {
                         if(str[1] == null)
                         {
-                            str[1] = ArrayList[i];
+                            str[1] = strCartDetail[i];
                         }
                         else
                         {
-                            str[1] = ArrayList[i] + "-" + str[1];
+                            str[1] = strCartDetail[i] + "-" + str[1];
                         }
                     }
                     else if (i == 0)
                     {
-                        str[0] = ArrayList[0];
+                        str[0] = strCartDetail[0];
                     }
                 }
             }
-            else if(ArrayList.Length == 5)
+            else if(strCartDetail.Length == 5)
             {
-                str = ArrayList;
+                str = strCartDetail;
             }
 
             string strAd = ctsTools.Functions.ht_Get_strValue("HOWKNOW", m_htCase);
@@ -575,14 +575,14 @@ namespace CalriRix
 
             my_odbc mydb = new my_odbc(pmSys.conn_crm);
 
-            DataTable table1 = null;
-            int nret = mydb.my_odbc_find("SELECT * FROM CRM_PRODUCT_INFO WHERE PRODUCT_ID = '" + SqlStr(str[0]) + "'", ref table1);
+            DataTable dtProduct = null;
+            int nret = mydb.my_odbc_find("SELECT * FROM CRM_PRODUCT_INFO WHERE PRODUCT_ID = '" + SqlStr(str[0]) + "'", ref dtProduct);
             if (nret < 1)
             {
                 mydb.my_odbc_disconnect();
                 return retstatus;
             }
-            htOrder = Functions.dt_GetHashTable(table1, 0);
+            htOrder = Functions.dt_GetHashTable(dtProduct, 0);
 
             nret = mydb.my_odbc_find("select * from CRM_TV_AD_INFO where ad_id ='" + SqlStr(strAd) + "'");
             if(nret > 0)
@@ -650,7 +650,7 @@ namespace CalriRix
                 return retstatus;
             }
 
-            string[,] iCityName_get = new string[19,3]
+            string[,] strDeliver_fld = new string[19,3]
             {	
                 {"","PRODUCT_ID", htOrder["PRODUCT_ID"].ToString()},
                 {"","STATUS", "1"},
@@ -673,7 +673,7 @@ namespace CalriRix
                 {"","FLOW_ID",htOrder["FLOW_ID"].ToString()}
             };
 
-            DataTable dtOrder_get = Functions.convert_ht_to_dt(htDeliver, TableName, pmSys.conn_crm, iCityName_get);
+            DataTable dtOrder_get = Functions.convert_ht_to_dt(htDeliver, TableName, pmSys.conn_crm, strDeliver_fld);
 
             htDeliver = Functions.dt_GetHashTable(dtOrder_get, 0);
 
@@ -791,19 +791,19 @@ namespace CalriRix
 
                 if(NoDelete == 0)
                 {
-                    string f_id = "CASEID='" + SqlStr(m_Caseid) + "'"+ " AND PRODUCT_ID='" + SqlStr(outcome_table.Tables[0].Rows[i]["PRODUCT_ID"].ToString()) +"'";
+                    string strWhere = "CASEID='" + SqlStr(m_Caseid) + "'"+ " AND PRODUCT_ID='" + SqlStr(outcome_table.Tables[0].Rows[i]["PRODUCT_ID"].ToString()) +"'";
 
-                    myodbc.my_odbc_find("select * from CRM_PRODUCT_STORAGE_OUTCOME where " + f_id, ref order_table);
+                    myodbc.my_odbc_find("select * from CRM_PRODUCT_STORAGE_OUTCOME where " + strWhere, ref order_table);
 
-                    string[,] iCityName = new string[1,3]
+                    string[,] strDetail_fld = new string[1,3]
                                           {	
                                               {"","CTYPE", "2"}
                                           };
 
-                    DataTable dt1 = Functions.convert_dt_to_dt(order_table.Tables[0], "CRM_CASE_ORDER_DETAIL", pmSys.conn_crm, iCityName);
+                    DataTable dtDetail = Functions.convert_dt_to_dt(order_table.Tables[0], "CRM_CASE_ORDER_DETAIL", pmSys.conn_crm, strDetail_fld);
 
-                    myodbc.my_odbc_addnew("CRM_CASE_ORDER_DETAIL", dt1);
-                    myodbc.my_odbc_delete("CRM_PRODUCT_STORAGE_OUTCOME", f_id);
+                    myodbc.my_odbc_addnew("CRM_CASE_ORDER_DETAIL", dtDetail);
+                    myodbc.my_odbc_delete("CRM_PRODUCT_STORAGE_OUTCOME", strWhere);
                 }
             }
 
