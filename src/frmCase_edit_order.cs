@@ -239,8 +239,8 @@ namespace CalriRix
         private void InitField_case()
         {
             DataTable dt_CaseExFld = null;
-            int nType1 = fun_CRM.get_group_by_type(pType);
-            string strSQL = string.Format("SELECT * FROM {0} WHERE ((FLD_VLEVELS&1)<>0) AND ((FLD_GROUP&{1})<>0) ORDER BY FLD_GP_DISP_ORDER", "CRM_CASE_DES", nType1);
+            int nGroup = fun_CRM.get_group_by_type(pType);
+            string strSQL = string.Format("SELECT * FROM {0} WHERE ((FLD_VLEVELS&1)<>0) AND ((FLD_GROUP&{1})<>0) ORDER BY FLD_GP_DISP_ORDER", "CRM_CASE_DES", nGroup);
             ctsTools.my_odbc myOdbc = new ctsTools.my_odbc(pmSys.conn_crm);
             int nCnt = myOdbc.my_odbc_find(strSQL, ref dt_CaseExFld);
             myOdbc.my_odbc_disconnect();
@@ -252,7 +252,7 @@ namespace CalriRix
                 myFld.SetCaption = "工单资料详细信息";
                 myFld.SetConnStr = pmSys.conn_crm;
                 myFld.SetTable = pTableName_Case;
-                if ((nCnt = fun_CRM.Fill_Field(dt_CaseExFld, ref myFld, e_Source.nEdit, nType1)) > 0)
+                if ((nCnt = fun_CRM.Fill_Field(dt_CaseExFld, ref myFld, e_Source.nEdit, nGroup)) > 0)
                 {
                     myFld.FieldLinkClicked += new ctsTools.FieldLinkClickedEventHandler(myFld_FieldLinkClicked);
                     myFld.FieldKeyPressed += new ctsTools.FieldKeyPressEventHandler(myFld_FieldKeyPressed);
@@ -455,16 +455,16 @@ namespace CalriRix
                 myFld.set_item_text("GHID", pmAgent.uid);
             if (myFld.isExist("CURRENTGHID"))
                 myFld.set_item_text("CURRENTGHID", pmAgent.uid);
-            string ht_poupText;
+            string strProv_city;
             string strTel = ctsTools.Functions.ht_Get_strValue("TEL", htTask_select);
             // PROV and CITY are looked up by the task's TEL; with no number they stay empty.
             if ((myFld.isExist("PROV") || myFld.isExist("CITY")) && strTel != "")
             {
-                ht_poupText = fun_CRM.get_prov_by_caller(strTel);
+                strProv_city = fun_CRM.get_prov_by_caller(strTel);
                 if (myFld.isExist("PROV"))
-                    myFld.set_item_text("PROV", ctsTools.Functions.GetItemValue(1, "PROV_NAME", ht_poupText));
+                    myFld.set_item_text("PROV", ctsTools.Functions.GetItemValue(1, "PROV_NAME", strProv_city));
                 if (myFld.isExist("CITY"))
-                    myFld.set_item_text("CITY", ctsTools.Functions.GetItemValue(1, "CITY_NAME", ht_poupText));
+                    myFld.set_item_text("CITY", ctsTools.Functions.GetItemValue(1, "CITY_NAME", strProv_city));
             }
         }
         private void myToorBar_btnItemClick(object sender, string name, string parms, int nparms)
