@@ -174,12 +174,12 @@ namespace CalriRix
                 {
                     frmDirectED_form.ShowDialog();
                     if (frmDirectED_form.Tag == null) return;
-                    string f1 = frmDirectED_form.Tag.ToString();
-                    if (f1 != "")
+                    string strTag = frmDirectED_form.Tag.ToString();
+                    if (strTag != "")
                     {
                         // The dialog returns its selection as text in Tag. Only the part that
                         // Functions.Substring extracts for this field's name is copied in.
-                        myFld.set_item_text(name, Functions.Substring(f1, name, 1));
+                        myFld.set_item_text(name, Functions.Substring(strTag, name, 1));
                     }
                 }
             }
@@ -197,8 +197,8 @@ namespace CalriRix
                 if (myFld.get_item_value("PRODUCT_CLASS").Length > 0)
                 {
                     myFld.set_list("PRODUCT_NAME", "SELECT PRODUCT_NAME FROM CRM_PRODUCT_INFO WHERE PRODUCT_CLASS=" + myFld.get_item_value("PRODUCT_CLASS") + "", "PRODUCT_NAME", pmSys.conn_crm);
-                    string len = "PRODUCT_NAME,PRODUCT_ID,PRODUCT_CODE,PROPERTY,PRODUCT_SNAME,PYM,PROVIDER_ID,UNITS";
-                    Clear_myFld(len);
+                    string strFields = "PRODUCT_NAME,PRODUCT_ID,PRODUCT_CODE,PROPERTY,PRODUCT_SNAME,PYM,PROVIDER_ID,UNITS";
+                    Clear_myFld(strFields);
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace CalriRix
             // Builds one receipt-detail row and one stock row per unit, for large items only. Both
             // tables get num rows, each with COUNTS 1 and MONEY equal to the unit's PRICE_REAL.
             // Example: num 3 at price 50 gives three rows with MONEY 50 each.
-            int a = 0;
+            int nIndex = 0;
             long serial = new long();
             // Add throws if SERIAL_NO is already a key. The caller passes the hashtable from the
             // save, which must not hold that key yet.
@@ -292,14 +292,14 @@ namespace CalriRix
             my_odbc myConn = new my_odbc(pmSys.conn_crm);
             for (int i = 0; i < num; i++)     //生成明细
             {
-                string b = "";
-                a = i + 1;
-                b = a.ToString().PadLeft(4, '0');//订单流水补零
+                string strIndex = "";
+                nIndex = i + 1;
+                strIndex = nIndex.ToString().PadLeft(4, '0');//订单流水补零
                 // FLOW_ID is the current second plus the 1-based unit index padded to four digits.
                 // Example: unit 7 saved at 2024-01-02 03:04:05 gives 202401020304050007. The
                 // timestamp is read on every pass, so rows written across a second boundary get a
                 // different prefix.
-                string strFlowId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + b;
+                string strFlowId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + strIndex;
                 Functions.ht_SaveEx("FLOW_ID", strFlowId, ref htTemp);
                 Functions.ht_SaveEx("FLOW_ID", strFlowId, ref ht_Storage);
                 // A serial of 0 means no serial numbers remain. That happens when the start was

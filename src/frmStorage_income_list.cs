@@ -109,12 +109,12 @@ namespace CalriRix
         {
 
          
-            string myIndex = mydgStorage.get_cell(rows, "BATCH_NUM");
-            if (myIndex == "")
+            string strBatch_num = mydgStorage.get_cell(rows, "BATCH_NUM");
+            if (strBatch_num == "")
                 return;
             fun_CRM.tabBody_AddForm(this
-              , "产品入库明细" + myIndex
-              , new frmStorage_income_edit(myIndex, "Modify"));
+              , "产品入库明细" + strBatch_num
+              , new frmStorage_income_edit(strBatch_num, "Modify"));
                      
         }
 
@@ -142,14 +142,14 @@ namespace CalriRix
                 if (dgvStorage.CurrentCell == null)
                     return;
                 int current_rows = dgvStorage.CurrentCell.RowIndex;
-                string myIndex = mydgStorage.get_cell(current_rows, "BATCH_NUM");
+                string strBatch_num = mydgStorage.get_cell(current_rows, "BATCH_NUM");
 
-                if (myIndex == "")
+                if (strBatch_num == "")
                     return;
 
                 fun_CRM.tabBody_AddForm(this
-                         , "产品入库明细" + myIndex
-                        , new frmStorage_income_edit(myIndex, "Modify"));
+                         , "产品入库明细" + strBatch_num
+                        , new frmStorage_income_edit(strBatch_num, "Modify"));
 
                 return;
             }

@@ -186,7 +186,7 @@ namespace CalriRix
             else if (name == "Select_product_class") /* 按产品类别过滤 */
             {
                 string pstrName;
-                int pint;
+                int nProduct_class;
 
                 if (myToorBar.get_item_text("Select_product_class") == "")
                 {
@@ -198,13 +198,13 @@ namespace CalriRix
                 // Takes the text before "(" in the chosen item and converts it to a number, which
                 // the product list query uses as PRODUCT_CLASS. The number goes into the SQL
                 // unquoted, so only atoi's output reaches it.
-                pint = Functions.atoi(Functions.Substring(pstrName, null, "("));
+                nProduct_class = Functions.atoi(Functions.Substring(pstrName, null, "("));
 
                 // The product list is cleared before reloading; otherwise names from the
                 // previously chosen class would remain.
                 myToorBar.get_item_cbo("Select_product").Items.Clear();
                 myToorBar.set_item_text("Select_product", "");
-                myToorBar.set_list("Select_product", "SELECT PRODUCT_NAME FROM CRM_PRODUCT_INFO WHERE PRODUCT_CLASS=" + pint, "PRODUCT_NAME", pmSys.conn_crm);
+                myToorBar.set_list("Select_product", "SELECT PRODUCT_NAME FROM CRM_PRODUCT_INFO WHERE PRODUCT_CLASS=" + nProduct_class, "PRODUCT_NAME", pmSys.conn_crm);
 
             }
             else if (name == "Select_product") /* 按产品名称过滤 */
