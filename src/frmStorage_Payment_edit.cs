@@ -74,16 +74,16 @@ namespace CalriRix
             // pType goes into the filter unquoted, so it must be a numeric string; only pCaseid is
             // escaped.
             myFld.Load(pTableName, "CASEID='" + SqlText(pCaseid) + "' AND TYPE=" + pType, pmSys.conn_crm);
-            Decimal ntmp = 0;
+            Decimal dMoney_total = 0;
             Decimal mtmp = 0;
             // MONEY_TOTAL is the sum of PRICE_TOTAL over every grid row, e.g. rows of 120.50 and
             // 79.50 give 200.00; an empty grid gives 0.
             for (int i = 0; i < dgvList.RowCount; i++)
             {
                 mtmp = ctsTools.Functions.atodec(mydg.get_cell(i, "PRICE_TOTAL"));
-                ntmp += mtmp;
+                dMoney_total += mtmp;
             }
-            myFld.set_item_text("MONEY_TOTAL", ntmp.ToString());
+            myFld.set_item_text("MONEY_TOTAL", dMoney_total.ToString());
             // An already confirmed record disables Pass so it cannot be confirmed twice.
             if (myFld.get_item_value("IFPASS") == "1")
             {
@@ -158,7 +158,7 @@ namespace CalriRix
                 
                     Hashtable htUpdate = new Hashtable();
                     int nRet = -1;
-                ctsTools.my_odbc itran = new ctsTools.my_odbc(pmSys.conn_crm);
+                ctsTools.my_odbc myConn = new ctsTools.my_odbc(pmSys.conn_crm);
                    
                 // Only types 0, 3 and 8 touch the stock-in table: a purchase by BATCH_NUM equal to
                 // its CASEID, a return or delivery-failure credit by the stock-in rows whose
@@ -170,10 +170,10 @@ namespace CalriRix
                         htUpdate.Add("IFPASS", "1");
                         string strKey = myFld.get_item_value("TYPE") == "0" ? "BATCH_NUM" : "CONTRACT_ID";
                    
-                        nRet = itran.my_odbc_find("CRM_PRODUCT_STORAGE_INCOME", strKey + "='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                        nRet = myConn.my_odbc_find("CRM_PRODUCT_STORAGE_INCOME", strKey + "='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                         if (nRet > 0)
                         {
-                            itran.my_odbc_update("CRM_PRODUCT_STORAGE_INCOME", htUpdate, strKey + "='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                            myConn.my_odbc_update("CRM_PRODUCT_STORAGE_INCOME", htUpdate, strKey + "='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                         }
 
                 }
@@ -186,39 +186,39 @@ namespace CalriRix
                         htUpdate.Add("STATUS", "3");
                         for (int i = 0; i < dgvList.RowCount; i++)
                         {
-                            itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(mydg.get_cell(i, "FLOW_ID")) + "'");
+                            myConn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(mydg.get_cell(i, "FLOW_ID")) + "'");
                         }
                         htUpdate.Clear();
                         htUpdate.Add("STATUS", e_Status_case.nDistrib);
-                        itran.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                        myConn.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                     }
                     else//0配送
                     {
                         String strGhid = "";
-                        nRet = itran.my_odbc_find("CRM_CASE2", "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                        nRet = myConn.my_odbc_find("CRM_CASE2", "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                         if (nRet > 0)
                         {
-                            itran.my_odbc_result("GHID_SEND", ref strGhid);
+                            myConn.my_odbc_result("GHID_SEND", ref strGhid);
                             // A non-empty GHID_SEND on the case moves the case to nDistrib and
                             // sets delivery and stock-out to STATUS 3; an empty one gives
                             // nPayment_pass with STATUS 2 instead.
                             if (strGhid != "")
                             {
                                 htUpdate.Add("STATUS", e_Status_case.nDistrib);
-                                itran.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                                myConn.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                                 htUpdate.Clear();
                                 ctsTools.Functions.ht_SaveEx("STATUS", "3", ref htUpdate);
-                                itran.my_odbc_update("CRM_PRODUCT_DELIVER", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
-                                itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                                myConn.my_odbc_update("CRM_PRODUCT_DELIVER", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                                myConn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                             }
                             else
                             {
                                 htUpdate.Add("STATUS", e_Status_case.nPayment_pass);
-                                itran.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                                myConn.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                                 htUpdate.Clear();
                                 ctsTools.Functions.ht_SaveEx("STATUS", "2", ref htUpdate);
-                                itran.my_odbc_update("CRM_PRODUCT_DELIVER", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
-                                itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                                myConn.my_odbc_update("CRM_PRODUCT_DELIVER", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                                myConn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                             }
                         }
                         else
@@ -231,7 +231,7 @@ namespace CalriRix
                             {
                                 string cmd = "";
                                 cmd = mydg.get_cell(i, "FLOW_ID");
-                                itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(cmd) + "'");
+                                myConn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(cmd) + "'");
                             }
                         }
 
@@ -246,7 +246,7 @@ namespace CalriRix
                     htUpdate.Add("STATUS", "3");
                     for (int i = 0; i < dgvList.RowCount; i++)
                     {
-                        itran.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(mydg.get_cell(i, "FLOW_ID")) + "'");
+                        myConn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(mydg.get_cell(i, "FLOW_ID")) + "'");
                     }
                 }
                 else if (myFld.get_item_value("TYPE") == "4")//4-完成
@@ -256,7 +256,7 @@ namespace CalriRix
                     htUpdate.Add("STATUS", e_Status_case.nClose);
                     htUpdate.Add("CLOSE_DATE", System.DateTime.Now.ToString());
                     htUpdate.Add("CLOSE_GHID", pmAgent.uid);
-                    itran.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
+                    myConn.my_odbc_update("CRM_CASE2", htUpdate, "CASEID='" + SqlText(myFld.get_item_text("CASEID")) + "'");
                 }
                 // Whatever the type branch wrote, the table is cleared here so the payment update
                 // carries only IFPASS, GHID and MEMO. Types outside the branches above still reach
@@ -268,16 +268,16 @@ namespace CalriRix
                 // The payment row is found by pCaseid and pType passed to the constructor, not by
                 // the CASEID or TYPE shown in the fields, so a changed TYPE selection does not
                 // move the row.
-                nRet = itran.my_odbc_find(pTableName, "CASEID='" + SqlText(pCaseid) + "' AND TYPE=" + pType);
+                nRet = myConn.my_odbc_find(pTableName, "CASEID='" + SqlText(pCaseid) + "' AND TYPE=" + pType);
                 if (nRet > 0)
                 {
-                    itran.my_odbc_update(pTableName, htUpdate, "CASEID='" + SqlText(pCaseid) + "' AND TYPE=" + pType);
+                    myConn.my_odbc_update(pTableName, htUpdate, "CASEID='" + SqlText(pCaseid) + "' AND TYPE=" + pType);
                 }
 
             
                 // The connection is closed before the fields and parent list are refreshed; no
                 // status update is rolled back if a later one fails.
-                itran.my_odbc_disconnect();
+                myConn.my_odbc_disconnect();
                 
                     myFld.set_item_value("IFPASS", "1");
                     myFld.set_item_text("GHID", pmAgent.uid);

@@ -35,10 +35,10 @@ namespace CalriRix
 
             //把寻找到的记录集信息填进去
             my_odbc myodbc = new my_odbc(pmSys.conn_crm);
-            string leaderid = "", id = "";
-            decimal start = 0;
-            int from, type;
-            from = -1;
+            string strCaseid = "", strLast_caseid = "";
+            decimal dTotal = 0;
+            int nLast_type, type;
+            nLast_type = -1;
             type = -1;
 
             int rt = myodbc.my_odbc_find("SELECT * FROM " + pTableName + " WHERE " + strFilter, out dtFind);
@@ -51,28 +51,28 @@ namespace CalriRix
             {
                 decimal dTemp;
                 myodbc.my_odbc_result("AUTOID", out autoid);
-                myodbc.my_odbc_result("CASEID", out leaderid);
+                myodbc.my_odbc_result("CASEID", out strCaseid);
                 myodbc.my_odbc_result("PRICE_TOTAL", out dTemp);
                 myodbc.my_odbc_result("TYPE", out type);
 
                 if (type == 2 || type == 3 || type == 4 || type == 8)
                 {
-                    if (id == leaderid && from == type)
+                    if (strLast_caseid == strCaseid && nLast_type == type)
                     {
-                        start += dTemp;
-                        dtResult.Rows[i - 1]["PRICE_TOTAL"] = start;
+                        dTotal += dTemp;
+                        dtResult.Rows[i - 1]["PRICE_TOTAL"] = dTotal;
                         continue;
                     }
                 }
-                start = dTemp;
+                dTotal = dTemp;
                 findrows = dtFind.Select("AUTOID=" + autoid);
                 for (int j = 0; j < findrows.Length; j++)
                 {
                     dtResult.Rows.Add(findrows[j].ItemArray);
                     i++;
                 }
-                id = leaderid;
-                from = type;
+                strLast_caseid = strCaseid;
+                nLast_type = type;
             }
             myodbc.my_odbc_disconnect();
             mydgStorage.refresh(dtResult);
