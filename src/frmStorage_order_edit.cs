@@ -111,8 +111,8 @@ namespace CalriRix
             myFld.FieldLinkClicked += new FieldLinkClickedEventHandler(myFld_FieldLinkClicked);
             // Both COUNTS and PRICE_REAL feed the MONEY calculation, so a change to either one
             // recomputes it.
-            myFld.get_item("COUNTS").TextChanged += new System.EventHandler(this.frmProduct_Info_edit_Changed);
-            myFld.get_item("PRICE_REAL").TextChanged += new System.EventHandler(this.frmProduct_Info_edit_Changed);
+            myFld.get_item("COUNTS").TextChanged += new System.EventHandler(this.frmStorage_order_edit_Changed);
+            myFld.get_item("PRICE_REAL").TextChanged += new System.EventHandler(this.frmStorage_order_edit_Changed);
             myFld.fill_gpBox(gbEdit);
         }
         //赋值
@@ -243,7 +243,7 @@ namespace CalriRix
             }
         }
         //根据数量自动计算采购金额
-        private void frmProduct_Info_edit_Changed(object sender, System.EventArgs e)
+        private void frmStorage_order_edit_Changed(object sender, System.EventArgs e)
         {
             if (myFld.get_item_text("COUNTS").Trim() == ""|| myFld.get_item_text("PRICE_REAL").Trim() == "") return;
             int count = Functions.atoi16(myFld.get_item_text("COUNTS"));
