@@ -87,7 +87,7 @@ namespace CalriRix
             {
                 return;
             }
-            fun_CRM.tabBody_AddForm((System.Windows.Forms.Form)this, "库存产品-" + autoid, new frmStorage_Check_edit(autoid, pTableName,this));
+            fun_CRM.tabBody_AddForm(this, "库存产品-" + autoid, new frmStorage_Check_edit(autoid, pTableName,this));
         }
         private void InitToolbar()
         {
@@ -161,7 +161,7 @@ namespace CalriRix
         {
             if (name == "AddNew")
             {
-                fun_CRM.tabBody_AddForm((System.Windows.Forms.Form)this, "新建库存盘点记录", new frmStorage_Check_edit());
+                fun_CRM.tabBody_AddForm(this, "新建库存盘点记录", new frmStorage_Check_edit());
             }
             else if (name == "Select_Storage_ID")
             {
@@ -246,8 +246,7 @@ namespace CalriRix
             }
             else if (name == "Output")
             {
-                DateTime dt_today = System.DateTime.Now;
-                String strTime = dt_today.ToString("yyyyMMdd");
+                String strTime = System.DateTime.Now.ToString("yyyyMMdd");
                 Functions.OutputDataGrid_toExcelFile(this.dgvCust, "库存盘点信息列表" + strTime, "库存盘点信息列表" + strTime, true);
             }
             else if (name == "ModifyStock")
@@ -425,7 +424,7 @@ namespace CalriRix
                             Samples[3, 0] = "";
                             Samples[3, 1] = "STORAGEHOUSE_ID";
                             Samples[3, 2] = strStorage_ID;
-                           DataTable dtNew = Functions.convert_dt_to_dt((DataTable)dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
+                           DataTable dtNew = Functions.convert_dt_to_dt(dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
                            myConn_Store.my_odbc_addnew(Storage_Table, dtNew);
                         }
                         j = myConn_Record.my_odbc_nextrows(1);
@@ -452,7 +451,7 @@ namespace CalriRix
                             Samples[3, 0] = "";
                             Samples[3, 1] = "STORAGEHOUSE_ID";
                             Samples[3, 2] = strStorage_ID;
-                            DataTable dtNew = Functions.convert_dt_to_dt((DataTable)dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
+                            DataTable dtNew = Functions.convert_dt_to_dt(dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
                             myConn_Store.my_odbc_addnew(Storage_Table, dtNew);
                         }
                         j = myConn_Record.my_odbc_nextrows(1);
@@ -479,7 +478,7 @@ namespace CalriRix
                             Samples[3, 0] = "";
                             Samples[3, 1] = "STORAGEHOUSE_ID";
                             Samples[3, 2] = strStorage_ID;
-                            DataTable dtNew = Functions.convert_dt_to_dt((DataTable)dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
+                            DataTable dtNew = Functions.convert_dt_to_dt(dsProduct.Tables[0], Storage_Table, pmSys.conn_crm, Samples);
                             myConn_Store.my_odbc_addnew(Storage_Table, dtNew);
                         }
                         j = myConn_Record.my_odbc_nextrows(1);

@@ -75,13 +75,11 @@ namespace CalriRix
             // escaped.
             myFld.Load(pTableName, "CASEID='" + SqlText(pCaseid) + "' AND TYPE=" + pType, pmSys.conn_crm);
             Decimal dMoney_total = 0;
-            Decimal mtmp = 0;
             // MONEY_TOTAL is the sum of PRICE_TOTAL over every grid row, e.g. rows of 120.50 and
             // 79.50 give 200.00; an empty grid gives 0.
             for (int i = 0; i < dgvList.RowCount; i++)
             {
-                mtmp = ctsTools.Functions.atodec(mydg.get_cell(i, "PRICE_TOTAL"));
-                dMoney_total += mtmp;
+                dMoney_total += ctsTools.Functions.atodec(mydg.get_cell(i, "PRICE_TOTAL"));
             }
             myFld.set_item_text("MONEY_TOTAL", dMoney_total.ToString());
             // An already confirmed record disables Pass so it cannot be confirmed twice.
@@ -229,9 +227,7 @@ namespace CalriRix
                             ctsTools.Functions.ht_SaveEx("STATUS", "3", ref htUpdate);
                             for (int i = 0; i < dgvList.RowCount; i++)
                             {
-                                string cmd = "";
-                                cmd = mydg.get_cell(i, "FLOW_ID");
-                                myConn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(cmd) + "'");
+                                myConn.my_odbc_update("CRM_PRODUCT_STORAGE_OUTCOME", htUpdate, "FLOW_ID='" + SqlText(mydg.get_cell(i, "FLOW_ID")) + "'");
                             }
                         }
 
@@ -264,7 +260,7 @@ namespace CalriRix
                 htUpdate.Clear();
                 htUpdate.Add("IFPASS", "1");
                 htUpdate.Add("GHID", pmAgent.uid);
-                htUpdate.Add("MEMO", myFld.get_item_text("MEMO").ToString());
+                htUpdate.Add("MEMO", myFld.get_item_text("MEMO"));
                 // The payment row is found by pCaseid and pType passed to the constructor, not by
                 // the CASEID or TYPE shown in the fields, so a changed TYPE selection does not
                 // move the row.

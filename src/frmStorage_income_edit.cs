@@ -155,7 +155,7 @@ namespace CalriRix
             {
                 // PROPERTY is a combo box and is cleared through its Text property. All other
                 // fields are cleared through set_item_text.
-                if (sourceArray[i].ToString() == "PROPERTY")
+                if (sourceArray[i] == "PROPERTY")
                 {
                     myFld.get_item_cbo("PROPERTY").Text = "";
                 }//PROPERTY是ComboBox，所以不能直接赋值。
@@ -355,8 +355,7 @@ namespace CalriRix
                         Functions.MsgBox("请输入产品数量！");
                         return;
                     }
-                    Hashtable htTemp = new Hashtable();
-                    htTemp = myFld.Save();
+                    Hashtable htTemp = myFld.Save();
                     string StartSerialno = "";
                     string EndSerialno = "";
                     StartSerialno = myFld.get_item_text("STARTSERIALNO");

@@ -235,7 +235,7 @@ namespace CalriRix
             {
                 // PROPERTY is a list field, so it is cleared through its combo box text. Every
                 // other field is cleared through set_item_text.
-                if (strValues[i].ToString() == "PROPERTY")
+                if (strValues[i] == "PROPERTY")
                 {
                     myFld.get_item_cbo("PROPERTY").Text = "";
                 }
