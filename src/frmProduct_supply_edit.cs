@@ -14,7 +14,7 @@ namespace CalriRix
         #region "构造函数及字段"
 
         //字段
-        string strProductId = "";
+        string strProviderId = "";
         ctsTools.my_ToolStrip myToorBar = new ctsTools.my_ToolStrip();
         ctsTools.my_Field myFld = new ctsTools.my_Field(2);
         private string pTableName = "CRM_PRODUCT_PROVIDER";
@@ -28,7 +28,7 @@ namespace CalriRix
         public frmProduct_Supply_edit(string strPara, frmProduct_Supply_list myownerform)
         {
             InitializeComponent();
-            strProductId = strPara;
+            strProviderId = strPara;
             myform = myownerform;
         }
 
@@ -49,7 +49,7 @@ namespace CalriRix
             // Fields must be created before Fill_Text, because Load and set_item_text look them up
             // by column name.
             Fill_frame(); //填充Frame
-            Fill_Text(strProductId); //填充文本框数据
+            Fill_Text(strProviderId); //填充文本框数据
         }
 
         /// <summary>
@@ -158,21 +158,21 @@ namespace CalriRix
 
             if (name == "AddNew")
             {
-                // Clears the text boxes and strProductId, so Delete right after this targets no
+                // Clears the text boxes and strProviderId, so Delete right after this targets no
                 // supplier until the new one is saved.
-                strProductId = "";
+                strProviderId = "";
                 Fill_Text_default();
                 return;
             }
             if (name == "Save")
             {
                 //判断是否存在该供应商记录
-                strProductId = myFld.get_item_text("PROVIDER_ID");
+                strProviderId = myFld.get_item_text("PROVIDER_ID");
                 Hashtable htb = new Hashtable();
                 ctsTools.my_odbc _db = new ctsTools.my_odbc(pmSys.conn_crm);
                 // A return of 1 is taken as "a row with this id exists"; any other value sends the
                 // save down the insert path.
-                int nRet = _db.my_odbc_find("SELECT * FROM CRM_PRODUCT_PROVIDER WHERE PROVIDER_ID='"+ Sql_Quote(strProductId) + "'");
+                int nRet = _db.my_odbc_find("SELECT * FROM CRM_PRODUCT_PROVIDER WHERE PROVIDER_ID='"+ Sql_Quote(strProviderId) + "'");
                 if (nRet == 1)
                 {
                     if (Check_Info())
@@ -180,7 +180,7 @@ namespace CalriRix
                         // Update writes whatever myFld.Save() collects, keyed by the id just read,
                         // so the PROVIDER_ID column itself is rewritten to the same value.
                         htb = myFld.Save();
-                        _db.my_odbc_update(pTableName, htb, "PROVIDER_ID='" + Sql_Quote(strProductId) + "'");
+                        _db.my_odbc_update(pTableName, htb, "PROVIDER_ID='" + Sql_Quote(strProviderId) + "'");
                         ctsTools.Functions.MsgBox("保存供应商信息成功！");
                     }
                 }
@@ -225,11 +225,11 @@ namespace CalriRix
             }
             if (name == "Delete")
             {
-                if (MessageBox.Show("您确定要删除供应商编号为<" + strProductId + ">的资料吗？", "删除确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                if (MessageBox.Show("您确定要删除供应商编号为<" + strProviderId + ">的资料吗？", "删除确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     ctsTools.my_odbc _db = new ctsTools.my_odbc(pmSys.conn_crm);
-                    _db.my_odbc_delete(pTableName, "PROVIDER_ID='" + Sql_Quote(strProductId) + "'");
-                    // Deletes by strProductId, which holds the id passed in at construction or the
+                    _db.my_odbc_delete(pTableName, "PROVIDER_ID='" + Sql_Quote(strProviderId) + "'");
+                    // Deletes by strProviderId, which holds the id passed in at construction or the
                     // PROVIDER_ID read at the last Save, not necessarily what the text box shows
                     // now.
                     _db.my_odbc_disconnect();
