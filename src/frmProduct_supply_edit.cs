@@ -77,11 +77,11 @@ namespace CalriRix
         /// <summary>
         /// 填充文本框内容
         /// </summary>
-        private void Fill_Text(string strCaseid)
+        private void Fill_Text(string strId)
         {
             // An empty id means a new supplier, so the fields are cleared instead of querying the
             // table.
-            if (strCaseid == "")
+            if (strId == "")
             {
                 Fill_Text_default();
                 return;
@@ -89,7 +89,7 @@ namespace CalriRix
             DataTable rs = new DataTable();
             // The id is embedded in the SQL text, so single quotes are doubled first; for example
             // O'Neil becomes O''Neil.
-            string strSql = string.Format("SELECT * FROM {0} WHERE PROVIDER_ID='{1}'", pTableName, Sql_Quote(strCaseid));
+            string strSql = string.Format("SELECT * FROM {0} WHERE PROVIDER_ID='{1}'", pTableName, Sql_Quote(strId));
             ctsTools.my_odbc _db = new ctsTools.my_odbc(pmSys.conn_crm);
             _db.my_odbc_find(strSql, ref rs);
             myFld.Load(rs);
