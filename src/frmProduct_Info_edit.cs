@@ -208,10 +208,10 @@ namespace CalriRix
             }
 
             // Leaving the name field regenerates the mnemonic code PYM from the name.
-            myFld.get_item("PRODUCT_NAME").Leave += new EventHandler(frmProduct_Info_edit_Leave);
+            myFld.get_item("PRODUCT_NAME").Leave += new EventHandler(PRODUCT_NAME_Leave);
         }
 
-        private void frmProduct_Info_edit_Leave(object sender, EventArgs e)
+        private void PRODUCT_NAME_Leave(object sender, EventArgs e)
         {
             myFld.set_item_text("PYM", Functions.atoPYM(myFld.get_item_text("PRODUCT_NAME")));
         }
