@@ -544,8 +544,8 @@ namespace CalriRix
             //允许添加，但给出提示
             if (myFld.get_item_text("LEVELS") != "")
             {
-                int n1 = 0;
-                int n2 = 0;
+                int nProducts = 0;
+                int nBranded = 0;
 
                 string strValue = "";
 
@@ -562,21 +562,21 @@ namespace CalriRix
                 }
 
                 myDb.my_odbc_find("SELECT COUNT(*) AS COUNTS FROM " + pTableName);
-                myDb.my_odbc_result("COUNTS", ref n1);
+                myDb.my_odbc_result("COUNTS", ref nProducts);
                 myDb.my_odbc_find("SELECT COUNT(*) AS COUNTS FROM " + pTableName + " WHERE LEVELS>0");
-                myDb.my_odbc_result("COUNTS", ref n2);
+                myDb.my_odbc_result("COUNTS", ref nBranded);
 
-                decimal ditem = 0;
+                decimal dBrandShare = 0;
 
                 // An empty table leaves the share at 0, which avoids dividing by zero. Example: 30
                 // branded rows out of 120 gives 0.25, compared against the configured value.
-                if (n1 != 0)
+                if (nProducts != 0)
                 {
-                    ditem = Convert.ToDecimal(n2) / Convert.ToDecimal(n1);
+                    dBrandShare = Convert.ToDecimal(nBranded) / Convert.ToDecimal(nProducts);
                 }
 
                 // Exceeding the share only shows a warning. It never blocks the save.
-                if (ditem > Functions.atodec(strValue))
+                if (dBrandShare > Functions.atodec(strValue))
                 {
                     Functions.MsgBox("品牌产品量已经超过了设定值，请注意调整！");
                 }
