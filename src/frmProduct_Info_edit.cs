@@ -218,8 +218,8 @@ namespace CalriRix
 
         private void Fill_Goods_inCart()
         {
-            string sId = "";
-            string sTemp = "";
+            string sValue = "";
+            string sEntry = "";
             string strTableName = "CRM_PRODUCT_SET_DETIAL";
 
             lstCart.Items.Clear();
@@ -231,14 +231,14 @@ namespace CalriRix
 
             while (nRow > 0)
             {
-                myDb.my_odbc_result("PRODUCT_ID", ref sId);
-                sTemp = sId;
-                myDb.my_odbc_result("PRODUCT_NAME", ref sId);
-                sTemp = sTemp + "-" + sId;
-                myDb.my_odbc_result("COUNTS", ref sId);
-                sTemp = sTemp + "-" + sId;
+                myDb.my_odbc_result("PRODUCT_ID", ref sValue);
+                sEntry = sValue;
+                myDb.my_odbc_result("PRODUCT_NAME", ref sValue);
+                sEntry = sEntry + "-" + sValue;
+                myDb.my_odbc_result("COUNTS", ref sValue);
+                sEntry = sEntry + "-" + sValue;
 
-                lstCart.Items.Add(sTemp);
+                lstCart.Items.Add(sEntry);
 
                 nRow = myDb.my_odbc_nextrows(1);
             }
