@@ -115,10 +115,8 @@ namespace CalriRix
         void dgvProduct_attach_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
             if (dgvProduct_attach.RowCount <= 0) return;
-            int nRows = e.RowIndex;
-            int nCols = e.ColumnIndex;
 
-            mydg_attach_CellLinkClicked(sender, "", nRows, nCols);
+            mydg_attach_CellLinkClicked(sender, "", e.RowIndex, e.ColumnIndex);
         }
 
         void mydg_CellLinkClicked(object sender, string text, int rows, int cols)
@@ -132,10 +130,8 @@ namespace CalriRix
         void dgvProduct_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
             if (dgvProduct.RowCount <= 0) return;
-            int nRows = e.RowIndex;
-            int nCols = e.ColumnIndex;
 
-            mydg_CellLinkClicked(sender, "", nRows, nCols);
+            mydg_CellLinkClicked(sender, "", e.RowIndex, e.ColumnIndex);
         }
 
         private void Fill_frame()
@@ -160,7 +156,6 @@ namespace CalriRix
             my_odbc myDb = new my_odbc(pmSys.conn_crm);
             int nrow = myDb.my_odbc_find("CRM_DIRECT_COMMON", "FLD_NAME='VIPTYPE' ORDER BY FLD_INDEX");
             string strVipType = "";
-            string strTemp = "";
             int nIndex =0;
             // Adds one price field per membership tier, named PRICE_MEM plus the tier's FLD_INDEX.
             // Example: an index of 2 gives PRICE_MEM2.
@@ -169,8 +164,7 @@ namespace CalriRix
                 myDb.my_odbc_result("FLD_VALUE", ref strVipType);
                 myDb.my_odbc_result("FLD_INDEX", ref nIndex);
                 strVipType += "价格";
-                strTemp = "PRICE_MEM" + nIndex.ToString(); 
-                myFld.fill_fld(strVipType, strTemp, 20);
+                myFld.fill_fld(strVipType, "PRICE_MEM" + nIndex.ToString(), 20);
                 nrow = myDb.my_odbc_nextrows(1);
             }
             myDb.my_odbc_disconnect();
@@ -263,8 +257,7 @@ namespace CalriRix
                 {
                     if (name == "PROVIDER_ID")
                     {
-                        string Tstr = Functions.Substring(strTemp, "PROVIDER_ID", 1);
-                        myFld.set_item_text(name, Tstr);
+                        myFld.set_item_text(name, Functions.Substring(strTemp, "PROVIDER_ID", 1));
                     }
                 }
             }
@@ -635,7 +628,6 @@ namespace CalriRix
             }
 
             int i;
-            string cart;
 
             // Entries match on the id before the first '-'. Confirming replaces the old entry, and
             // declining leaves the cart unchanged.
@@ -654,8 +646,7 @@ namespace CalriRix
             }
             // The cart text format "id-name-count" is what SaveGroup_Member and Fill_Goods_inCart
             // parse, so the two must change together.
-            cart = txtProduct_id.Text + "-" + txtProduct_name.Text + "-" + txtProduct_cnt.Text;
-            lstCart.Items.Add(cart);
+            lstCart.Items.Add(txtProduct_id.Text + "-" + txtProduct_name.Text + "-" + txtProduct_cnt.Text);
         }
 
         private void btnRemove_fromCart_Click(object sender, EventArgs e)
