@@ -109,16 +109,16 @@ namespace CalriRix
 		/// </summary>
 		private void InitToolbar() 
 		{
-			myToorBar.fill_fld("增加", "AddNew", (Image)global::CalriRix.Properties.Resources.myAddNewItem_Image);
-			myToorBar.fill_fld("删除", "Del",	(Image)global::CalriRix.Properties.Resources.myDeleteItem_Image);
-			myToorBar.fill_fld("修改", "Modify", (Image)global::CalriRix.Properties.Resources.myUpdateItem_Image);
+			myToorBar.fill_fld("增加", "AddNew", global::CalriRix.Properties.Resources.myAddNewItem_Image);
+			myToorBar.fill_fld("删除", "Del",	global::CalriRix.Properties.Resources.myDeleteItem_Image);
+			myToorBar.fill_fld("修改", "Modify", global::CalriRix.Properties.Resources.myUpdateItem_Image);
 			myToorBar.fill_fld("Separator", "Separator2", 0, 3);
 
-			myToorBar.fill_fld("查询", 	"Query",	(Image)global::CalriRix.Properties.Resources.myQueryItem_Image);
-			myToorBar.fill_fld("显示全部", "Query_all", (Image)global::CalriRix.Properties.Resources.myRefreshItem_Image);
+			myToorBar.fill_fld("查询", 	"Query",	global::CalriRix.Properties.Resources.myQueryItem_Image);
+			myToorBar.fill_fld("显示全部", "Query_all", global::CalriRix.Properties.Resources.myRefreshItem_Image);
 
 			myToorBar.fill_fld("Separator", "Separator3", 0, 3);
-			myToorBar.fill_fld("关闭", "Close", (Image)global::CalriRix.Properties.Resources.myCloseItem_Image);
+			myToorBar.fill_fld("关闭", "Close", global::CalriRix.Properties.Resources.myCloseItem_Image);
 			
 			myToorBar.fill_toolStrip(toolStrip1);
 			myToorBar.btnItemClick+=new btnClickEventHandler(myToorBar_btnItemClick);
