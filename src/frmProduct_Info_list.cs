@@ -44,19 +44,19 @@ namespace CalriRix
 		private void Filldgv()
 		{
 			int i=0;
-			string s;	
+			string mSelectStr;	
 			if(pType==1)//TV-Shopping
 			{
-			 	s=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE=1 ORDER BY PRODUCT_ID",pTableName);	
+			 	mSelectStr=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE=1 ORDER BY PRODUCT_ID",pTableName);	
 			}
 			else
 			{
-				s=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE!=1 OR PRODUCT_TYPE IS NULL ORDER BY PRODUCT_ID",pTableName);	
+				mSelectStr=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE!=1 OR PRODUCT_TYPE IS NULL ORDER BY PRODUCT_ID",pTableName);	
 			}
 	
 			DataSet ds=new DataSet ();
 			my_odbc myodbc=new my_odbc(pmSys.conn_crm);
-			int rtn=myodbc.my_odbc_find(s, ref ds);
+			int rtn=myodbc.my_odbc_find(mSelectStr, ref ds);
 			myodbc.my_odbc_disconnect();
 	
 			i=0;
@@ -64,7 +64,7 @@ namespace CalriRix
 
 			mydg.SetCaption="产品列表";
 			mydg.SetConnStr=pmSys.conn_crm;
-			mydg.SetSelectStr=s;
+			mydg.SetSelectStr=mSelectStr;
 
 
 			mydg.fill_fld(i++,"产品标识","PRODUCT_ID",8);
