@@ -56,7 +56,7 @@ namespace CalriRix
 	
 			DataSet ds=new DataSet ();
 			my_odbc myodbc=new my_odbc(pmSys.conn_crm);
-			int rtn=myodbc.my_odbc_find(mSelectStr, ref ds);
+			myodbc.my_odbc_find(mSelectStr, ref ds);
 			myodbc.my_odbc_disconnect();
 	
 			i=0;
