@@ -37,7 +37,7 @@ namespace CalriRix
 
             // Page 0 always holds the supplier list. The close handlers below treat index 0 as the
             // page that owns the whole window.
-            uMidTabPage.Control = (Control)new frmProduct_Supply_list();
+            uMidTabPage.Control = new frmProduct_Supply_list();
 
             //加子窗体close事件
             tabBody.ControlRemoved += new ControlEventHandler(tabBody_Control_Removed);
