@@ -78,7 +78,7 @@ namespace CalriRix.Tests
             return host;
         }
 
-        // J3, J6: 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent, date and level 国际品牌 (3), and
+        // 增加 opens 新建产品记录; 保存 writes the product with its PYM, agent, date and level 国际品牌 (3), and
         // the list, opened empty, shows it and opens it by its name link.
         [Fact]
         public void ProductIsAdded()
@@ -116,7 +116,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J6, J7: what Check_Info refuses is not written: an empty code, a code of another product, a
+        // What Check_Info refuses is not written: an empty code, a code of another product, a
         // minimum stock that is no number, an empty name.
         [Fact]
         public void ProductChecksRefuseTheSave()
@@ -153,7 +153,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J7, J11: the name link opens 产品-<id>; the "…" button picks the supplier from 供应商列表 (cancel keeps it); 保存 updates.
+        // The name link opens 产品-<id>; the "…" button picks the supplier from 供应商列表 (cancel keeps it); 保存 updates.
         [Fact]
         public void ProductIsEditedAndGetsItsSupplierFromTheList()
         {
@@ -190,7 +190,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J5, J4: 查询 by supplier finds the supplier's products within the type; 显示全部 shows them all again.
+        // 查询 by supplier finds the supplier's products within the type; 显示全部 shows them all again.
         [Fact]
         public void ProductsAreSearchedBySupplier()
         {
@@ -216,7 +216,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J9, J8, J10: 删除 in the list asks and deletes the row; in the edit tab 新添 gives the next id and
+        // 删除 in the list asks and deletes the row; in the edit tab 新添 gives the next id and
         // clears the form, so 删除 then deletes nothing; 删除 on a loaded product deletes it and closes the tab.
         [Fact]
         public void ProductsAreDeletedFromTheListAndFromTheEditTab()
@@ -258,7 +258,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J12: a bundle's cart lines (id-name-count, names may hold '-') become its CRM_PRODUCT_SET_DETIAL rows with
+        // A bundle's cart lines (id-name-count, names may hold '-') become its CRM_PRODUCT_SET_DETIAL rows with
         // count × price; they load back into the cart; a line taken out is dropped; deleting the bundle drops them all.
         [Fact]
         public void BundleMembersAreSavedLoadedAndDropped()
@@ -309,7 +309,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J12 checks: no product, no count, removing with nothing selected; a product already in the cart is
+        // Checks: no product, no count, removing with nothing selected; a product already in the cart is
         // replaced only when the user confirms.
         [Fact]
         public void BundleCartChecks()
@@ -350,7 +350,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J13-J16: 供应商 lists the suppliers; 新添 adds one, 保存 on its number updates it, 删除 asks and deletes it.
+        // 供应商 lists the suppliers; 新添 adds one, 保存 on its number updates it, 删除 asks and deletes it.
         [Fact]
         public void SupplierIsAddedEditedAndDeleted()
         {
@@ -387,7 +387,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // J14, J16 checks: a supplier without number or name is not written; answering No keeps the supplier; a
+        // Checks: a supplier without number or name is not written; answering No keeps the supplier; a
         // form closed in a background tab takes only its own tab away.
         [Fact]
         public void SupplierChecks()
