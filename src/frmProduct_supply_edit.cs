@@ -191,29 +191,18 @@ namespace CalriRix
                         // The insert sets each column one by one on a fresh row; a field added to
                         // Fill_frame must also be added here or new suppliers will leave it empty.
                         _db.my_odbc_set_new();
-                        string s = myFld.get_item_text("PROVIDER_ID");
-                        _db.my_odbc_set("PROVIDER_ID", s);
-                        s = myFld.get_item_text("PROVIDER_NAME");
-                        _db.my_odbc_set("PROVIDER_NAME", s);
-                        s = myFld.get_item_text("PERSON");
-                        _db.my_odbc_set("PERSON", s);
-                        s = myFld.get_item_text("ADDR");
-                        _db.my_odbc_set("ADDR", s);
-                        s = myFld.get_item_text("TEL");
-                        _db.my_odbc_set("TEL", s);
-                        s = myFld.get_item_text("MOBILE");
-                        _db.my_odbc_set("MOBILE", s);
-                        s = myFld.get_item_text("FAX");
-                        _db.my_odbc_set("FAX", s);
-                        s = myFld.get_item_text("ZIP");
-                        _db.my_odbc_set("ZIP", s);
-                        s = myFld.get_item_text("EMAIL");
+                        _db.my_odbc_set("PROVIDER_ID", myFld.get_item_text("PROVIDER_ID"));
+                        _db.my_odbc_set("PROVIDER_NAME", myFld.get_item_text("PROVIDER_NAME"));
+                        _db.my_odbc_set("PERSON", myFld.get_item_text("PERSON"));
+                        _db.my_odbc_set("ADDR", myFld.get_item_text("ADDR"));
+                        _db.my_odbc_set("TEL", myFld.get_item_text("TEL"));
+                        _db.my_odbc_set("MOBILE", myFld.get_item_text("MOBILE"));
+                        _db.my_odbc_set("FAX", myFld.get_item_text("FAX"));
+                        _db.my_odbc_set("ZIP", myFld.get_item_text("ZIP"));
                         
-                        _db.my_odbc_set("EMAIL", s);
-                        s = myFld.get_item_text("URL");
-                        _db.my_odbc_set("URL", s);
-                        s = myFld.get_item_text("MEMO");
-                        _db.my_odbc_set("MEMO", s);
+                        _db.my_odbc_set("EMAIL", myFld.get_item_text("EMAIL"));
+                        _db.my_odbc_set("URL", myFld.get_item_text("URL"));
+                        _db.my_odbc_set("MEMO", myFld.get_item_text("MEMO"));
                         _db.my_odbc_addnew(pTableName);
                         ctsTools.Functions.MsgBox("添加供应商信息成功！");
                     }
