@@ -115,10 +115,8 @@ namespace CalriRix
         void dgvProduct_attach_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
             if (dgvProduct_attach.RowCount <= 0) return;
-            int nRows = e.RowIndex;
-            int nCols = e.ColumnIndex;
 
-            mydg_attach_CellLinkClicked(sender, "", nRows, nCols);
+            mydg_attach_CellLinkClicked(sender, "", e.RowIndex, e.ColumnIndex);
         }
 
         void mydg_CellLinkClicked(object sender, string text, int rows, int cols)
@@ -132,10 +130,8 @@ namespace CalriRix
         void dgvProduct_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
             if (dgvProduct.RowCount <= 0) return;
-            int nRows = e.RowIndex;
-            int nCols = e.ColumnIndex;
 
-            mydg_CellLinkClicked(sender, "", nRows, nCols);
+            mydg_CellLinkClicked(sender, "", e.RowIndex, e.ColumnIndex);
         }
 
         private void Fill_frame()
@@ -160,7 +156,6 @@ namespace CalriRix
             my_odbc myDb = new my_odbc(pmSys.conn_crm);
             int nrow = myDb.my_odbc_find("CRM_DIRECT_COMMON", "FLD_NAME='VIPTYPE' ORDER BY FLD_INDEX");
             string strVipType = "";
-            string strTemp = "";
             int nIndex =0;
             // Adds one price field per membership tier, named PRICE_MEM plus the tier's FLD_INDEX.
             // Example: an index of 2 gives PRICE_MEM2.
@@ -169,8 +164,7 @@ namespace CalriRix
                 myDb.my_odbc_result("FLD_VALUE", ref strVipType);
                 myDb.my_odbc_result("FLD_INDEX", ref nIndex);
                 strVipType += "价格";
-                strTemp = "PRICE_MEM" + nIndex.ToString(); 
-                myFld.fill_fld(strVipType, strTemp, 20);
+                myFld.fill_fld(strVipType, "PRICE_MEM" + nIndex.ToString(), 20);
                 nrow = myDb.my_odbc_nextrows(1);
             }
             myDb.my_odbc_disconnect();
@@ -208,18 +202,18 @@ namespace CalriRix
             }
 
             // Leaving the name field regenerates the mnemonic code PYM from the name.
-            myFld.get_item("PRODUCT_NAME").Leave += new EventHandler(frmProduct_Info_edit_Leave);
+            myFld.get_item("PRODUCT_NAME").Leave += new EventHandler(PRODUCT_NAME_Leave);
         }
 
-        private void frmProduct_Info_edit_Leave(object sender, EventArgs e)
+        private void PRODUCT_NAME_Leave(object sender, EventArgs e)
         {
             myFld.set_item_text("PYM", Functions.atoPYM(myFld.get_item_text("PRODUCT_NAME")));
         }
 
         private void Fill_Goods_inCart()
         {
-            string sId = "";
-            string sTemp = "";
+            string sValue = "";
+            string sEntry = "";
             string strTableName = "CRM_PRODUCT_SET_DETIAL";
 
             lstCart.Items.Clear();
@@ -231,14 +225,14 @@ namespace CalriRix
 
             while (nRow > 0)
             {
-                myDb.my_odbc_result("PRODUCT_ID", ref sId);
-                sTemp = sId;
-                myDb.my_odbc_result("PRODUCT_NAME", ref sId);
-                sTemp = sTemp + "-" + sId;
-                myDb.my_odbc_result("COUNTS", ref sId);
-                sTemp = sTemp + "-" + sId;
+                myDb.my_odbc_result("PRODUCT_ID", ref sValue);
+                sEntry = sValue;
+                myDb.my_odbc_result("PRODUCT_NAME", ref sValue);
+                sEntry = sEntry + "-" + sValue;
+                myDb.my_odbc_result("COUNTS", ref sValue);
+                sEntry = sEntry + "-" + sValue;
 
-                lstCart.Items.Add(sTemp);
+                lstCart.Items.Add(sEntry);
 
                 nRow = myDb.my_odbc_nextrows(1);
             }
@@ -263,8 +257,7 @@ namespace CalriRix
                 {
                     if (name == "PROVIDER_ID")
                     {
-                        string Tstr = Functions.Substring(strTemp, "PROVIDER_ID", 1);
-                        myFld.set_item_text(name, Tstr);
+                        myFld.set_item_text(name, Functions.Substring(strTemp, "PROVIDER_ID", 1));
                     }
                 }
             }
@@ -544,8 +537,8 @@ namespace CalriRix
             //允许添加，但给出提示
             if (myFld.get_item_text("LEVELS") != "")
             {
-                int n1 = 0;
-                int n2 = 0;
+                int nProducts = 0;
+                int nBranded = 0;
 
                 string strValue = "";
 
@@ -562,21 +555,21 @@ namespace CalriRix
                 }
 
                 myDb.my_odbc_find("SELECT COUNT(*) AS COUNTS FROM " + pTableName);
-                myDb.my_odbc_result("COUNTS", ref n1);
+                myDb.my_odbc_result("COUNTS", ref nProducts);
                 myDb.my_odbc_find("SELECT COUNT(*) AS COUNTS FROM " + pTableName + " WHERE LEVELS>0");
-                myDb.my_odbc_result("COUNTS", ref n2);
+                myDb.my_odbc_result("COUNTS", ref nBranded);
 
-                decimal ditem = 0;
+                decimal dBrandShare = 0;
 
                 // An empty table leaves the share at 0, which avoids dividing by zero. Example: 30
                 // branded rows out of 120 gives 0.25, compared against the configured value.
-                if (n1 != 0)
+                if (nProducts != 0)
                 {
-                    ditem = Convert.ToDecimal(n2) / Convert.ToDecimal(n1);
+                    dBrandShare = Convert.ToDecimal(nBranded) / Convert.ToDecimal(nProducts);
                 }
 
                 // Exceeding the share only shows a warning. It never blocks the save.
-                if (ditem > Functions.atodec(strValue))
+                if (dBrandShare > Functions.atodec(strValue))
                 {
                     Functions.MsgBox("品牌产品量已经超过了设定值，请注意调整！");
                 }
@@ -635,7 +628,6 @@ namespace CalriRix
             }
 
             int i;
-            string cart;
 
             // Entries match on the id before the first '-'. Confirming replaces the old entry, and
             // declining leaves the cart unchanged.
@@ -654,8 +646,7 @@ namespace CalriRix
             }
             // The cart text format "id-name-count" is what SaveGroup_Member and Fill_Goods_inCart
             // parse, so the two must change together.
-            cart = txtProduct_id.Text + "-" + txtProduct_name.Text + "-" + txtProduct_cnt.Text;
-            lstCart.Items.Add(cart);
+            lstCart.Items.Add(txtProduct_id.Text + "-" + txtProduct_name.Text + "-" + txtProduct_cnt.Text);
         }
 
         private void btnRemove_fromCart_Click(object sender, EventArgs e)

@@ -44,19 +44,19 @@ namespace CalriRix
 		private void Filldgv()
 		{
 			int i=0;
-			string s;	
+			string mSelectStr;	
 			if(pType==1)//TV-Shopping
 			{
-			 	s=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE=1 ORDER BY PRODUCT_ID",pTableName);	
+			 	mSelectStr=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE=1 ORDER BY PRODUCT_ID",pTableName);	
 			}
 			else
 			{
-				s=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE!=1 OR PRODUCT_TYPE IS NULL ORDER BY PRODUCT_ID",pTableName);	
+				mSelectStr=String.Format("SELECT * FROM {0} WHERE PRODUCT_TYPE!=1 OR PRODUCT_TYPE IS NULL ORDER BY PRODUCT_ID",pTableName);	
 			}
 	
 			DataSet ds=new DataSet ();
 			my_odbc myodbc=new my_odbc(pmSys.conn_crm);
-			int rtn=myodbc.my_odbc_find(s, ref ds);
+			myodbc.my_odbc_find(mSelectStr, ref ds);
 			myodbc.my_odbc_disconnect();
 	
 			i=0;
@@ -64,7 +64,7 @@ namespace CalriRix
 
 			mydg.SetCaption="产品列表";
 			mydg.SetConnStr=pmSys.conn_crm;
-			mydg.SetSelectStr=s;
+			mydg.SetSelectStr=mSelectStr;
 
 
 			mydg.fill_fld(i++,"产品标识","PRODUCT_ID",8);
@@ -109,16 +109,16 @@ namespace CalriRix
 		/// </summary>
 		private void InitToolbar() 
 		{
-			myToorBar.fill_fld("增加", "AddNew", (Image)global::CalriRix.Properties.Resources.myAddNewItem_Image);
-			myToorBar.fill_fld("删除", "Del",	(Image)global::CalriRix.Properties.Resources.myDeleteItem_Image);
-			myToorBar.fill_fld("修改", "Modify", (Image)global::CalriRix.Properties.Resources.myUpdateItem_Image);
+			myToorBar.fill_fld("增加", "AddNew", global::CalriRix.Properties.Resources.myAddNewItem_Image);
+			myToorBar.fill_fld("删除", "Del",	global::CalriRix.Properties.Resources.myDeleteItem_Image);
+			myToorBar.fill_fld("修改", "Modify", global::CalriRix.Properties.Resources.myUpdateItem_Image);
 			myToorBar.fill_fld("Separator", "Separator2", 0, 3);
 
-			myToorBar.fill_fld("查询", 	"Query",	(Image)global::CalriRix.Properties.Resources.myQueryItem_Image);
-			myToorBar.fill_fld("显示全部", "Query_all", (Image)global::CalriRix.Properties.Resources.myRefreshItem_Image);
+			myToorBar.fill_fld("查询", 	"Query",	global::CalriRix.Properties.Resources.myQueryItem_Image);
+			myToorBar.fill_fld("显示全部", "Query_all", global::CalriRix.Properties.Resources.myRefreshItem_Image);
 
 			myToorBar.fill_fld("Separator", "Separator3", 0, 3);
-			myToorBar.fill_fld("关闭", "Close", (Image)global::CalriRix.Properties.Resources.myCloseItem_Image);
+			myToorBar.fill_fld("关闭", "Close", global::CalriRix.Properties.Resources.myCloseItem_Image);
 			
 			myToorBar.fill_toolStrip(toolStrip1);
 			myToorBar.btnItemClick+=new btnClickEventHandler(myToorBar_btnItemClick);

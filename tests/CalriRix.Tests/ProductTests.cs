@@ -116,7 +116,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // what Check_Info refuses is not written: an empty code, a code of another product, a
+        // What Check_Info refuses is not written: an empty code, a code of another product, a
         // minimum stock that is no number, an empty name.
         [Fact]
         public void ProductChecksRefuseTheSave()
@@ -153,7 +153,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // the name link opens 产品-<id>; the "…" button picks the supplier from 供应商列表 (cancel keeps it); 保存 updates.
+        // The name link opens 产品-<id>; the "…" button picks the supplier from 供应商列表 (cancel keeps it); 保存 updates.
         [Fact]
         public void ProductIsEditedAndGetsItsSupplierFromTheList()
         {
@@ -258,7 +258,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // a bundle's cart lines (id-name-count, names may hold '-') become its CRM_PRODUCT_SET_DETIAL rows with
+        // A bundle's cart lines (id-name-count, names may hold '-') become its CRM_PRODUCT_SET_DETIAL rows with
         // count × price; they load back into the cart; a line taken out is dropped; deleting the bundle drops them all.
         [Fact]
         public void BundleMembersAreSavedLoadedAndDropped()
@@ -309,7 +309,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // the bundle cart's checks: no product, no count, removing with nothing selected; a product already in the cart is
+        // The bundle cart's checks: no product, no count, removing with nothing selected; a product already in the cart is
         // replaced only when the user confirms.
         [Fact]
         public void BundleCartChecks()
@@ -387,7 +387,7 @@ namespace CalriRix.Tests
             }
         }
 
-        // the supplier checks: a supplier without number or name is not written; answering No keeps the supplier; a
+        // The supplier checks: a supplier without number or name is not written; answering No keeps the supplier; a
         // form closed in a background tab takes only its own tab away.
         [Fact]
         public void SupplierChecks()
