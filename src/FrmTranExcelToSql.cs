@@ -39,9 +39,7 @@ namespace CalriRix
 
         private void btnSelect_Click(object sender, EventArgs e)
         {
-            string file;
-            file = clsFuns.GetFile("Microsoft Excel Files (*.xls)|*.xls|All Files (*.*)|*.*", 0);
-            txtFile.Text = file;
+            txtFile.Text = clsFuns.GetFile("Microsoft Excel Files (*.xls)|*.xls|All Files (*.*)|*.*", 0);
             txtFile.Focus();
         }
 
@@ -70,8 +68,7 @@ namespace CalriRix
                 //需要将提示框和警告禁止掉，不然转换过程中会出现多个提示框，需要人为按键,
                 //下面这句代码就是将系统提示和警告消息禁用
 
-                DataSet ds = new DataSet();
-                ds = Functions.inputDataSet_fromExcelFile(txtFile.Text);
+                DataSet ds = Functions.inputDataSet_fromExcelFile(txtFile.Text);
                 Hashtable ht = new Hashtable();
 
 

@@ -638,8 +638,7 @@ namespace CalriRix
                 // other count falls back to the default paper rather than failing.
                 if (!blnCheck && args.Length == 2)
                 {
-                    PaperSize tempSize = new PaperSize(paperName, args[0], args[1]);
-                    printPaper = tempSize;
+                    printPaper = new PaperSize(paperName, args[0], args[1]);
                 }
                 return printPaper;
             }

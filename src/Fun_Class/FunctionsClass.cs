@@ -148,8 +148,7 @@ namespace Fun_Class
                                 iRow = iRowNum;
                                 for (int k = 0; k < dtOut.Rows.Count; k++)
                                 {
-                                    String sTemp = dtOut.Rows[k][dgStyle.MappingName].ToString();
-                                    excelCell[iRow, iCol] = sTemp;
+                                    excelCell[iRow, iCol] = dtOut.Rows[k][dgStyle.MappingName].ToString();
 
                                     // Every written cell gets a thin border and 10-point plain
                                     // text.
@@ -336,8 +335,7 @@ namespace Fun_Class
             dlg.Title = "请选择输出的文件";
             dlg.ValidateNames = true;
 
-            System.Windows.Forms.DialogResult result = dlg.ShowDialog();
-            if (result != System.Windows.Forms.DialogResult.OK)
+            if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
             {
                 return false;
             }
