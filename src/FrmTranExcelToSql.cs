@@ -64,7 +64,7 @@ namespace CalriRix
             try
             {
                 ObjExcel = new Excel.ApplicationClass();
-                ((Excel._Application)ObjExcel).DisplayAlerts = false;
+                ObjExcel.DisplayAlerts = false;
                 //需要将提示框和警告禁止掉，不然转换过程中会出现多个提示框，需要人为按键,
                 //下面这句代码就是将系统提示和警告消息禁用
 

@@ -163,7 +163,7 @@ namespace CalriRix
                 SingleBlackPen = Pens.Black;
                 // The two-unit pen is created here, but no line is drawn with it.
                 DoubleBalckPen = new Pen(Color.Black, 2);
-                sFont = new Font("宋体", Convert.ToSingle(9), FontStyle.Regular);
+                sFont = new Font("宋体", 9F, FontStyle.Regular);
                 szPrinterName = "";
                 szPaperName = "";
                 // These are in hundredths of an inch and are used only when the named paper is not
@@ -668,7 +668,7 @@ namespace CalriRix
                 y = e.MarginBounds.Top - prFont.GetHeight();
                 e.Graphics.DrawString(szCaption, prFont, Brushes.Black, x, y, new StringFormat());
                 prFont.Dispose();
-                prFont = new Font("宋体", Convert.ToSingle(10.5), FontStyle.Regular);
+                prFont = new Font("宋体", 10.5F, FontStyle.Regular);
                 fHeight = prFont.GetHeight();
                 // Row height is 1.5 times the 10.5-point line height, and _x is a quarter of it,
                 // used as inner padding for text. For example, if GetHeight returns 16, rows are
@@ -913,7 +913,7 @@ namespace CalriRix
                         // just above it are not read.
                         e.Graphics.DrawString(szCaption, prFont, Brushes.Black, e.MarginBounds.Left + 230, LinesPoints[j].LeftTop.Y - prFont.GetHeight(), new StringFormat());
                         prFont.Dispose();
-                        prFont = new Font("宋体", Convert.ToSingle(10.5), FontStyle.Regular);
+                        prFont = new Font("宋体", 10.5F, FontStyle.Regular);
                         j++;
 
                         // The second slip repeats the first slip's layout row for row, reading

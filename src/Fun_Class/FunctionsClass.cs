@@ -349,7 +349,7 @@ namespace Fun_Class
         private string GetRange(int iRow, int iCol)
         {
             // Columns 1 to 26 map to letters A to Z by adding 64; row 4, column 3 gives "C4".
-            int i = System.Convert.ToInt32(64 + iCol);
+            int i = 64 + iCol;
             string sRange = "";
             int si = 0;
             while (i > System.Convert.ToInt32('Z'))
