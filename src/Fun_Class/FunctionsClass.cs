@@ -377,20 +377,20 @@ namespace Fun_Class
         {
             // An empty string returns false; Char.IsNumber also accepts Unicode numeric characters
             // other than 0 to 9.
-            bool szOut = false;
+            bool bOut = false;
             for (int i = 0; i < szInput.Length; i++)
             {
                 if (Char.IsNumber(szInput, i))
                 {
-                    szOut = true;
+                    bOut = true;
                 }
                 else
                 {
-                    szOut = false;
+                    bOut = false;
                     break;
                 }
             }
-            return szOut;
+            return bOut;
         }
 
         #endregion
