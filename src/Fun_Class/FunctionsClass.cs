@@ -148,8 +148,7 @@ namespace Fun_Class
                                 iRow = iRowNum;
                                 for (int k = 0; k < dtOut.Rows.Count; k++)
                                 {
-                                    String sTemp = dtOut.Rows[k][dgStyle.MappingName].ToString();
-                                    excelCell[iRow, iCol] = sTemp;
+                                    excelCell[iRow, iCol] = dtOut.Rows[k][dgStyle.MappingName].ToString();
 
                                     // Every written cell gets a thin border and 10-point plain
                                     // text.
@@ -336,8 +335,7 @@ namespace Fun_Class
             dlg.Title = "请选择输出的文件";
             dlg.ValidateNames = true;
 
-            System.Windows.Forms.DialogResult result = dlg.ShowDialog();
-            if (result != System.Windows.Forms.DialogResult.OK)
+            if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
             {
                 return false;
             }
@@ -351,7 +349,7 @@ namespace Fun_Class
         private string GetRange(int iRow, int iCol)
         {
             // Columns 1 to 26 map to letters A to Z by adding 64; row 4, column 3 gives "C4".
-            int i = System.Convert.ToInt32(64 + iCol);
+            int i = 64 + iCol;
             string sRange = "";
             int si = 0;
             while (i > System.Convert.ToInt32('Z'))
@@ -379,20 +377,20 @@ namespace Fun_Class
         {
             // An empty string returns false; Char.IsNumber also accepts Unicode numeric characters
             // other than 0 to 9.
-            bool szOut = false;
+            bool bOut = false;
             for (int i = 0; i < szInput.Length; i++)
             {
                 if (Char.IsNumber(szInput, i))
                 {
-                    szOut = true;
+                    bOut = true;
                 }
                 else
                 {
-                    szOut = false;
+                    bOut = false;
                     break;
                 }
             }
-            return szOut;
+            return bOut;
         }
 
         #endregion
