@@ -29,7 +29,7 @@ namespace CalriRix
         {
             InitializeComponent();
         }
-        private void frmStorage_Check_list_Load(System.Object sender, System.EventArgs e)
+        private void frmStorage_Invent_list_Load(System.Object sender, System.EventArgs e)
         {
             this.Text = "库存盘点记录列表";
             this.StartPosition = FormStartPosition.CenterScreen;
@@ -642,7 +642,7 @@ namespace CalriRix
             this.Controls.Add(this.toolStrip1);
             this.Name = "frmStorage_Invent_list";
             this.Text = "frmStorage_Invent_list";
-            this.Load += new System.EventHandler(this.frmStorage_Check_list_Load);
+            this.Load += new System.EventHandler(this.frmStorage_Invent_list_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dgvCust)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
